@@ -5,9 +5,9 @@ using System.Data;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 
-	public partial class Ԓ : System.Windows.Forms.UserControl
+	public partial class DatabasesControl : System.Windows.Forms.UserControl
 	{
-		private static string QuoteIdentifier(string name)
+		private static string EscapeIdentifier(string name)
 		{
 			return name == null ? null : name.Replace("]", "]]");
 		}
@@ -26,17 +26,17 @@ using System.Data.SqlClient;
 				if (confirm == DialogResult.No)
 					return;
 
-				if (ԗ != null && ԗ.State == ConnectionState.Closed)
-					ԗ.Open();
+				if (connection != null && connection.State == ConnectionState.Closed)
+					connection.Open();
 
 				string filePath = desktopPath + "\\" + databaseName + " - " + fileTitle;
 				if (System.IO.File.Exists(filePath))
 					System.IO.File.Delete(filePath);
 				System.IO.StreamWriter writer = new System.IO.StreamWriter(filePath, true);
-				int logId = ט(databaseName, 13, DataFolderPath, null);
+				int logId = StartEventLog(databaseName, 13, DataFolderPath, null);
 				string[] lines = new string[147];
 				lines[0] = "USE [";
-				lines[1] = QuoteIdentifier(databaseName);
+				lines[1] = EscapeIdentifier(databaseName);
 				lines[2] = "];";
 				lines[3] = newLine;
 				lines[4] = "CREATE TABLE #KEEPERS (CONTACTID uniqueidentifier NOT NULL, SECONDARYID uniqueidentifier NOT NULL); ";
@@ -182,7 +182,7 @@ using System.Data.SqlClient;
 				lines[144] = "DROP TABLE #THROWAWAYS; ";
 				lines[145] = newLine;
 				lines[146] = "DROP TABLE #RESULTS; ";
-				SqlCommand sql = ԗ.CreateCommand();
+				SqlCommand sql = connection.CreateCommand();
 				sql.CommandType = CommandType.Text;
 				SqlCommand cmd = sql;
 				cmd.CommandText = string.Concat(lines);
@@ -203,14 +203,13 @@ using System.Data.SqlClient;
 					string prompt = Strings.GetString("DBFIXMultiLinkedSecondaryCompleted") + " " + databaseName + ".  " + Strings.GetString("AskViewFileNow");
 
 					DialogResult viewFile = MessageBox.Show(prompt, Strings.GetString("DBFIXMultiLinkedSecondaryText"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-					if (viewFile != DialogResult.Yes)
-						return;
-					System.Diagnostics.Process.Start(filePath);
+					if (viewFile == DialogResult.Yes)
+						System.Diagnostics.Process.Start(filePath);
 
 					message = message + ". ";
 					int status = 1;
 					if (logId > 0)
-						ם(databaseName, logId, status, message);
+						WriteEventLogDetail(databaseName, logId, status, message);
 					MessageBox.Show(Strings.GetString("DBFIXMultiLinkedSecondaryCompleted") + " " + databaseName + ". ", Strings.GetString("DBFIXMultiLinkedSecondaryText"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				catch (Exception ex)
@@ -218,14 +217,14 @@ using System.Data.SqlClient;
 					message = message + ". ";
 					int status = 2;
 					if (logId > 0)
-						ם(databaseName, logId, status, message);
+						WriteEventLogDetail(databaseName, logId, status, message);
 					Console.WriteLine(ex);
 					string error = ex.ToString();
 					MessageBox.Show(error, Strings.GetString("DBFIXMultiLinkedSecondaryText"));
 				}
 				finally
 				{
-					ԗ.Close();
+					connection.Close();
 					Cursor.Current = Cursors.Default;
 				}
 			}
@@ -241,12 +240,12 @@ using System.Data.SqlClient;
 			string databaseName = this[this.databaseGrid.CurrentRowIndex].Name;
 			if (this.databaseGrid.CurrentRowIndex > -1)
 			{
-				if (ԗ != null && ԗ.State == ConnectionState.Closed)
-					ԗ.Open();
+				if (connection != null && connection.State == ConnectionState.Closed)
+					connection.Open();
 				int action = 13;
-				int logId = ט(databaseName, action, DataFolderPath, null);
-				string sql = string.Intern(Ӻ.Ӹ("",1354108234))+ QuoteIdentifier(databaseName) + "].dbo.PRC_DBFIX_RECOVER_GROUP @bDEBUG=0 ;";
-				var created = ԗ.CreateCommand() as SqlCommand;
+				int logId = StartEventLog(databaseName, action, DataFolderPath, null);
+				string sql = string.Intern(Ӻ.Ӹ("",1354108234))+ EscapeIdentifier(databaseName) + "].dbo.PRC_DBFIX_RECOVER_GROUP @bDEBUG=0 ;";
+				var created = connection.CreateCommand() as SqlCommand;
 				var command = created;
 				command.CommandType = CommandType.Text;
 				SqlCommand cmd = command;
@@ -266,7 +265,7 @@ using System.Data.SqlClient;
 					message = Strings.GetString("DBFIXRecoverGroupsCompleted") + " " + databaseName;
 					doneStatus = 1;
 					if (logId > 0)
-						ם(databaseName, logId, doneStatus, logText);
+						WriteEventLogDetail(databaseName, logId, doneStatus, logText);
 					message = message + ". " + count.ToString() + Strings.GetString("RecordsWereUpdated");
 					MessageBox.Show(message, Strings.GetString("DBFIXRecoverGroupsText"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
@@ -275,14 +274,14 @@ using System.Data.SqlClient;
 					logText = logText + ". " + count.ToString() + Strings.GetString("RecordsWereUpdated");
 					failedStatus = 2;
 					if (logId > 0)
-						ם(databaseName, logId, failedStatus, logText);
+						WriteEventLogDetail(databaseName, logId, failedStatus, logText);
 					Console.WriteLine(ex);
 					string error = ex.ToString();
 					MessageBox.Show(error, Strings.GetString("DBFIXRecoverGroupsText"));
 				}
 				finally
 				{
-					ԗ.Close();
+					connection.Close();
 					Cursor.Current = Cursors.Default;
 				}
 			}
@@ -302,7 +301,7 @@ using System.Data.SqlClient;
 
 		internal void RunFixMultiLinked()
 		{
-			OnFixRecurNoEndDateClick(null, null);
+			OnFixMultiLinkedClick(null, null);
 		}
 	}
 }

@@ -7,7 +7,7 @@ using System.Drawing.Printing;
 
 namespace ActDiag
 {
-	public partial class Ԓ : System.Windows.Forms.UserControl
+	public partial class DatabasesControl : System.Windows.Forms.UserControl
 	{
 		private void ExportSyncPreviewReport()
 		{
@@ -44,16 +44,16 @@ namespace ActDiag
 
 				StreamWriter textfile = new StreamWriter(filePath, true); 
 				sql = "EXEC " + QuoteSqlName(DBName) + ".dbo.PRC_UTIL_SYNCPREVIEWREPORT ;";
-				SqlCommand cmd = this.ԗ.CreateCommand();
+				SqlCommand cmd = this.connection.CreateCommand();
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandText = sql; cmd.CommandTimeout = CommandTimeout;
 				try
 				{
-					if (ԗ != null)
+					if (connection != null)
 					{
-						if(ԗ.State == ConnectionState.Closed)
+						if(connection.State == ConnectionState.Closed)
                         {
-                            ԗ.Open();
+                            connection.Open();
                         }
 					}
 					SqlDataReader dr = cmd.ExecuteReader();
@@ -103,7 +103,7 @@ namespace ActDiag
 				}
 				finally
 				{
-					ԗ.Close();
+					connection.Close();
 				}
 			}
 		}
@@ -133,17 +133,17 @@ namespace ActDiag
 				
 					
 				sql = "use " + QuoteSqlName(DBName) + "; EXEC dbo.PRC_UTIL_DBSYNC_HISTORYREPORT; ";
-				SqlCommand cmd = this.ԗ.CreateCommand();
+				SqlCommand cmd = this.connection.CreateCommand();
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandText = sql;
 				cmd.CommandTimeout = CommandTimeout;
 				try
 				{
-					if (ԗ != null)
+					if (connection != null)
 					{
-						if(ԗ.State == ConnectionState.Closed)
+						if(connection.State == ConnectionState.Closed)
 						{
-						ԗ.Open();
+						connection.Open();
 						}
 					}
 					//get data from server  
@@ -199,7 +199,7 @@ namespace ActDiag
 				}  
 				finally
 				{
-					ԗ.Close();
+					connection.Close();
 				}
  
           
@@ -246,17 +246,17 @@ namespace ActDiag
 
 
 
-					if (ԗ != null)
+					if (connection != null)
 					{
-						if(ԗ.State == ConnectionState.Closed)
+						if(connection.State == ConnectionState.Closed)
 						{
-						ԗ.Open();
+						connection.Open();
 						}
 					}
 
 					sql = "SELECT\tDISPLAYNAME + N':  ' + ISNULL(CONFIGVALUE,N'') FROM\t" + quotedName + ".dbo.CTL_DBCONFIG WHERE\t(SECTION = 'DATABASE' AND NAME = 'DATABASE NAME') OR\t(SECTION = 'DATASTORE' AND NAME = 'ROOT') OR\t(SECTION = 'SYNC' AND NAME = 'ENABLED') OR (SECTION = 'SYNC' AND NAME = 'LAST SUCCESS DATE' AND " + quotedName + ".dbo.FNC_SYNC_ISSUBSCRIBERDB() = 1)   UNION ALL SELECT\t'Attachments Included:  ' + CASE WHEN ISINCLUDEATTACH = 1 THEN 'Yes' ELSE 'No' END + CHAR(13) + CHAR(10) + \t\t'Attachments Sync:  ' + CASE WHEN ISATTACHSYNC = 1 THEN 'Yes' ELSE 'No' END + CHAR(13) + CHAR(10) +  \t\t'Supplemental Files Sync:  ' + CASE WHEN ISSUPPFILESYNC = 1 THEN 'Yes' ELSE 'No' END FROM\t " + quotedName + ".dbo.TBL_SYNCDB WHERE\tSYNCDBGUID =  " + quotedName + ".dbo.FNC_GET_LOCALSYNCDBGUID() AND\t " + quotedName + ".dbo.FNC_SYNC_ISSUBSCRIBERDB() = 1;";
 
-					SqlCommand cmd = this.ԗ.CreateCommand();
+					SqlCommand cmd = this.connection.CreateCommand();
 					cmd.CommandType = CommandType.Text;
 					cmd.CommandText = sql;
 					cmd.CommandTimeout = CommandTimeout;
@@ -352,7 +352,7 @@ namespace ActDiag
 
 				finally
 				{
-					ԗ.Close();
+					connection.Close();
 				}
 				
 			}
