@@ -5,7 +5,7 @@ namespace AdalWrapper
     /// Wraps the native activity list; reads come from the first record of the list unless the
     /// table is in add mode.
     /// </summary>
-    public class Activity : MTable
+    public partial class Activity : MTable
     {
 		unsafe CDALActivityList* m_pList;
 

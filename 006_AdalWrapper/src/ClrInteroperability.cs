@@ -46,7 +46,6 @@ namespace AdalWrapper
 
   public void __dtor() {
 	GC.SuppressFinalize(this);
-	Finalize();
   }
 }; // class MCLocalTime
 
@@ -161,7 +160,6 @@ public partial class MCPhoneNumber {
 
   public void __dtor() {
 	GC.SuppressFinalize(this);
-	Finalize();
   }
 }; // class MCPhoneNumber
 
@@ -187,7 +185,7 @@ public partial class MCDALUniqueId {
 		string   strText =null;
 		if (m_pszId!=null)
 		{
-		  strText = Marshal.PtrToStringAnsi((IntPtr)m_pszId, 13);
+		  strText = Marshal.PtrToStringAnsi((IntPtr)m_pszId, 12);
 
 		  return strText;
 		}
@@ -210,7 +208,6 @@ public partial class MCDALUniqueId {
     public void __dtor()
     {
         GC.SuppressFinalize(this);
-        Finalize();
     }
 }; // class MCDALUniqueId
 
@@ -260,7 +257,6 @@ public partial class MCurrency {
 
 	public void __dtor() {
 		GC.SuppressFinalize(this);
-		Finalize();
 	}
 }; // class MCurrency
 
@@ -311,7 +307,6 @@ public partial class MCBlob {
 
   public void __dtor() {
 	GC.SuppressFinalize(this);
-	Finalize();
   }
 }; // class MCBlob
 
@@ -360,7 +355,6 @@ public partial class MCPopupInfo {
 
   public void __dtor() {
 	GC.SuppressFinalize(this);
-	Finalize();
   }
 }; // class MCPopupInfo
 
@@ -425,7 +419,6 @@ public partial class MCDALUserInfo {
 
   public void __dtor() {
 	GC.SuppressFinalize(this);
-	Finalize();
   }
 }; // class MCDALUserInfo
 
@@ -467,8 +460,10 @@ public partial class MCDALContactDB : IDisposable {
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	public unsafe bool Unlock() {
-	  m_bLocked = M_DALContactDB_Unlock(m_pDALContactDB);
-	  return (m_bLocked == 0) ? false : true;
+	  if (M_DALContactDB_Unlock(m_pDALContactDB) == 0)
+		return false;
+	  m_bLocked = 0;
+	  return true;
 	}
 
     public virtual void Dispose() {
@@ -562,7 +557,7 @@ public partial class MCDALContactDB : IDisposable {
     public void __dtor()
     {
         GC.SuppressFinalize(this);
-        Finalize();
+        Dispose(true);
     }
 }; // class MCDALContactDB
 
@@ -656,6 +651,7 @@ public abstract partial class MTable {
 		if (ret !=1)
 		  return;
 	  }
+	  m_nIndex++;
 	  m_bof = false;
 	}
   } // MoveNext
@@ -669,7 +665,10 @@ public abstract partial class MTable {
 		return ;
 
 	  if (M_DALBaseList_AtTop(m_pList, 1) == 1)
+	  {
 		m_eof = false;
+		m_nIndex--;
+	  }
    
 	}
   } // MovePrevious
@@ -912,7 +911,6 @@ public abstract partial class MTable {
 
   public void __dtor() {
   GC.SuppressFinalize(this);
-  Finalize();
   }
 }; // class MTable
 
@@ -937,7 +935,6 @@ public partial class Contact : MTable {
 
   public void __dtor() {
   GC.SuppressFinalize(this);
-  Finalize();
   }
 }; // class Contact
 }

@@ -5,7 +5,7 @@ namespace AdalWrapper
 	/// Wraps the native directory list; its only constructor is protected, so instances come from
 	/// derived or nested code.
 	/// </summary>
-	public class Directory : MTable 
+	public partial class Directory : MTable 
     {
 		unsafe CDALDirectoryList* m_pList;
 

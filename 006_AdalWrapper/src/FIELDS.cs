@@ -4,7 +4,7 @@ namespace AdalWrapper
     /// <summary>
     /// Field list for one table; it works only when both the table and its schema are set.
     /// </summary>
-    public class Fields
+    public partial class Fields
     {
 		MTable m_pTable;
 		unsafe CDALSchema *	m_pSchema;

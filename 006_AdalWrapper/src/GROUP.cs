@@ -3,7 +3,7 @@ namespace AdalWrapper
 	/// <summary>
 	/// Group table wrapper; it adds nothing beyond the table and schema ids and list access.
 	/// </summary>
-	public class Group : MTable 
+	public partial class Group : MTable 
     {
 		unsafe CDALGroupList * m_pList;
 

@@ -1,7 +1,7 @@
 using System;
 namespace AdalWrapper
 {	
-	public class Sales : MTable 
+	public partial class Sales : MTable 
     {
 		unsafe CDALSalesList *	m_pList;
 
