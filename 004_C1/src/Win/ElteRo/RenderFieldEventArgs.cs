@@ -145,6 +145,15 @@ namespace C1.Win.ElteRo
 		internal Point tickSize;
 		internal int majorInterval;
 
+		internal Grid(ElteRo owner)
+		{
+			this.owner = owner;
+			bVisible = true;
+			ColorMajor = colorMajor;
+			ColorMinor = colorMinor;
+			ApplyUnits(GridUnitsEnum.Auto);
+		}
+
 		[Description("Gets or sets whether the grid is visible."), DefaultValue(true)]
 		public bool Visible
 		{
@@ -310,6 +319,17 @@ namespace C1.Win.ElteRo
 		HitHandleFlags flags;
 		int iSection, iField;
 		bool bSectionHeader;
+
+		internal HitTestInfo(ElteRo owner, int x, int y)
+		{
+			this.owner = owner;
+			pt = new Point(x, y);
+			code = HitCodeEnum.Empty;
+			flags = HitHandleFlags.None;
+			iSection = iField = -1;
+			bSectionHeader = false;
+			DoHitTest(x, y);
+		}
 
 		public HitCodeEnum Code { get { return code; } }
 		public HitHandleFlags HitHandleFlags { get { return flags; } }
@@ -672,8 +692,7 @@ namespace C1.Win.ElteRo
 			{
 				bool bResize, bMove;
 				owner.CanResizeOrMove(out bResize, out bMove);
-				// This checks bResize even for a plain move.
-				if (!bResize) return;
+				if (!bMove) return;
 			}
 
 			// Only the first move in a burst of key repeats pushes an undo step. kp is cleared on

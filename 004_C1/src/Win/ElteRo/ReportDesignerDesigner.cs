@@ -4,6 +4,7 @@ using System.Windows.Forms.Design;
 using C1.Win.C1Report;
 using System.ComponentModel;
 using C1.Xml.Resources;
+using C1.Util.Localization;
 
 
 namespace C1.Win.ElteRo

@@ -1,0 +1,4 @@
+// The designer imports this namespace; nothing in it is used.
+namespace C1.Xml.Resources
+{
+}
