@@ -133,6 +133,18 @@ public class C1Tests
 	}
 
 	[Fact]
+	public void PaintRaisesRenderEventsWithFieldAndSectionData()
+	{
+		Field name, phone;
+		Designer d = Make(out name, out phone);
+		var texts = new System.Collections.Generic.List<string>();
+		d.RenderField += (s, e) => texts.Add(e.Field.Name + "=" + e.Text);
+		d.RenderSectionHeader += (s, e) => texts.Add(e.Section.Type + ":" + e.SectionDescription);
+		using (Bitmap bmp = new Bitmap(640, 400)) d.DrawToBitmap(bmp, new Rectangle(0, 0, 640, 400));
+		Assert.Equal(new[] { "Header:Header", "Title=Contacts", "Detail:Detail", "Name=Name", "Phone=Phone" }, texts);
+	}
+
+	[Fact]
 	public void MouseMoveSnapsToHalfGridTicks()
 	{
 		Field name, phone;
