@@ -296,6 +296,8 @@ namespace Infragistics.Win
 		{
 		}
 
+		internal void InternalOnOwnerKeyDown( object sender, KeyEventArgs e ) { this.OnOwnerKeyDown( sender, e ); }
+
 		public void RaiseKeyDownEvent( KeyEventArgs e ) { if ( null != this.KeyDown ) this.KeyDown( this, e ); }
 
 		public void RaiseKeyUpEvent( KeyEventArgs e ) { if ( null != this.KeyUp ) this.KeyUp( this, e ); }
