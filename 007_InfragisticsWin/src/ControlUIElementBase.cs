@@ -234,7 +234,7 @@ namespace Infragistics.Win
 		/// <summary>
 		/// A new brush of the color (the caller disposes it).
 		/// </summary>
-		public Brush CreateSolidBrush( Color color )
+		public SolidBrush CreateSolidBrush( Color color )
 		{
 			return new SolidBrush( color );
 		}

@@ -179,15 +179,12 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				this.widthDirty = false;
 
-				// The cast assumes a descriptor-area element already exists in the element tree; a
-				// missing one throws at InitAppearance.
-				TimeSlotDescriptorAreaUIElement mainElement = 
-					(TimeSlotDescriptorAreaUIElement)this.dayView.UIElement.GetDescendant( typeof(TimeSlotDescriptorAreaUIElement ) );
-
+				// The descriptor font is resolved as the descriptor area resolves it; the area need
+				// not exist yet, since the layout asks for this width before creating it.
 				AppearanceData appData = new AppearanceData();
 				AppearancePropFlags appFlags = AppearancePropFlags.FontData;
 
-				mainElement.InitAppearance( ref appData, ref appFlags );
+				this.dayView.ResolveTimeSlotDescriptorAppearance( ref appData, ref appFlags );
 
 				// The height is measured with horizontal text, then the width is measured with the
 				// configured rotation.

@@ -9,7 +9,6 @@ using Shared = Infragistics.Shared;
 
 using Infragistics.Shared;
 using Infragistics.Win;
-using Infragistics.Win.Design;
 
 namespace Infragistics.Win.UltraWinSchedule
 {

@@ -402,10 +402,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			{
 				DateTime date = (DateTime)this.Parent.GetContext(typeof(DateTime));
 
-				// The end time is taken on the same date as the start. A slot ending at midnight
-				// therefore gives 00:00 of that same day, which is earlier than its start.
-				return new DateTime( date.Year, date.Month, date.Day, this.TimeSlot.EndTime.Hour,
-					this.TimeSlot.EndTime.Minute, 0 );
+				// A slot ending at midnight ends at 00:00 of the next day.
+				return this.TimeSlot.GetEndDateTimeOnDate( date );
 			}
 		}
 

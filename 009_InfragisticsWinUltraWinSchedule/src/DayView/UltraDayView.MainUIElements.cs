@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Infragistics.Shared;
 using Infragistics.Win;
-using Infragistics.Win.Layout;
 
 namespace Infragistics.Win.UltraWinSchedule.DayView
 {
