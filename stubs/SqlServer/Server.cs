@@ -94,6 +94,14 @@ namespace SqlServerStandIn
 		/// <summary>Opens a login's session: the MariaDB account checks the password.</summary>
 		public static MySqlConnection Open( string user, string password, string database )
 		{
+			// login names are case-insensitive, as on SQL Server
+			using ( var a = new MySqlConnection( ConnectionString( "root", "", "" ) ) )
+			{
+				a.Open();
+				var find = new MySqlCommand( "SELECT User FROM mysql.user WHERE LOWER(User) = LOWER(@n) ORDER BY User = @n DESC LIMIT 1", a );
+				find.Parameters.AddWithValue( "@n", user );
+				user = (string)find.ExecuteScalar() ?? user;
+			}
 			var c = new MySqlConnection( ConnectionString( user, password, database ) );
 			c.Open();
 			using ( var cmd = new MySqlCommand( "SET SESSION sql_mode = 'PIPES_AS_CONCAT,NO_BACKSLASH_ESCAPES,STRICT_TRANS_TABLES,ERROR_FOR_DIVISION_BY_ZERO,NO_ENGINE_SUBSTITUTION'", c ) )
