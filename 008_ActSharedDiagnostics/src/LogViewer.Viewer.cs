@@ -87,7 +87,7 @@ namespace Act.Shared.Diagnostics {
 			pic.Image = imglst.Images[1];
 			
 			pd.DocumentName = ResMan.GetString("docname");
-			// Every print and preview of pd is drawn by this handler.
+			// Prints and previews of pd draw the list; PrintPane draws the pane with its own handler.
 			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPagesX);
 			
 			frmViewer_Resize(null, null);
@@ -891,10 +891,15 @@ namespace Act.Shared.Diagnostics {
 		/// Prints the currently selected message
 		/// </summary>
 		private void PrintPane() {
+			pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPagesX);
+			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPane);
 			try	{			
 				this.pd.Print();
 			}	catch	{
 				MessageBox.Show(ResMan.GetString("ERR_PRINT"),ResMan.GetString("ERR_PRINT_CAPTION"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}	finally	{
+				pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPane);
+				pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPagesX);
 			}
 		}
 		

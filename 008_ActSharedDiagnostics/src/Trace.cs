@@ -54,10 +54,11 @@ namespace Act.Shared.Diagnostics
                     Directory.CreateDirectory(LogFolder);
                     string log = File.Exists(LogFile) ? File.ReadAllText(LogFile) : HEADER;
                     // The log stays well-formed after every entry: the entry goes before the closing
-                    // tags, inside this run's session once it has begun.
-                    int end = log.LastIndexOf(sessionStarted ? SESSIONEND : LOGEND);
+                    // tags, inside this run's session once it has begun in this file.
+                    bool inSession = sessionStarted && log.LastIndexOf(SESSIONEND) >= 0;
+                    int end = log.LastIndexOf(inSession ? SESSIONEND : LOGEND);
                     StringBuilder text = new StringBuilder(end < 0 ? log : log.Substring(0, end));
-                    if (!sessionStarted)
+                    if (!inSession)
                     {
                         text.Append("<Session>\r\n");
                     }
