@@ -37,14 +37,16 @@ public class SqlServerStubTests
 		// '+' on text, ISNULL, LEN without trailing blanks, REPLICATE, LEFT, CHAR, CAST to NVARCHAR
 		Assert.Equal( "ab  |x[7]A", Scalar( "SELECT LEFT(N'ab' + ISNULL(NULL, N'cd'), 2) + REPLICATE(N' ', 4 - LEN(N'ab  ')) + N'|' + N'x' + '[' + CAST(3 + 4 AS NVARCHAR(10)) + ']' + CHAR(65)" ) );
 		Assert.Equal( 7, Scalar( "SELECT 3 + 4" ) );
+		Assert.Equal( "Jan  2 2020  1:05PM", Scalar( "SELECT CAST(CAST('2020-01-02 13:05:00' AS DATETIME) AS NVARCHAR(30))" ) );
 	}
 
 	[Fact]
-	public void TempTablesIdentityAndSelectInto()
+	public void TempTablesIdentityAndSelectIntoLastTillThePooledConnectionIsReset()
 	{
-		Assert.Equal( "b", Scalar( "CREATE TABLE #R (LINENUMBER SMALLINT NOT NULL IDENTITY, LINE NVARCHAR(20) DEFAULT '' NOT NULL); " +
-			"INSERT INTO #R (LINE) SELECT N'a'; INSERT INTO #R (LINE) SELECT N'b'; SELECT LINENUMBER, LINE INTO #S FROM #R WHERE LINENUMBER = 2; " +
-			"SELECT LINE FROM #S; DROP TABLE #R; DROP TABLE #S;" ) );
+		for ( int i = 0; i < 2; i++ )
+			Assert.Equal( "b", Scalar( "CREATE TABLE #R (LINENUMBER SMALLINT NOT NULL IDENTITY, LINE NVARCHAR(20) DEFAULT '' NOT NULL); " +
+				"INSERT INTO #R (LINE) SELECT N'a'; INSERT INTO #R (LINE) SELECT N'b'; SELECT LINENUMBER, LINE INTO #S FROM #R WHERE LINENUMBER = 2; " +
+				"SELECT LINE FROM #S;" ) );
 	}
 
 	[Fact]

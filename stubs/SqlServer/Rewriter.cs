@@ -392,7 +392,8 @@ namespace SqlServerStandIn
 							if ( !call ) goto default;
 							int c = Rewriter.Close( t, n ), a = c;
 							for ( int j = n + 1, d = 0; j < c; j++ ) { if ( t[j].P( "(" ) ) d++; else if ( t[j].P( ")" ) ) d--; else if ( d == 0 && t[j].Is( "AS" ) ) a = j; }
-							sb.Append( "CAST(" + Expr( t, n + 1, a - 1 ) + " AS " + CastType( t, Rewriter.Next( t, a + 1 ), c - 1 ) + ")" );
+							string type = CastType( t, Rewriter.Next( t, a + 1 ), c - 1 ), value = Expr( t, n + 1, a - 1 );
+							sb.Append( "CAST(" + ( type.StartsWith( "CHAR" ) && type != "CHAR(36)" ? "act7_server.text_of(" + value + ")" : value ) + " AS " + type + ")" );
 							i = c;
 							break;
 						}
@@ -438,7 +439,7 @@ namespace SqlServerStandIn
 			return true;
 		}
 
-		string CastType( List<Tok> t, int s, int e )
+		public string CastType( List<Tok> t, int s, int e )
 		{
 			string type = t[s].Up ?? t[s].Text.ToUpperInvariant();
 			int n = Rewriter.Next( t, s + 1 );

@@ -43,7 +43,10 @@ namespace SqlServerStandIn
 			Admin( "CREATE DATABASE IF NOT EXISTS master" );
 			Admin( "CREATE DATABASE IF NOT EXISTS act7_server" );
 			Admin( "CREATE TABLE IF NOT EXISTS act7_server.dboptions (name VARCHAR(64) PRIMARY KEY, auto_close TINYINT NOT NULL DEFAULT 0, auto_shrink TINYINT NOT NULL DEFAULT 0)" );
-			Admin( "GRANT SELECT ON act7_server.* TO PUBLIC" );
+			// CAST of a date to text gives SQL Server's default style (mon dd yyyy hh:miAM)
+			Admin( "CREATE OR REPLACE FUNCTION act7_server.text_of(v LONGTEXT) RETURNS LONGTEXT DETERMINISTIC RETURN IF(v REGEXP '^[0-9]{4}-[0-9]{2}-[0-9]{2} [0-9]{2}:[0-9]{2}:[0-9]{2}', " +
+				"CONCAT(DATE_FORMAT(v, '%b '), LPAD(DAY(v), 2, ' '), DATE_FORMAT(v, ' %Y '), LPAD(DATE_FORMAT(v, '%l'), 2, ' '), DATE_FORMAT(v, ':%i%p')), v)" );
+			Admin( "GRANT SELECT, EXECUTE ON act7_server.* TO PUBLIC" );
 			Directory.CreateDirectory( DataFolder );
 			new Thread( Browser ) { IsBackground = true }.Start();
 			var listener = new TcpListener( IPAddress.IPv6Any, port );
@@ -104,9 +107,14 @@ namespace SqlServerStandIn
 			}
 			var c = new MySqlConnection( ConnectionString( user, password, database ) );
 			c.Open();
+			Prepare( c );
+			return c;
+		}
+
+		public static void Prepare( MySqlConnection c )
+		{
 			using ( var cmd = new MySqlCommand( "SET SESSION sql_mode = 'PIPES_AS_CONCAT,NO_BACKSLASH_ESCAPES,STRICT_TRANS_TABLES,ERROR_FOR_DIVISION_BY_ZERO,NO_ENGINE_SUBSTITUTION'", c ) )
 				cmd.ExecuteNonQuery();
-			return c;
 		}
 
 		/// <summary>Runs a statement of the server itself (its option table, attach and detach) as MariaDB's root.</summary>

@@ -23,7 +23,7 @@ namespace SqlServerStandIn
 		TokenWriter w;
 		Translator tr = new Translator();
 		bool noCount, inProc, aborted;
-		string login;
+		string login, loginDatabase;
 
 		public Session( Stream net ) { tds = new TdsStream( net ); tr.Properties = Server.Properties; }
 
@@ -36,6 +36,14 @@ namespace SqlServerStandIn
 				while ( ( msg = tds.ReadMessage( out type ) ) != null )
 				{
 					w = new TokenWriter();
+					if ( tds.Reset && db != null )
+					{
+						// as SQL Server: temp tables, variables and options of the last user go, the login's database is back
+						db.ResetConnectionAsync().AsTask().Wait();
+						Server.Prepare( db );
+						db.ChangeDatabase( loginDatabase );
+						noCount = false;
+					}
 					switch ( type )
 					{
 						case 0x12: PreLogin(); continue;
@@ -93,6 +101,7 @@ namespace SqlServerStandIn
 			try
 			{
 				db = Server.Open( login, Encoding.Unicode.GetString( pw ), database );
+				loginDatabase = database;
 			}
 			catch ( MySqlException e )
 			{
@@ -368,7 +377,9 @@ namespace SqlServerStandIn
 								if ( t[end].P( "(" ) ) d++; else if ( t[end].P( ")" ) ) d--; else if ( d == 0 && eq < 0 && t[end].P( "=" ) ) eq = end;
 							}
 							int v = Rewriter.Next( t, i );
-							if ( v < end && t[v].Kind == K.Var ) sets.Add( t[v].Text + " = " + ( eq > 0 ? tr.Expr( t, eq + 1, end - 1 ) : "NULL" ) );
+							int type = Rewriter.Next( t, v + 1 ), typeEnd = eq > 0 ? eq - 1 : end - 1;
+							if ( v < end && t[v].Kind == K.Var )	// typed as declared, as T-SQL's variables are
+								sets.Add( t[v].Text + " = CAST(" + ( eq > 0 ? tr.Expr( t, eq + 1, end - 1 ) : "NULL" ) + " AS " + tr.CastType( t, type, typeEnd ) + ")" );
 							i = end + 1;
 						}
 						if ( sets.Count > 0 ) Query( "SET " + string.Join( ", ", sets ) );
@@ -569,7 +580,8 @@ namespace SqlServerStandIn
 				types[c] = SqlType.Of( ft, narrow );
 				w.Int( 0 ); w.UShort( 0x0009 );
 				types[c].Write( w );
-				w.BVarChar( r.GetName( c ) );
+				string name = r.GetName( c );
+				w.BVarChar( computed && !System.Text.RegularExpressions.Regex.IsMatch( name, "^[A-Za-z_][A-Za-z0-9_ ]*$" ) ? "" : name );
 			}
 			foreach ( var row in rows )
 			{

@@ -15,15 +15,20 @@ namespace SqlServerStandIn
 		public TdsStream( Stream net ) { this.net = net; }
 
 		/// <summary>Reads one message (all packets up to end-of-message); null when the client has gone.</summary>
+		/// <summary>Set when the client asked to reset the session (a pooled connection taken again).</summary>
+		public bool Reset;
+
 		public byte[] ReadMessage( out byte type )
 		{
 			var body = new MemoryStream();
 			byte[] head = new byte[8];
 			type = 0;
+			Reset = false;
 			while ( true )
 			{
 				if ( !ReadFull( head, 8 ) ) return null;
 				type = head[0];
+				Reset |= ( head[1] & 0x08 ) != 0;
 				int len = ( head[2] << 8 ) | head[3];
 				byte[] part = new byte[len - 8];
 				if ( !ReadFull( part, part.Length ) ) return null;
