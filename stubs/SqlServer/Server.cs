@@ -67,7 +67,8 @@ namespace SqlServerStandIn
 			using ( var udp = new UdpClient( AddressFamily.InterNetworkV6 ) )
 			{
 				udp.Client.DualMode = true;
-				udp.Client.Bind( new IPEndPoint( IPAddress.IPv6Any, 1434 ) );
+				try { udp.Client.Bind( new IPEndPoint( IPAddress.IPv6Any, 1434 ) ); }
+				catch ( SocketException e ) { Console.WriteLine( "No browser answer (UDP 1434): " + e.Message ); return; }
 				while ( true )
 				{
 					var from = new IPEndPoint( IPAddress.IPv6Any, 0 );
