@@ -108,7 +108,8 @@ namespace Infragistics.Win
 			bool hadFocus = this.textBox.Focused;
 			this.textBox.Visible = false;
 
-			if ( hadFocus && null != this.textBox.Parent )
+			// The owner keeps the focus, unless the edit ends because the focus is leaving it.
+			if ( hadFocus && !this.ExitIsForced && null != this.textBox.Parent )
 				this.textBox.Parent.Focus();
 		}
 

@@ -101,6 +101,7 @@ namespace Infragistics.Win
 
 			EmbeddableUIElementBase element = this.elementBeingEdited;
 			this.isExitingEditMode = true;
+			this.ExitIsForced = forceExit;
 			try
 			{
 				this.OnExitEditMode( applyChanges );
@@ -118,6 +119,9 @@ namespace Infragistics.Win
 			element.DirtyChildElements( true );
 			return true;
 		}
+
+		// True while a forced exit (the edit lost the focus) is being carried out.
+		internal bool ExitIsForced;
 
 		/// <summary>
 		/// Sets up the editing (the edit control) for ElementBeingEdited.

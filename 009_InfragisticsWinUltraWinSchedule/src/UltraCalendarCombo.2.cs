@@ -14,6 +14,13 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.BuildExactFormatsNoSymbols();
 			this.embeddableOwner = new CalendarComboEmbeddableOwner( this );
 			this.BackColor = SystemColors.Window;
+
+			// The editor's keys come to the control (its key mappings, the Tab key) and its changes are checked.
+			EmbeddableEditorBase editor = this.Editor;
+			editor.ValueChanged += this.EditorValueChangedEventHandler;
+			editor.KeyDown += this.EditorKeyDownEventHandler;
+			editor.KeyPress += this.EditorKeyPressEventHandler;
+			editor.KeyUp += this.EditorKeyUpEventHandler;
 		}
 
 		internal override MetricInfo CreateMonthSizeInfo()

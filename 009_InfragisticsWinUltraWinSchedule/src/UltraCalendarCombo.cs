@@ -2663,7 +2663,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		[ EditorBrowsable(EditorBrowsableState.Advanced) ]
         public void ResetDateButtons()
         {
-            this.dateButtons.Reset();
+            this.DateButtons.Reset();
         }
 
 		#endregion DateButtons
@@ -3146,11 +3146,11 @@ namespace Infragistics.Win.UltraWinSchedule
 		[ EditorBrowsable(EditorBrowsableState.Advanced) ]
         public void ResetValue() 
         { 
-            if ( this.CalendarInfo.MinDate > ( System.DateTime )dateValueDefault )
+            if ( dateValueDefault is System.DateTime && this.CalendarInfo.MinDate > ( System.DateTime )dateValueDefault )
             {
                 this.Value = this.CalendarInfo.MinDate;
             }
-            else if ( this.CalendarInfo.MaxDate < ( System.DateTime )dateValueDefault )
+            else if ( dateValueDefault is System.DateTime && this.CalendarInfo.MaxDate < ( System.DateTime )dateValueDefault )
             {
                 this.Value = this.CalendarInfo.MaxDate;
             }

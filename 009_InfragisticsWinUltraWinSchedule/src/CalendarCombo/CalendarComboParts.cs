@@ -138,6 +138,8 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 		public override void LoadDefaultMappings()
 		{
 			const CalendarComboState none = 0;
+			this.Map( Keys.Tab, CalendarComboAction.NextControl, Dropped, none, SpecialKeys.All, SpecialKeys.None );
+			this.Map( Keys.Tab, CalendarComboAction.PreviousControl, Dropped, none, SpecialKeys.Alt | SpecialKeys.Ctrl, SpecialKeys.Shift );
 			this.Map( Keys.F4, CalendarComboAction.ToggleDropDown, ReadOnly, none, SpecialKeys.All, SpecialKeys.None );
 			this.Map( Keys.Down, CalendarComboAction.ToggleDropDown, ReadOnly, none, SpecialKeys.None, SpecialKeys.Alt );
 			this.Map( Keys.Up, CalendarComboAction.ToggleDropDown, ReadOnly, none, SpecialKeys.None, SpecialKeys.Alt );

@@ -122,6 +122,11 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 
 		internal Month Month { get { return (Month)this.PrimaryContext; } }
 
+		protected override void InitAppearance( ref AppearanceData appearance, ref AppearancePropFlags requestedProps )
+		{
+			MonthElementHelper.Calendar( this ).ResolveCalendarAppearance( ref appearance, ref requestedProps );
+		}
+
 		protected override void DrawBackColor( ref UIElementDrawParams drawParams ) { }
 
 		protected override void PositionChildElements()

@@ -540,8 +540,8 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				this.UpdateSizeCache();
 				Size size = new Size( this.monthSize.Width * columns, this.monthSize.Height * rows );
-				this.AdjustSizeForBorder( ref size, borderStyleCalendar, true );
-				this.AdjustSizeForBorder( ref size, borderStyleControl, true );
+				this.AdjustSizeForBorder( ref size, borderStyleCalendar, false );
+				this.AdjustSizeForBorder( ref size, borderStyleControl, false );
 				return size;
 			}
 
@@ -559,12 +559,11 @@ namespace Infragistics.Win.UltraWinSchedule
 				return this.internalGetMaxMonthSize( width, height, out monthsWide, out monthsHigh );
 			}
 
-			/// <summary>Grows (or with grow false shrinks) a size by the widths of a border style on all sides.</summary>
-			internal void AdjustSizeForBorder( ref Size size, UIElementBorderStyle borderStyle, bool grow )
+			/// <summary>Grows a content size by the widths of a border style; with verticalOnly false on all four sides, else on top and bottom.</summary>
+			internal void AdjustSizeForBorder( ref Size size, UIElementBorderStyle borderStyle, bool verticalOnly )
 			{
 				UIElementBorderWidths w = DrawUtility.CalculateBorderWidths( borderStyle, Border3DSide.All );
-				int dx = w.Left + w.Right, dy = w.Top + w.Bottom;
-				size = grow ? new Size( size.Width + dx, size.Height + dy ) : new Size( size.Width - dx, size.Height - dy );
+				size = new Size( size.Width + ( verticalOnly ? 0 : w.Left + w.Right ), size.Height + w.Top + w.Bottom );
 			}
 
 			/// <summary>The space a text element adds around its measured text.</summary>
