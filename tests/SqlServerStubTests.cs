@@ -95,6 +95,9 @@ public class SqlServerStubTests
 		Assert.Equal( 208, Error( "SELECT * FROM dbo.TBL_NOT_THERE;" ) );
 		Assert.Equal( 1801, Error( "EXEC master..sp_attach_db [StandInTest], '/nonexistent/a.mdf', '/nonexistent/a_log.ldf';" ) );
 		Assert.Equal( 5105, Error( "EXEC master..sp_attach_db [StandInCopy], '/nonexistent/a.mdf', '/nonexistent/a_log.ldf';" ) );
+		// a duplicate key ends the statement, not the batch
+		Assert.Equal( 2627, Error( "DELETE dbo.TBL_ITEM WHERE ITEMID > 100; INSERT INTO TBL_ITEM (ITEMID) VALUES (101); INSERT INTO TBL_ITEM (ITEMID) VALUES (101); INSERT INTO TBL_ITEM (ITEMID) VALUES (102);" ) );
+		Assert.Equal( 2, Scalar( "SELECT COUNT(*) FROM TBL_ITEM WHERE ITEMID > 100" ) );
 		Assert.Equal( 18456, Error( "SELECT 1", "server=(local)\\ACT7;uid=sa;pwd=wrong;database=master;Connect Timeout=10;" ) );
 	}
 

@@ -218,6 +218,9 @@ namespace SqlServerStandIn
 				case 1007: return new SqlError( 1801, "Database '" + name + "' already exists. Choose a different database name." );
 				case 1062: return new SqlError( 2627, "Violation of PRIMARY KEY constraint. Cannot insert duplicate key. " + e.Message, 14 );
 				case 1044: case 1142: case 1370: return new SqlError( 229, "The permission was denied. " + e.Message, 14 );
+				case 1048: return new SqlError( 515, "Cannot insert the value NULL into column '" + name + "'; column does not allow nulls. INSERT fails.", 14 );
+				case 1452: case 1451: return new SqlError( 547, "The statement conflicted with a FOREIGN KEY constraint. " + e.Message, 14 );
+				case 1406: return new SqlError( 8152, "String or binary data would be truncated." );
 			}
 			return new SqlError( e.Number, e.Message );
 		}
@@ -250,7 +253,13 @@ namespace SqlServerStandIn
 						break;
 					case "goto": case "jump": pc = ins.Target < 0 ? code.Count : ins.Target; break;
 					case "stmt":
-						if ( !Statement( ins.Toks, pc == 0 ) ) return;
+						try { if ( !Statement( ins.Toks, pc == 0 ) ) return; }
+						catch ( MySqlException e ) when ( Map( e ).Class == 14 || Map( e ).Number == 8152 )
+						{
+							// a statement-level error: reported, kept in @@ERROR, and the batch goes on
+							Error( e );
+							aborted = false;
+						}
 						pc++;
 						break;
 					default: pc++; break;
