@@ -2,6 +2,8 @@ using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace ActDiag
 {
 	/// <summary>

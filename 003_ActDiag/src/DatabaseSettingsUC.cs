@@ -680,7 +680,7 @@ namespace ActDiag
 																
 				int iRecordsAffected = 0;
 
-				if(txtConfigValue.Text.IndexOf(";") > 0 || txtConfigValue.Text.IndexOf("--") > 0 || txtConfigValue.Text.IndexOf("/*") > 0)
+				if(txtConfigValue.Text.IndexOf(";") >= 0 || txtConfigValue.Text.IndexOf("--") >= 0 || txtConfigValue.Text.IndexOf("/*") >= 0)
 				{
 					MessageBox.Show(Strings.GetString("InvalidStringFoundInInput"), "ACT! Diag", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
