@@ -520,6 +520,8 @@ namespace SqlServerStandIn
 			int set = Rewriter.Next( t, s + 1 ), opt = Rewriter.Next( t, set + 1 ), val = Rewriter.Next( t, opt + 1 );
 			if ( Convert.ToInt32( Scalar( "SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = " + new Tok( K.Str, name ) ) ) == 0 )
 				throw new SqlError( 5011, "User does not have permission to alter database '" + name + "', the database does not exist, or the database is not in a state that allows access checks.", 14 );
+			// SINGLE_USER / MULTI_USER [WITH ROLLBACK ...]: MariaDB has no access modes; the database stays open to all.
+			if ( t[opt].Up == "SINGLE_USER" || t[opt].Up == "MULTI_USER" ) return;
 			string column = t[opt].Up == "AUTO_CLOSE" ? "auto_close" : t[opt].Up == "AUTO_SHRINK" ? "auto_shrink" : null;
 			if ( column == null ) throw new SqlError( 5058, "Option '" + t[opt].Text + "' cannot be set in database '" + name + "'." );
 			Server.Admin( "INSERT INTO act7_server.dboptions (name, " + column + ") VALUES (@n, @v) ON DUPLICATE KEY UPDATE " + column + " = @v", name, t[val].Is( "ON" ) ? 1 : 0 );
