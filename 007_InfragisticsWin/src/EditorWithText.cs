@@ -86,6 +86,9 @@ namespace Infragistics.Win
 			box.UnInitialize();
 			box.Initialize( element );
 
+			// A multiline edit takes Enter as a new line (unless the owner maps Enter).
+			box.AcceptsReturn = box.Multiline;
+
 			UIElement textElement = this.EditorWithTextUIElement;
 			Rectangle bounds = ( null != textElement ? textElement : element ).RectInsideBorders;
 
@@ -93,24 +96,37 @@ namespace Infragistics.Win
 			box.Visible = true;
 			box.BringToFront();
 			box.SetFocusWithValidation();
+
+			// A click that started the edit goes on to the edit box (places the caret there).
+			EmbeddableTextBoxWithUIPermissions withPermissions = box as EmbeddableTextBoxWithUIPermissions;
+			if ( null != withPermissions )
+				withPermissions.SimulateLButtonDown();
 		}
 
+		/// <summary>
+		/// Hides the edit box. The edit box tells the owner only of a leave the user makes, not
+		/// of the one hiding it causes.
+		/// </summary>
 		protected override void OnExitEditMode( bool applyChanges )
 		{
 			if ( null == this.textBox )
 				return;
 
-			this.textBox.UnInitialize();
-
-			if ( !applyChanges )
-				this.textBox.SetTextWithoutFiringValueChangedEvent( string.Empty );
-
 			bool hadFocus = this.textBox.Focused;
-			this.textBox.Visible = false;
 
-			// The owner keeps the focus, unless the edit ends because the focus is leaving it.
-			if ( hadFocus && !this.ExitIsForced && null != this.textBox.Parent )
-				this.textBox.Parent.Focus();
+			this.textBox.DisableOwnerOnLeaveNotification = true;
+			try
+			{
+				this.textBox.Visible = false;
+
+				// The owner keeps the focus, unless the edit ends because the focus is leaving it.
+				if ( hadFocus && !this.ExitIsForced && null != this.textBox.Parent )
+					this.textBox.Parent.Focus();
+			}
+			finally
+			{
+				this.textBox.DisableOwnerOnLeaveNotification = false;
+			}
 		}
 
 		public override bool Focus()

@@ -86,8 +86,10 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Ends the edit. With applyChanges false the typed text is dropped. Returns true when
-		/// the editor left edit mode.
+		/// Ends the edit. Unless forced, an edit whose changes are to be applied stays open while
+		/// its text is not valid. The owner takes the value itself (in OnLeaveEditor, or before
+		/// it ends the edit); a cancelled edit is just closed. Returns true when the editor left
+		/// edit mode.
 		/// </summary>
 		public bool ExitEditMode( bool forceExit, bool applyChanges )
 		{
