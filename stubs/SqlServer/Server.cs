@@ -91,7 +91,7 @@ namespace SqlServerStandIn
 			return new MySqlConnectionStringBuilder
 			{
 				Server = socket, ConnectionProtocol = MySqlConnectionProtocol.Unix, UserID = user, Password = password, Database = database,
-				AllowUserVariables = true, Pooling = false, SslMode = MySqlSslMode.None, CharacterSet = "utf8mb4", DefaultCommandTimeout = 0,
+				AllowUserVariables = true, Pooling = false, SslMode = MySqlSslMode.None, CharacterSet = "utf8mb4", DefaultCommandTimeout = 0, ConvertZeroDateTime = true,
 			}.ConnectionString;
 		}
 

@@ -589,6 +589,7 @@ namespace SqlServerStandIn
 				if ( narrow ) ft = typeof( int );
 				if ( col.ProviderType == MySqlDbType.Bit && col.ColumnSize == 1 ) ft = typeof( bool );
 				types[c] = SqlType.Of( ft, narrow );
+				if ( ft == typeof( decimal ) ) types[c].Scale = (byte)( col.NumericScale ?? 10 );
 				w.Int( 0 ); w.UShort( 0x0009 );
 				types[c].Write( w );
 				string name = r.GetName( c );
