@@ -11,6 +11,9 @@ using ActDiag;
 using Microsoft.Win32;
 using Xunit;
 
+// The jobs answer their message boxes through Application.OpenForms, which every test shares: no test runs beside them.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Jobs 9-15: the diagnostics program against the SQL Server stand-in, with 003_ActDiag/data/setup.sh run before each test.
 /// </summary>
