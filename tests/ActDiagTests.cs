@@ -133,6 +133,47 @@ public class ActDiagTests : IDisposable
 	}
 
 	[Fact]
+	public void DetachThenAttachAddsAnOldVersionAndDetachesANewOneAgain()
+	{
+		Action<Form> pickFile = f =>
+		{
+			ListBox files = Child<ListBox>(f);
+			files.SelectedItem = "ActDiagDemo.mdf";
+			Child<Button>(f).PerformClick();
+		};
+		Scalar("UPDATE ActDiagDemo.dbo.CTL_DBCONFIG SET CONFIGVALUE = '07.03.0128.0000' WHERE NAME = 'SCHEMA VERSION'");
+		Select("ActDiagDemo");
+		using (new Answers())
+			Menu("De&tach");
+		Assert.True(File.Exists(DatabasesControl.DataFolderPath.Replace('\\', '/') + "/ActDiagDemo.mdf"));
+		using (Answers answers = new Answers(pickFile))
+		{
+			Menu("&Attach...");
+			Assert.Equal(new[] { "Detach Database", "Attach Database" }, answers.Captions);
+		}
+		Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM ActDiagDemo.dbo.CTL_EVENTLOGDETAIL WHERE STATUSNUM = 1")));
+
+		Scalar("UPDATE ActDiagDemo.dbo.CTL_DBCONFIG SET CONFIGVALUE = '08.00.0110.0000' WHERE NAME = 'SCHEMA VERSION'");
+		Select("ActDiagDemo");
+		using (new Answers())
+			Menu("De&tach");
+		using (Answers answers = new Answers(pickFile))
+			Menu("&Attach...");
+		Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.SCHEMATA WHERE SCHEMA_NAME = 'ActDiagDemo'")));
+	}
+
+	[Fact]
+	public void RebuildSyncObjectsRebuildsAndLogs()
+	{
+		Select("ActDiagDemo");
+		using (new Answers())
+			Menu("Rebuild &Sync Objects");
+		Assert.Equal(4L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM ActDiagDemo.dbo.CTL_SYNCCOLUMN")));
+		Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM ActDiagDemo.dbo.CTL_SYNCDBMAP_ROWDATA")));
+		Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM ActDiagDemo.dbo.CTL_EVENTLOGDETAIL WHERE STATUSNUM = 1")));
+	}
+
+	[Fact]
 	public void ReportsWriteTheirFiles()
 	{
 		Select("ActDiagDemo");
