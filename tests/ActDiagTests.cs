@@ -251,6 +251,7 @@ public class ActDiagTests : IDisposable
 	public void SettingIsUpdatedAndCommentOrStatementMarksAreRefusedAnywhere()
 	{
 		DatabaseSettingsUC settings = OpenSetting("Reindex Threshold");
+		Assert.Equal(5, Find<ComboBox>(settings, "cbDBSettings").Items.Count);
 		Assert.Equal("30", Find<TextBox>(settings, "txtConfigValue").Text);
 		foreach (string value in new[] { "45", ";1", "1--", "/*1" })
 		{
