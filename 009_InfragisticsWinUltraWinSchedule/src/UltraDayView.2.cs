@@ -20,7 +20,6 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		private AppearanceHolder allDayEventAreaAppearanceHolder, appearanceHolder, editAppearanceHolder, nonWorkingHourTimeSlotAppearanceHolder,
 			selectedTimeSlotAppearanceHolder, selectedVisibleDayAppearanceHolder, timeSlotDescriptorAppearanceHolder, workingHourTimeSlotAppearanceHolder;
-		private AppearancesCollection appearances;
 		private bool scrollbarVisible = true, hideTimeSlotDescriptorArea, autoAppointmentDialog = true, isInitializingComponent;
 		private bool timeSlotHeightDirty = true, dayHeaderHeightDirty = true, selectingTimeSlots;
 		private UIElementBorderStyle borderStyle = UIElementBorderStyle.Default;
@@ -32,7 +31,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		private UltraDayViewKeyActionMappings keyActionMappings;
 		private AppointmentDragData appointmentDragData;
 
-		private UltraCalendarInfo calendarInfo;
 		private TimeSlotInterval timeSlotInterval = TimeSlotInterval.ThirtyMinutes;
 		private TimeSlotsCollection timeSlots;
 		private TimeSlotDescriptorFormatsCollection timeSlotDescriptorFormats;
@@ -78,9 +76,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <summary>Occurs after the in-place edit of an appointment's subject was saved.</summary>
 		public event AppointmentEventHandler AfterAppointmentEdited;
 
-		/// <summary>Occurs when a property of the control changes.</summary>
-		public event EventHandler<Infragistics.Win.PropertyChangedEventArgs> PropertyChanged;
-
 		internal void FireEvent( DayViewEventIds id, EventArgs e )
 		{
 			if ( !this.EventManager.CanFireEvent( id ) )
@@ -104,52 +99,19 @@ namespace Infragistics.Win.UltraWinSchedule
 			}
 		}
 
-		internal void NotifyPropChange( PropertyIds propId )
-		{
-			this.NotifyPropChange( propId, null );
-		}
-
-		internal void NotifyPropChange( PropertyIds propId, PropChangeInfo trigger )
-		{
-			EventHandler<Infragistics.Win.PropertyChangedEventArgs> handler = this.PropertyChanged;
-			if ( handler != null )
-				handler( this, new Infragistics.Win.PropertyChangedEventArgs( new PropChangeInfo( this, propId, trigger ) ) );
-		}
-
-		internal void SubObjectPropChangeHandler( object sender, PropChangeInfo propChange )
-		{
-			this.OnSubObjectPropChanged( propChange );
-		}
-
 		#endregion Events
 
 		#region Calendar info
 
-		/// <summary>The schedule data shown (one is created when none was set).</summary>
-		public UltraCalendarInfo CalendarInfo
+		/// <summary>A new calendar info is shown.</summary>
+		protected override void OnCalendarInfoAttach( UltraCalendarInfo newInfo, UltraCalendarInfo oldInfo )
 		{
-			get
-			{
-				if ( this.calendarInfo == null )
-					this.CalendarInfo = new UltraCalendarInfo();
-				return this.calendarInfo;
-			}
-			set
-			{
-				if ( value == this.calendarInfo )
-					return;
-				if ( this.calendarInfo != null )
-					this.calendarInfo.CalendarInfoChanged -= new CalendarInfoChangedEventHandler( this.OnCalendarInfoChanged );
-				this.calendarInfo = value;
-				if ( this.calendarInfo != null )
-					this.calendarInfo.CalendarInfoChanged += new CalendarInfoChangedEventHandler( this.OnCalendarInfoChanged );
-				this.OnLayoutChanged();
-			}
+			this.OnLayoutChanged();
 		}
 
-		private void OnCalendarInfoChanged( object sender, CalendarInfoChangedEventArgs e )
+		/// <summary>The calendar info changed: appointments moving between the all-day area and the day area change both layouts.</summary>
+		protected override void CalendarInfoChanged( object sender, CalendarInfoChangedEventArgs e )
 		{
-			// Appointments moving between the all-day area and the day area change both layouts.
 			this.OnLayoutChanged();
 		}
 
@@ -187,29 +149,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		#endregion Calendar info
 
 		#region Appearances
-
-		/// <summary>The appearances the control's appearance properties may share.</summary>
-		[Browsable( false )]
-		public AppearancesCollection Appearances
-		{
-			get
-			{
-				if ( this.appearances == null )
-					this.appearances = new AppearancesCollection();
-				return this.appearances;
-			}
-		}
-
-		private AppearanceBase GetAppearance( ref AppearanceHolder holder )
-		{
-			if ( holder == null )
-			{
-				holder = new AppearanceHolder();
-				holder.SubObjectPropChanged += new PropChangeEventHandler( this.SubObjectPropChangeHandler );
-			}
-			holder.Collection = this.Appearances;
-			return holder.Appearance;
-		}
 
 		/// <summary>The appearance of the time slot descriptors (the time labels).</summary>
 		public AppearanceBase TimeSlotDescriptorAppearance { get { return this.GetAppearance( ref this.timeSlotDescriptorAppearanceHolder ); } }

@@ -23,6 +23,96 @@ namespace Infragistics.Win.UltraWinSchedule
 				ControlStyles.OptimizedDoubleBuffer | ControlStyles.Selectable, true );
 		}
 
+		private AppearancesCollection appearances;
+		private UltraCalendarInfo calendarInfo;
+
+		/// <summary>The schedule data shown (one is created when none was set).</summary>
+		public UltraCalendarInfo CalendarInfo
+		{
+			get
+			{
+				if ( this.calendarInfo == null )
+					this.CalendarInfo = new UltraCalendarInfo();
+				return this.calendarInfo;
+			}
+			set
+			{
+				if ( value == this.calendarInfo )
+					return;
+				UltraCalendarInfo old = this.calendarInfo;
+				if ( old != null )
+					old.CalendarInfoChanged -= new CalendarInfoChangedEventHandler( this.CalendarInfoChanged );
+				this.calendarInfo = value;
+				if ( value != null )
+					value.CalendarInfoChanged += new CalendarInfoChangedEventHandler( this.CalendarInfoChanged );
+				this.OnCalendarInfoAttach( value, old );
+			}
+		}
+
+		/// <summary>Called when another calendar info is attached.</summary>
+		protected virtual void OnCalendarInfoAttach( UltraCalendarInfo newInfo, UltraCalendarInfo oldInfo ) { }
+
+		/// <summary>Called when the calendar info changes.</summary>
+		protected virtual void CalendarInfoChanged( object sender, CalendarInfoChangedEventArgs e ) { }
+
+		/// <summary>Occurs when a property of the control changes.</summary>
+		public event EventHandler<Infragistics.Win.PropertyChangedEventArgs> PropertyChanged;
+
+		internal protected void NotifyPropChange( PropertyIds propId )
+		{
+			this.NotifyPropChange( propId, null );
+		}
+
+		internal protected void NotifyPropChange( PropertyIds propId, PropChangeInfo trigger )
+		{
+			EventHandler<Infragistics.Win.PropertyChangedEventArgs> handler = this.PropertyChanged;
+			if ( handler != null )
+				handler( this, new Infragistics.Win.PropertyChangedEventArgs( new PropChangeInfo( this, propId, trigger ) ) );
+		}
+
+		internal void SubObjectPropChangeHandler( object sender, PropChangeInfo propChange )
+		{
+			this.OnSubObjectPropChanged( propChange );
+		}
+
+		/// <summary>The appearances the control's appearance properties may share.</summary>
+		[Browsable( false )]
+		public AppearancesCollection Appearances
+		{
+			get
+			{
+				if ( this.appearances == null )
+					this.appearances = new AppearancesCollection();
+				return this.appearances;
+			}
+		}
+
+		// The appearance of a holder made on first use, which tells the control of its changes.
+		internal AppearanceBase GetAppearance( ref AppearanceHolder holder )
+		{
+			if ( holder == null )
+			{
+				holder = new AppearanceHolder();
+				holder.SubObjectPropChanged += new PropChangeEventHandler( this.SubObjectPropChangeHandler );
+			}
+			holder.Collection = this.Appearances;
+			return holder.Appearance;
+		}
+
+		// Draws a line of text in a rectangle, vertically centered, cut with an ellipsis when too long.
+		internal static void DrawText( ref UIElementDrawParams drawParams, string text, Rectangle rect, Font font, Color color, StringAlignment alignment )
+		{
+			using ( StringFormat sf = new StringFormat() )
+			using ( Brush brush = new SolidBrush( color ) )
+			{
+				sf.Alignment = alignment;
+				sf.LineAlignment = StringAlignment.Center;
+				sf.FormatFlags = StringFormatFlags.NoWrap;
+				sf.Trimming = StringTrimming.EllipsisCharacter;
+				drawParams.Graphics.DrawString( text, font, brush, rect, sf );
+			}
+		}
+
 		/// <summary>Called when a sub-object changes: repaints the control.</summary>
 		protected virtual void OnSubObjectPropChanged( PropChangeInfo propChangeInfo )
 		{

@@ -180,31 +180,10 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 		}
 	}
 
-	/// <summary>Counts the events of the calendar combo in progress and those that are disabled.</summary>
-	public class CalendarComboEventManager
+	/// <summary>The events of the calendar combo in progress and those that are disabled.</summary>
+	public class CalendarComboEventManager : ScheduleEventManagerBase<CalendarComboEventIds>
 	{
-		private readonly UltraCalendarCombo combo;
-		private readonly Dictionary<CalendarComboEventIds, int> inProgress = new Dictionary<CalendarComboEventIds, int>();
-		private readonly List<CalendarComboEventIds> disabled = new List<CalendarComboEventIds>();
-
-		internal CalendarComboEventManager( UltraCalendarCombo combo ) { this.combo = combo; }
-
-		/// <summary>Whether the event is enabled.</summary>
-		public bool IsEnabled( CalendarComboEventIds id ) { return !this.disabled.Contains( id ); }
-
-		/// <summary>Enables or disables the event.</summary>
-		public void SetEnabled( CalendarComboEventIds id, bool enabled )
-		{
-			this.disabled.Remove( id );
-			if ( !enabled ) this.disabled.Add( id );
-		}
-
-		/// <summary>Whether the event is being raised.</summary>
-		public bool InProgress( CalendarComboEventIds id ) { int n; return this.inProgress.TryGetValue( id, out n ) && n > 0; }
-
-		internal bool CanFireEvent( CalendarComboEventIds id ) { return this.IsEnabled( id ); }
-		internal void IncrementInProgress( CalendarComboEventIds id ) { int n; this.inProgress.TryGetValue( id, out n ); this.inProgress[ id ] = n + 1; }
-		internal void DecrementInProgress( CalendarComboEventIds id ) { int n; this.inProgress.TryGetValue( id, out n ); this.inProgress[ id ] = Math.Max( 0, n - 1 ); }
+		internal CalendarComboEventManager( UltraCalendarCombo combo ) { }
 	}
 
 	/// <summary>The root element of the calendar combo: the editor's element (text, drop-down and spin buttons).</summary>

@@ -185,15 +185,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				if ( drawParams.Graphics.MeasureString( text, drawFont ).Width <= r.Width )
 					break;
 			}
-			using ( StringFormat sf = new StringFormat() )
-			using ( Brush brush = new SolidBrush( drawParams.AppearanceData.ForeColor ) )
-			{
-				sf.Alignment = StringAlignment.Center;
-				sf.LineAlignment = StringAlignment.Center;
-				sf.FormatFlags = StringFormatFlags.NoWrap;
-				sf.Trimming = StringTrimming.EllipsisCharacter;
-				drawParams.Graphics.DrawString( text, drawFont, brush, r, sf );
-			}
+			UltraScheduleControlBase.DrawText( ref drawParams, text, r, drawFont, drawParams.AppearanceData.ForeColor, StringAlignment.Center );
 			if ( font != null )
 				font.Dispose();
 		}
@@ -288,15 +280,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				return;
 			string text = this.PrimaryContext.ToString();
 			Font font = drawParams.AppearanceData.CreateFont( this.DayView.Font );
-			using ( StringFormat sf = new StringFormat() )
-			using ( Brush brush = new SolidBrush( drawParams.AppearanceData.ForeColor ) )
-			{
-				sf.Alignment = StringAlignment.Center;
-				sf.LineAlignment = StringAlignment.Center;
-				sf.FormatFlags = StringFormatFlags.NoWrap;
-				sf.Trimming = StringTrimming.EllipsisCharacter;
-				drawParams.Graphics.DrawString( text, font ?? this.DayView.Font, brush, this.RectInsideBorders, sf );
-			}
+			UltraScheduleControlBase.DrawText( ref drawParams, text, this.RectInsideBorders, font ?? this.DayView.Font, drawParams.AppearanceData.ForeColor, StringAlignment.Center );
 			if ( font != null )
 				font.Dispose();
 		}

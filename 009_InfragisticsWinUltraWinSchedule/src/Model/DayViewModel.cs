@@ -217,30 +217,33 @@ namespace Infragistics.Win.UltraWinSchedule
 		public int OverallPosition { get; private set; }
 	}
 
-	/// <summary>Counts the events of the day view in progress and those that are disabled.</summary>
-	public class DayViewEventManager
+	/// <summary>Counts the events of a control in progress and keeps those that are disabled.</summary>
+	public abstract class ScheduleEventManagerBase<TEventId>
 	{
-		private readonly UltraDayView dayView;
-		private readonly Dictionary<DayViewEventIds, int> inProgress = new Dictionary<DayViewEventIds, int>();
-		private readonly List<DayViewEventIds> disabled = new List<DayViewEventIds>();
-
-		internal DayViewEventManager( UltraDayView dayView ) { this.dayView = dayView; }
+		private readonly Dictionary<TEventId, int> inProgress = new Dictionary<TEventId, int>();
+		private readonly List<TEventId> disabled = new List<TEventId>();
 
 		/// <summary>Whether the event is enabled.</summary>
-		public bool IsEnabled( DayViewEventIds id ) { return !this.disabled.Contains( id ); }
+		public bool IsEnabled( TEventId id ) { return !this.disabled.Contains( id ); }
 
 		/// <summary>Enables or disables the event.</summary>
-		public void SetEnabled( DayViewEventIds id, bool enabled )
+		public void SetEnabled( TEventId id, bool enabled )
 		{
 			this.disabled.Remove( id );
 			if ( !enabled ) this.disabled.Add( id );
 		}
 
 		/// <summary>Whether the event is being raised.</summary>
-		public bool InProgress( DayViewEventIds id ) { int n; return this.inProgress.TryGetValue( id, out n ) && n > 0; }
+		public bool InProgress( TEventId id ) { int n; return this.inProgress.TryGetValue( id, out n ) && n > 0; }
 
-		internal bool CanFireEvent( DayViewEventIds id ) { return this.IsEnabled( id ); }
-		internal void IncrementInProgress( DayViewEventIds id ) { int n; this.inProgress.TryGetValue( id, out n ); this.inProgress[ id ] = n + 1; }
-		internal void DecrementInProgress( DayViewEventIds id ) { int n; this.inProgress.TryGetValue( id, out n ); this.inProgress[ id ] = Math.Max( 0, n - 1 ); }
+		internal bool CanFireEvent( TEventId id ) { return this.IsEnabled( id ); }
+		internal void IncrementInProgress( TEventId id ) { int n; this.inProgress.TryGetValue( id, out n ); this.inProgress[ id ] = n + 1; }
+		internal void DecrementInProgress( TEventId id ) { int n; this.inProgress.TryGetValue( id, out n ); this.inProgress[ id ] = Math.Max( 0, n - 1 ); }
+	}
+
+	/// <summary>The events of the day view in progress and those that are disabled.</summary>
+	public class DayViewEventManager : ScheduleEventManagerBase<DayViewEventIds>
+	{
+		internal DayViewEventManager( UltraDayView dayView ) { }
 	}
 }

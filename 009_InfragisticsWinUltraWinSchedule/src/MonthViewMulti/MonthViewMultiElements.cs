@@ -17,18 +17,6 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 			UltraCalendarDropDownUIElement root = element.ControlElement as UltraCalendarDropDownUIElement;
 			return root != null ? root.CalendarCombo : element.Control as UltraMonthViewMultiBase;
 		}
-
-		internal static void DrawText( ref UIElementDrawParams drawParams, string text, Rectangle rect, Font font, Color color, StringAlignment alignment )
-		{
-			using ( StringFormat sf = new StringFormat() )
-			using ( Brush brush = new SolidBrush( color ) )
-			{
-				sf.Alignment = alignment;
-				sf.LineAlignment = StringAlignment.Center;
-				sf.FormatFlags = StringFormatFlags.NoWrap;
-				drawParams.Graphics.DrawString( text, font, brush, rect, sf );
-			}
-		}
 	}
 
 	/// <summary>The drop-down button of the calendar combo's edit portion: a press opens or closes the calendar.</summary>
@@ -165,7 +153,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 			{
 				Rectangle header = new Rectangle( r.X, r.Y, r.Width, metrics.HeaderHeight );
 				drawParams.Graphics.FillRectangle( SystemBrushes.Control, header );
-				MonthElementHelper.DrawText( ref drawParams, this.Month.FirstDate.ToString( "MMMM yyyy" ), header, bold, SystemColors.ControlText, StringAlignment.Center );
+				UltraScheduleControlBase.DrawText( ref drawParams, this.Month.FirstDate.ToString( "MMMM yyyy" ), header, bold, SystemColors.ControlText, StringAlignment.Center );
 
 				Size cell = metrics.DaySize;
 				int left = r.X + Math.Max( 0, ( r.Width - cell.Width * 7 ) / 2 );
@@ -176,7 +164,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 				{
 					string name = names[ ( firstDay + i ) % 7 ];
 					Rectangle c = new Rectangle( left + i * cell.Width, y, cell.Width, metrics.DayOfWeekHeight );
-					MonthElementHelper.DrawText( ref drawParams, name.Length > 2 ? name.Substring( 0, 2 ) : name, c, font, drawParams.AppearanceData.ForeColor, StringAlignment.Center );
+					UltraScheduleControlBase.DrawText( ref drawParams, name.Length > 2 ? name.Substring( 0, 2 ) : name, c, font, drawParams.AppearanceData.ForeColor, StringAlignment.Center );
 				}
 				int lineY = y + metrics.DayOfWeekHeight - 1;
 				drawParams.Graphics.DrawLine( SystemPens.ControlDark, left, lineY, left + cell.Width * 7, lineY );
@@ -224,7 +212,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 			UltraMonthViewMultiBase calendar = MonthElementHelper.Calendar( this );
 			Rectangle r = this.Rect;
 			using ( Font font = calendar.CreateCalendarFont() )
-				MonthElementHelper.DrawText( ref drawParams, this.Day.Date.Day.ToString(), r, font, drawParams.AppearanceData.ForeColor, StringAlignment.Center );
+				UltraScheduleControlBase.DrawText( ref drawParams, this.Day.Date.Day.ToString(), r, font, drawParams.AppearanceData.ForeColor, StringAlignment.Center );
 			if ( this.Day.Date == DateTime.Today )
 				drawParams.Graphics.DrawRectangle( Pens.Red, r.X, r.Y, r.Width - 1, r.Height - 1 );
 			else if ( calendar.CalendarInfo.ActiveDay == this.Day )
@@ -276,7 +264,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 			UltraCalendarCombo combo = this.Combo;
 			Color color = combo.IsDateButtonEnabled( this.DateButton ) ? drawParams.AppearanceData.ForeColor : SystemColors.GrayText;
 			using ( Font font = combo.CreateCalendarFont() )
-				MonthElementHelper.DrawText( ref drawParams, this.DateButton.Caption, this.RectInsideBorders, font, color, StringAlignment.Center );
+				UltraScheduleControlBase.DrawText( ref drawParams, this.DateButton.Caption, this.RectInsideBorders, font, color, StringAlignment.Center );
 		}
 
 		protected override bool OnMouseDown( MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement )

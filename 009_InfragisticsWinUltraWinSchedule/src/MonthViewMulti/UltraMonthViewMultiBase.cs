@@ -26,39 +26,14 @@ namespace Infragistics.Win.UltraWinSchedule
 			SameDayInNextMonth, SameDayInNextMonthKeepSelection, CloseMonthPopup, ToggleDaySelection
 		}
 
-		private UltraCalendarInfo calendarInfo;
 		private UltraCalendarLook calendarLook;
 		private VisibleMonthsCollection visibleMonths;
 		private MetricInfo monthSizeInfo;
-		private AppearancesCollection appearances;
 		private AppearanceHolder monthPopupAppearance, scrollButtonAppearance;
 		private ToolTip toolTip;
 		private bool scrollButtonsVisible = true, trailingDaysVisible = true;
 
 		#region Calendar info and look
-
-		/// <summary>The schedule data whose days are shown (one is created when none was set).</summary>
-		public UltraCalendarInfo CalendarInfo
-		{
-			get
-			{
-				if ( this.calendarInfo == null )
-					this.CalendarInfo = new UltraCalendarInfo();
-				return this.calendarInfo;
-			}
-			set
-			{
-				if ( value == this.calendarInfo )
-					return;
-				UltraCalendarInfo old = this.calendarInfo;
-				if ( old != null )
-					old.CalendarInfoChanged -= new CalendarInfoChangedEventHandler( this.CalendarInfoChanged );
-				this.calendarInfo = value;
-				if ( value != null )
-					value.CalendarInfoChanged += new CalendarInfoChangedEventHandler( this.CalendarInfoChanged );
-				this.OnCalendarInfoAttach( value, old );
-			}
-		}
 
 		/// <summary>The shared look (one is created when none was set).</summary>
 		public UltraCalendarLook CalendarLook
@@ -84,7 +59,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>Called when another calendar info is attached.</summary>
-		protected virtual void OnCalendarInfoAttach( UltraCalendarInfo newInfo, UltraCalendarInfo oldInfo )
+		protected override void OnCalendarInfoAttach( UltraCalendarInfo newInfo, UltraCalendarInfo oldInfo )
 		{
 			this.MetricsChanged();
 		}
@@ -96,7 +71,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>Called when the calendar info changes.</summary>
-		protected virtual void CalendarInfoChanged( object sender, CalendarInfoChangedEventArgs e )
+		protected override void CalendarInfoChanged( object sender, CalendarInfoChangedEventArgs e )
 		{
 			this.InvalidateCalendarControlUIElement();
 		}
@@ -110,49 +85,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		#endregion Calendar info and look
 
 		#region Notifications
-
-		/// <summary>Occurs when a property of the control changes.</summary>
-		public event EventHandler<Infragistics.Win.PropertyChangedEventArgs> PropertyChanged;
-
-		internal protected void NotifyPropChange( PropertyIds propId )
-		{
-			this.NotifyPropChange( propId, null );
-		}
-
-		internal protected void NotifyPropChange( PropertyIds propId, PropChangeInfo trigger )
-		{
-			EventHandler<Infragistics.Win.PropertyChangedEventArgs> handler = this.PropertyChanged;
-			if ( handler != null )
-				handler( this, new Infragistics.Win.PropertyChangedEventArgs( new PropChangeInfo( this, propId, trigger ) ) );
-		}
-
-		internal void SubObjectPropChangeHandler( object sender, PropChangeInfo propChange )
-		{
-			this.OnSubObjectPropChanged( propChange );
-		}
-
-		/// <summary>The appearances the control's appearance properties may share.</summary>
-		[Browsable( false )]
-		public AppearancesCollection Appearances
-		{
-			get
-			{
-				if ( this.appearances == null )
-					this.appearances = new AppearancesCollection();
-				return this.appearances;
-			}
-		}
-
-		private AppearanceBase GetAppearance( ref AppearanceHolder holder )
-		{
-			if ( holder == null )
-			{
-				holder = new AppearanceHolder();
-				holder.SubObjectPropChanged += new PropChangeEventHandler( this.SubObjectPropChangeHandler );
-			}
-			holder.Collection = this.Appearances;
-			return holder.Appearance;
-		}
 
 		/// <summary>The appearance of the month popup.</summary>
 		public AppearanceBase MonthPopupAppearance { get { return this.GetAppearance( ref this.monthPopupAppearance ); } }
