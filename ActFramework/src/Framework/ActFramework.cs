@@ -1,0 +1,11 @@
+using System;
+
+namespace Act.Framework
+{
+	/// <summary>
+	/// The program's data framework: the database the user is logged on to.
+	/// </summary>
+	public class ActFramework
+	{
+	}
+}
