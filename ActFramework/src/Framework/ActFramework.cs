@@ -5,7 +5,7 @@ namespace Act.Framework
 	/// <summary>
 	/// The program's data framework: the database the user is logged on to.
 	/// </summary>
-	public class ActFramework
+	public partial class ActFramework
 	{
 	}
 }

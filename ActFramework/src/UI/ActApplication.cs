@@ -23,7 +23,7 @@ namespace Act.UI
 	/// <summary>
 	/// The running program: its framework, its plug-ins and its main window.
 	/// </summary>
-	public class ActApplication : ApplicationContext
+	public partial class ActApplication : ApplicationContext
 	{
 		/// <summary>
 		/// Posted by a second launch once it has written its arguments to the DevCache.

@@ -7,7 +7,7 @@ namespace Act.UI
 	/// <summary>
 	/// The program's main window.
 	/// </summary>
-	internal class MainWindow : Form
+	internal partial class MainWindow : Form
 	{
 		private ActApplication actApp;
 
