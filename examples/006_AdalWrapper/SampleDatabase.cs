@@ -60,7 +60,7 @@ namespace AdalWrapperExample
 
 		// Writes a dBase III table. A column is "NAME TYPE WIDTH"; a row gives the values in column
 		// order, separated by spaces, with '_' for a space inside a value and a lone '_' for empty.
-		static void Table(string path, string[] columns, params string[] rows)
+		public static void Table(string path, string[] columns, params string[] rows)
 		{
 			string[][] cols = columns.Select(c => c.Split(' ')).ToArray();
 			int nRecordLength = 1 + cols.Sum(c => int.Parse(c[2]));
