@@ -2,13 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 using Act.Shared.Diagnostics;
-using Act.Shared.Diagnostics.DefectLogger;
 using Act.Shared.Licensing;
 using Act.UI;
 using Xunit;
@@ -35,8 +33,9 @@ public class ApplicationTests
 			{
 				System.Windows.Forms.Application.Idle -= idle;
 				markerWhileRunning = (uint)Call("FindAtom", "ACTISRUNNING" + User) != 0;
-				windowShown = System.Windows.Forms.Application.OpenForms.Count == 1 && System.Windows.Forms.Application.OpenForms[0].Visible;
-				System.Windows.Forms.Application.OpenForms[0].Close();
+				Form main = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MainWindow");
+				windowShown = main != null && main.Visible;
+				main?.Close();
 			};
 			System.Windows.Forms.Application.Idle += idle;
 			exitCode = (int)Call("Main", (object)new[] { "-nosplash" });
@@ -81,38 +80,14 @@ public class ApplicationTests
 	}
 
 	[Fact]
-	public void DefectDialogSendReachesTheErrorLogService()
+	public void UnhandledErrorIsListedByTheLogViewer()
 	{
-		using (var listener = new HttpListener())
+		string text = "crash " + Guid.NewGuid();
+		global::Act.Shared.Diagnostics.Trace.WriteLine(new InvalidOperationException(text), TraceCategory.Application, TraceLevel.Error);
+		using (var viewer = new Viewer(true))
 		{
-			listener.Prefixes.Add("http://localhost:8732/LogService/");
-			listener.Start();
-			string received = null;
-			var serve = new Thread(() =>
-			{
-				var ctx = listener.GetContext();
-				received = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-				byte[] reply = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><LogErrorResponse xmlns=\"http://errorlog.example\" /></soap:Body></soap:Envelope>");
-				ctx.Response.ContentType = "text/xml; charset=utf-8";
-				ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-				ctx.Response.Close();
-			});
-			serve.Start();
-			// The setting that points the client at this machine (Act.exe.config holds it for the program).
-			var settings = System.Configuration.ConfigurationManager.AppSettings;
-			typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, false);
-			settings["ErrorLogServiceUrl"] = "http://localhost:8732/LogService/ErrorLogService.asmx";
-			using (var dlg = new LogDefectDialog())
-			{
-				dlg.DefectException = new InvalidOperationException("defect-text");
-				dlg.BuildVersion = "1.2.3.4";
-				dlg.Show();
-				dlg.Controls.OfType<Button>().First(b => b.Text == "&Send").PerformClick();
-				Assert.Equal(DialogResult.OK, dlg.DialogResult);
-			}
-			Assert.True(serve.Join(10000));
-			Assert.Contains("defect-text", received);
-			Assert.Contains("1.2.3.4", received);
+			var list = (ListView)typeof(Viewer).GetField("lstview", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewer);
+			Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.SubItems[5].Text == text);
 		}
 	}
 }
