@@ -2,11 +2,13 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 using Act.Shared.Diagnostics;
+using Act.Shared.Diagnostics.DefectLogger;
 using Act.Shared.Licensing;
 using Act.UI;
 using Xunit;
@@ -19,6 +21,18 @@ public class ApplicationTests
 	static object Call(string method, params object[] args)
 	{
 		return Program.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+	}
+
+	const string MutexName = "ACT! Application SingletonApp Mutex";
+
+	// Runs Main on this thread, then lets go of the mutex as the ending process would (an ending thread would abandon it).
+	static int RunMain(params string[] args)
+	{
+		int exitCode = (int)Call("Main", (object)args);
+		using (Mutex running = new Mutex(false, MutexName))
+			try { while (true) running.ReleaseMutex(); }
+			catch (ApplicationException) { }
+		return exitCode;
 	}
 
 	[Fact]
@@ -38,7 +52,7 @@ public class ApplicationTests
 				main?.Close();
 			};
 			System.Windows.Forms.Application.Idle += idle;
-			exitCode = (int)Call("Main", (object)new[] { "-nosplash" });
+			exitCode = RunMain("-nosplash");
 		});
 		thread.SetApartmentState(ApartmentState.STA);
 		thread.Start();
@@ -62,12 +76,52 @@ public class ApplicationTests
 	{
 		string file = Path.GetTempFileName();
 		ActApplication first = new ActApplication(null);
-		Call("PassArgumentsToFirstInstance", (object)new[] { file });
+		Assert.Equal(0, LaunchWhileFirstCopyRuns(file));
 		Message m = Message.Create(first.MainForm.Handle, ActApplication.WM_SHARED_COMMAND_LINE_INFO_READY, IntPtr.Zero, IntPtr.Zero);
 		object[] args = { m };
 		typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first.MainForm, args);
 		Assert.EndsWith(Path.GetFileName(file), first.MainForm.Text);
 		first.MainForm.Dispose();
+	}
+
+	// Mono's named mutex is per process: this thread holds it for the first copy and the later launch runs on another.
+	static int LaunchWhileFirstCopyRuns(params string[] args)
+	{
+		using (Mutex running = new Mutex(false, MutexName))
+		{
+			try { Assert.True(running.WaitOne(10000)); }
+			catch (AbandonedMutexException) { }
+			int exitCode = -2;
+			Thread launch = new Thread(() => exitCode = (int)Call("Main", (object)args));
+			launch.Start();
+			bool ended = launch.Join(30000);
+			running.ReleaseMutex();
+			Assert.True(ended);
+			return exitCode;
+		}
+	}
+
+	[Fact]
+	public void StayRunningLeavesTheSleepingMarkerThatALaterLaunchRemoves()
+	{
+		Process stay = Process.Start(new ProcessStartInfo("mono", "Act.exe -stayrunning") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+		try
+		{
+			for (int i = 0; i < 300 && (uint)Call("FindAtom", "ACTISSLEEPING" + User) == 0; i++)
+				Thread.Sleep(100);
+			Assert.NotEqual(0u, (uint)Call("FindAtom", "ACTISSLEEPING" + User));
+			Assert.Equal(0, LaunchWhileFirstCopyRuns());
+			Assert.Equal(0u, (uint)Call("FindAtom", "ACTISSLEEPING" + User));
+		}
+		finally
+		{
+			stay.Kill();
+			stay.WaitForExit();
+			// The killed copy never reached its finally block: take its running markers away.
+			foreach (string marker in new[] { "ACTISRUNNING" + User, User, "ACTISSLEEPING" + User })
+				while ((uint)Call("FindAtom", marker) != 0)
+					Call("DeleteAtom", (uint)Call("FindAtom", marker));
+		}
 	}
 
 	[Fact]
@@ -88,6 +142,43 @@ public class ApplicationTests
 		{
 			var list = (ListView)typeof(Viewer).GetField("lstview", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewer);
 			Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.SubItems[5].Text == text);
+		}
+	}
+
+	[Fact]
+	public void DefectDialogSendReachesTheErrorLogService()
+	{
+		// tests/App.config points ErrorLogServiceUrl at port 8739 on this machine.
+		string log = Path.GetTempFileName(), text = "defect " + Guid.NewGuid();
+		string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../stubs/ErrorLogService/errorlogservice.py"));
+		Process service = Process.Start(new ProcessStartInfo("python3", "\"" + script + "\" 8739 " + log) { UseShellExecute = false });
+		try
+		{
+			for (int i = 0; i < 100; i++)
+			{
+				try { new TcpClient("127.0.0.1", 8739).Close(); break; }
+				catch (SocketException) { Thread.Sleep(100); }
+			}
+			DialogResult result = DialogResult.None;
+			// A failed send shows a modal error box: the click runs on a background thread so it cannot hang the run.
+			Thread thread = new Thread(() =>
+			{
+				LogDefectDialog dlg = new LogDefectDialog();
+				dlg.DefectException = new InvalidOperationException(text);
+				dlg.BuildVersion = typeof(global::Act.Framework.ActFramework).Assembly.GetName().Version.ToString();
+				typeof(LogDefectDialog).GetMethod("sendButton_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+				result = dlg.DialogResult;
+			});
+			thread.IsBackground = true;
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(30000), "the send showed an error");
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Contains(text, File.ReadAllText(log));
+		}
+		finally
+		{
+			service.Kill();
 		}
 	}
 }

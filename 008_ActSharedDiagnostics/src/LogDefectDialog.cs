@@ -83,8 +83,10 @@ namespace Act.Shared.Diagnostics.DefectLogger
         {
             try
             {
-                ErrorLogService service = new ErrorLogService();
+                // Read before the client is made: under Mono, making it can leave appSettings
+                // empty from then on (seen in the test host).
                 string url = ConfigurationManager.AppSettings["ErrorLogServiceUrl"];
+                ErrorLogService service = new ErrorLogService();
                 if (url != null && url.Length > 0)
                 {
                     service.Url = url;
