@@ -145,6 +145,15 @@ public class ApplicationTests
 		}
 	}
 
+	static void SendDefectReport()
+	{
+		LogDefectDialog dlg = new LogDefectDialog();
+		dlg.DefectException = new InvalidOperationException((string)AppDomain.CurrentDomain.GetData("text"));
+		dlg.BuildVersion = typeof(global::Act.Framework.ActFramework).Assembly.GetName().Version.ToString();
+		typeof(LogDefectDialog).GetMethod("sendButton_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+		AppDomain.CurrentDomain.SetData("result", dlg.DialogResult);
+	}
+
 	[Fact]
 	public void DefectDialogSendReachesTheErrorLogService()
 	{
@@ -159,20 +168,17 @@ public class ApplicationTests
 				try { new TcpClient("127.0.0.1", 8739).Close(); break; }
 				catch (SocketException) { Thread.Sleep(100); }
 			}
-			DialogResult result = DialogResult.None;
+			// Making the SOAP client leaves Mono's appSettings empty for the rest of the domain: the send runs in its own.
+			AppDomain domain = AppDomain.CreateDomain("defect", null, AppDomain.CurrentDomain.SetupInformation);
+			domain.SetData("text", text);
 			// A failed send shows a modal error box: the click runs on a background thread so it cannot hang the run.
-			Thread thread = new Thread(() =>
-			{
-				LogDefectDialog dlg = new LogDefectDialog();
-				dlg.DefectException = new InvalidOperationException(text);
-				dlg.BuildVersion = typeof(global::Act.Framework.ActFramework).Assembly.GetName().Version.ToString();
-				typeof(LogDefectDialog).GetMethod("sendButton_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
-				result = dlg.DialogResult;
-			});
+			Thread thread = new Thread(() => domain.DoCallBack(SendDefectReport));
 			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
 			Assert.True(thread.Join(30000), "the send showed an error");
+			DialogResult result = (DialogResult)domain.GetData("result");
+			AppDomain.Unload(domain);
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Contains(text, File.ReadAllText(log));
 		}
