@@ -171,11 +171,17 @@ public class C1Tests
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			Assert.Equal("Gets the Grid.", new LocalizedDescriptionAttribute("Grid", "Gets the Grid.").Description);
 			Assert.Equal("Layout", new LocalizedCategoryAttribute("Layout").Category);
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("ja-JP");
+			Assert.Equal("ElteRo のバージョン情報...", AboutVerbText());
+			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+			Assert.Equal("About ElteRo...", AboutVerbText());
 		}
 		finally { Thread.CurrentThread.CurrentCulture = old; }
+	}
 
+	static string AboutVerbText()
+	{
 		IDesignerHost host = (IDesignerHost)new DesignSurface(typeof(Form)).GetService(typeof(IDesignerHost));
-		IDesigner designer = host.GetDesigner(host.CreateComponent(typeof(ElteRo)));
-		Assert.Equal("About ElteRo...", designer.Verbs[0].Text);
+		return host.GetDesigner(host.CreateComponent(typeof(ElteRo))).Verbs[0].Text;
 	}
 }

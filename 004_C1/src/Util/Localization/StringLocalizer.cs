@@ -6,13 +6,13 @@ namespace C1.Util.Localization
 {
 	/// <summary>
 	/// Looks designer texts up in the tables that DesignerStrings fills for the current culture. The
-	/// tables are filled again when the culture changes. A text with no entry gives null.
+	/// tables are filled again when the culture changes. A description or category with no entry gives null.
 	/// </summary>
 	class StringLocalizer
 	{
 		static readonly object sync = new object();
 		static string cultureName;
-		static Hashtable descriptions, categories;
+		static Hashtable descriptions, categories, values;
 
 		static void Load()
 		{
@@ -20,7 +20,8 @@ namespace C1.Util.Localization
 			if (descriptions != null && name == cultureName) return;
 			descriptions = new Hashtable();
 			categories = new Hashtable();
-			DesignerStrings.AddResources(descriptions, categories, new Hashtable(), new Hashtable());
+			values = new Hashtable();
+			DesignerStrings.AddResources(descriptions, categories, values, new Hashtable());
 			cultureName = name;
 		}
 
@@ -34,10 +35,10 @@ namespace C1.Util.Localization
 			lock (sync) { Load(); return (string)categories[name]; }
 		}
 
-		// Hidden-string decoder: returns its argument unchanged.
+		// Looks a display text up in the values table; a text with no entry is returned as it is.
 		internal static string fh(string s)
 		{
-			return s;
+			lock (sync) { Load(); return (string)values[s] ?? s; }
 		}
 	}
 }
