@@ -107,9 +107,6 @@ public class AdalWrapperTests : IDisposable
 		var sales = new Sales(db);
 		Assert.Equal(new[] { "1:Opportunity Proposal", "2:WonSale Price Closed", "3:LostSale Competitor Negotiation" },
 			Walk(sales, () => ((Sales.Status)sales.GetStatusNum() + " " + sales.GetData(38) + " " + sales.GetData(39)).Replace("  ", " ")).Take(3));
-		Assert.Equal(new[] { "1 Price Best price offered", "2 Service Service and support", "3 Competitor Lost to a competitor" },
-			sales.Reasons.Cast<MCPopupInfo>().Select(p => p.Ordinal + " " + p.Name + " " + p.Description));
-		Assert.Equal(new[] { "Lead", "Proposal", "Negotiation", "Closed" }, sales.Stages.Cast<MCPopupInfo>().Select(p => p.Name));
 
 		var notes = new NoteHistory(db);
 		Assert.Equal(new[] { "1:Note True offer.txt", "2:CallComplete False " },
@@ -135,6 +132,25 @@ public class AdalWrapperTests : IDisposable
 		var unknown = new AField();
 		unknown.Init(fields, 99);
 		Assert.False(unknown.IsValid);
+	}
+
+	[Fact]
+	public void PopupEntriesComeBackToTheirOwnFieldWhenInterleavedInTheFile()
+	{
+		Open();
+		var sales = new Sales(db);
+		Assert.Equal(new[] { "1 Price Best price offered", "2 Service Service and support", "3 Competitor Lost to a competitor" },
+			sales.Reasons.Cast<MCPopupInfo>().Select(p => p.Ordinal + " " + p.Name + " " + p.Description));
+		Assert.Equal(new[] { "Lead", "Proposal", "Negotiation", "Closed" }, sales.Stages.Cast<MCPopupInfo>().Select(p => p.Name));
+	}
+
+	[Fact]
+	public void AccentedTextOfTheCodePage1252FileReadsBackEqual()
+	{
+		Open();
+		var contacts = new Contact(db);
+		contacts.MoveFirst();
+		Assert.Equal("Süd AG|Ann Müller", contacts.GetData(1) + "|" + contacts.GetData(2));
 	}
 
 	[Fact]

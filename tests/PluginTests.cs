@@ -38,7 +38,7 @@ public class PluginTests
 		string file = SampleDatabase.Create(Folder);
 		string stem = file.Substring(0, file.Length - 4);
 		SampleDatabase.Table(stem + "_FIELDS.DBF", new[] { "SCHEMA N 3", "ID N 5", "NAME C 30", "TYPE C 1", "VALID N 1" }, "1 26 Contact C 0", "1 6 Unique_ID U 0");
-		SampleDatabase.Table(file, new[] { "F26 C 30", "F6 C 12" }, "Ann_Archer CON000000001", "Ben_Brown CON000000002");
+		SampleDatabase.Table(file, new[] { "F26 C 30", "F6 C 12" }, "Ann_Müller CON000000001", "Ben_Brown CON000000002");
 		if (links != null)
 			File.WriteAllText(stem + ".RDB", links);
 		return file;
@@ -104,7 +104,7 @@ public class PluginTests
 		app.ExitThread();
 
 		Assert.Equal(2, Scalar(db, "SELECT COUNT(*) FROM TBL_AL_LINK"));
-		Assert.Equal("Ann Archer|CgsM|1|True|11111111-1111-1111-1111-111111111111", Scalar(db,
+		Assert.Equal("Ann Müller|CgsM|1|True|11111111-1111-1111-1111-111111111111", Scalar(db,
 			"SELECT c.FULLNAME + '|' + l.BackOfficeId + '|' + CAST(l.BackOfficeTypeNum AS varchar(5)) + '|' + CASE l.IsPrimaryLink WHEN 1 THEN 'True' ELSE 'False' END + '|' + CAST(l.LinkDriverCLSID AS varchar(36)) " +
 			"FROM TBL_AL_LINK l JOIN TBL_CONTACT c ON c.CONTACTID = l.ContactId WHERE l.BackOfficeTypeNum = 1"));
 		Assert.Equal("Ben Brown", Scalar(db, "SELECT c.FULLNAME FROM TBL_AL_LINK l JOIN TBL_CONTACT c ON c.CONTACTID = l.ContactId WHERE l.BackOfficeId = 'AQIDBA=='"));

@@ -318,7 +318,8 @@ public unsafe struct CDALContactDB {
 	static readonly int[] s_tables = { 100, 101, 103, 104, 106, 107 };
 	static readonly int[] s_schemas = { 1, 2, 16, 4, 32, 64 };
 	static readonly string[] s_suffixes = { "", "_ACTIVITY", "_GROUP", "_NOTE", "_SALES", "_DIRECTORY" };
-	static readonly Encoding s_ansi = Encoding.GetEncoding(1252);
+	// Text in memory is in the form that Marshal.PtrToStringAnsi reads: UTF-8 under Mono, the ANSI code page on Windows.
+	static readonly Encoding s_ansi = Type.GetType("Mono.Runtime") != null ? Encoding.UTF8 : Encoding.Default;
 
 	public CDALDriver* m_pDriver;
 	public CDALAppCallback* m_pCallback;
@@ -370,7 +371,8 @@ public unsafe struct CDALContactDB {
 			LoadList(&m_pLists[t], s_tables[t], pSchema, CDbfFile.Read(stem + s_suffixes[t] + ".DBF"));
 		}
 
-		List<Dictionary<string, string>> popups = CDbfFile.Read(stem + "_POPUP.DBF");
+		// each field's entries together, in the order of the popup file, as GetPopups hands them out
+		List<Dictionary<string, string>> popups = CDbfFile.Read(stem + "_POPUP.DBF").OrderBy(p => Int(p["SCHEMA"]) * 65536 + Int(p["FIELD"])).ToList();
 		m_nPopups = popups.Count;
 		m_pPopups = (SPopupInfo*)Alloc(sizeof(SPopupInfo) * popups.Count);
 		m_pPopupKeys = (int*)Alloc(sizeof(int) * popups.Count);

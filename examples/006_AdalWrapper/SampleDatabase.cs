@@ -7,8 +7,8 @@ namespace AdalWrapperExample
 {
 	/// <summary>
 	/// Writes a small database in the data layer's dBase files (see 006_AdalWrapper/src/DAL.cs):
-	/// contacts, activities of each type, groups, notes, sales of each status with their popups,
-	/// directory entries and two users.
+	/// contacts (accented text, written in code page 1252), activities of each type, groups, notes, sales of
+	/// each status with their popups (the two fields' entries interleaved), directory entries and two users.
 	/// </summary>
 	public static class SampleDatabase
 	{
@@ -28,7 +28,7 @@ namespace AdalWrapperExample
 				"32 35 Status N 0", "32 36 Amount Y 0", "32 37 Product C 0", "32 38 Reason C 0", "32 39 Stage C 0", "32 500 Create_Date D 3",
 				"64 6 User_ID U 0", "64 26 Name C 0", "64 500 Create_Date D 3");
 			Table(stem + ".DBF", new[] { "F1 C 30", "F2 C 30", "F3 C 24", "F4 C 20", "F500 C 14" },
-				"Acme_Ltd Ann_Archer +1_(555)_123-4567 Owner 20240105093000",
+				"Süd_AG Ann_Müller +1_(555)_123-4567 Owner 20240105093000",
 				"Bolt_Inc Ben_Brown (555)_987-6543 Buyer 20240212141500",
 				"Cole_&_Co Cara_Cole +44_(20)_7946-0018 Director 20240320080000");
 			Table(stem + "_ACTIVITY.DBF", new[] { "F40 N 1", "F41 N 1", "F42 C 14", "F43 C 6", "F44 C 20", "F45 C 30", "F46 N 2", "F500 C 14" },
@@ -46,8 +46,8 @@ namespace AdalWrapperExample
 				"1 $980.50 Gadgets Price Closed 20240802100000",
 				"2 $3,000.00 Service Competitor Negotiation 20240803100000");
 			Table(stem + "_POPUP.DBF", new[] { "SCHEMA N 3", "FIELD N 5", "ORD N 3", "NAME C 40", "DESC C 254" },
-				"32 38 1 Price Best_price_offered", "32 38 2 Service Service_and_support", "32 38 3 Competitor Lost_to_a_competitor",
-				"32 39 1 Lead First_contact", "32 39 2 Proposal Proposal_sent", "32 39 3 Negotiation Terms_discussed", "32 39 4 Closed Deal_closed");
+				"32 38 1 Price Best_price_offered", "32 39 1 Lead First_contact", "32 38 2 Service Service_and_support", "32 39 2 Proposal Proposal_sent",
+				"32 38 3 Competitor Lost_to_a_competitor", "32 39 3 Negotiation Terms_discussed", "32 39 4 Closed Deal_closed");
 			Table(stem + "_DIRECTORY.DBF", new[] { "F6 C 12", "F26 C 40", "F500 C 14" },
 				"USR000000001 Alice_Admin 20240101080000",
 				"USR000000002 Bob_Sales 20240101080500");
