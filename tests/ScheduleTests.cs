@@ -204,12 +204,46 @@ public class ScheduleTests
 	}
 
 	[Fact]
-	public void CalendarComboParsesTypedDatesAndRefusesThoseOutsideMinMax()
+	public void CalendarComboTakesDaysPickedInTheDropDownParsesTypedDatesAndRefusesThoseOutsideMinMax()
 	{
 		TextBox other; Form form; string[] log;
 		UltraCalendarCombo combo = MakeCombo( out other, out form, out log );
+		// The drop-down stays open only on the active form, which a window manager reports.
+		System.Diagnostics.Process wm = System.Diagnostics.Process.Start( new System.Diagnostics.ProcessStartInfo( "openbox" ) { UseShellExecute = false } );
 		try
 		{
+			for ( int i = 0; i < 100 && Form.ActiveForm != form; i++ )
+			{
+				form.Activate();
+				Application.DoEvents();
+				System.Threading.Thread.Sleep( 50 );
+			}
+			combo.AfterCloseUp += delegate { log[ 0 ] += "closed;"; };
+			combo.Value = Day1;
+			combo.Focus();
+			Application.DoEvents();
+			EmbeddableEditorBase editor = combo.JustGiveMeTheActualEditorAlready_Sheesh;
+			// Down opens the drop-down on the value's day, Right moves to the next, Enter takes it.
+			log[ 0 ] = "";
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Down ) );
+			Assert.True( combo.DroppedDown );
+			Assert.Equal( Day1, combo.CalendarInfo.ActiveDay.Date );
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Right ) );
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Enter ) );
+			Assert.False( combo.DroppedDown );
+			Assert.Equal( Day1.AddDays( 1 ), combo.Value );
+			Assert.Equal( "value 2026-12-15;closed;", log[ 0 ] );
+			// Esc gives back the date it had.
+			log[ 0 ] = "";
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Down ) );
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Right ) );
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Escape ) );
+			Assert.Equal( Day1.AddDays( 1 ), combo.Value );
+			Assert.Equal( "closed;", log[ 0 ] );
+			wm.Kill();
+			wm.WaitForExit();
+
+			log[ 0 ] = "";
 			Type( combo, other, Day1.AddDays( 6 ).ToString( "d" ) );
 			Assert.Equal( Day1.AddDays( 6 ), combo.Value );
 			Assert.Equal( "value 2026-12-20;", log[ 0 ] );
@@ -226,7 +260,12 @@ public class ScheduleTests
 			combo.Value = Day1.AddYears( 1 );
 			Assert.Equal( Day1, combo.Value );
 		}
-		finally { form.Dispose(); }
+		finally
+		{
+			form.Dispose();
+			if ( !wm.HasExited )
+				wm.Kill();
+		}
 	}
 
 	[Fact]

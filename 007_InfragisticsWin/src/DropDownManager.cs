@@ -62,7 +62,7 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Closes owner's drop down (the close-up handler is not called).
+		/// Closes owner's drop down and calls its close-up handler.
 		/// </summary>
 		public static void CloseDropDown( Control owner )
 		{
@@ -77,6 +77,9 @@ namespace Infragistics.Win
 			form.Controls.Clear();
 			form.Close();
 			form.Dispose();
+
+			if ( null != form.CloseUpHandler )
+				form.CloseUpHandler( owner, EventArgs.Empty );
 		}
 
 		/// <summary>
@@ -112,9 +115,6 @@ namespace Infragistics.Win
 					continue;
 
 				CloseDropDown( owner );
-
-				if ( null != form.CloseUpHandler )
-					form.CloseUpHandler( owner, EventArgs.Empty );
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace Infragistics.Win
 	{
 		private EmbeddableEditorOwnerBase defaultOwner;
 		private EmbeddableUIElementBase elementBeingEdited;
-		private bool isEnteringEditMode, isExitingEditMode, isDroppedDown;
+		private bool isEnteringEditMode, isExitingEditMode, isDroppedDown, isClosingUp;
 		private Control hookedOwnerControl;
 
 		public event KeyEventHandler KeyDown;
@@ -254,10 +254,19 @@ namespace Infragistics.Win
 		/// </summary>
 		public void CloseUp()
 		{
-			if ( !this.isDroppedDown )
+			// A close-up handler that asks to close again while the drop down closes does nothing.
+			if ( !this.isDroppedDown || this.isClosingUp )
 				return;
 
-			this.DoCloseUp();
+			this.isClosingUp = true;
+			try
+			{
+				this.DoCloseUp();
+			}
+			finally
+			{
+				this.isClosingUp = false;
+			}
 			this.isDroppedDown = false;
 		}
 

@@ -4,8 +4,9 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinSchedule;
 
 // A calendar combo that takes dates from a week ago to a month ahead. Open the drop-down and click a day,
-// or Today; type a date and leave the box; the up/down keys, the spin buttons and the mouse wheel step a
-// day; clearing the text gives no date. The status line shows the value and the refused dates.
+// or Today (Down opens it too; Esc leaves the date as it was); type a date and leave the box; Up, the spin
+// buttons and the mouse wheel step a day; clearing the text gives no date. The status line shows the value,
+// the refused dates and AfterCloseUp.
 static class Program
 {
 	[STAThread]
@@ -22,8 +23,10 @@ static class Program
 
 		Label status = new Label();
 		status.SetBounds( 20, 60, 360, 40 );
-		combo.ValueChanged += delegate { status.Text = "Value: " + ( combo.Value is DateTime ? ( (DateTime)combo.Value ).ToShortDateString() : "none" ); };
+		Func<string> value = delegate { return combo.Value is DateTime ? ( (DateTime)combo.Value ).ToShortDateString() : "none"; };
+		combo.ValueChanged += delegate { status.Text = "Value: " + value(); };
 		combo.ValidationError += delegate( object s, DateValidationErrorEventArgs e ) { status.Text = "Refused (" + e.ErrorType + "): " + e.NewValue; };
+		combo.AfterCloseUp += delegate { status.Text = "AfterCloseUp, value: " + value(); };
 
 		TextBox other = new TextBox();
 		other.SetBounds( 240, 20, 120, 21 );

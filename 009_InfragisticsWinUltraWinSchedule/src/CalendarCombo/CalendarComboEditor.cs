@@ -807,8 +807,9 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 		/// <param name="e"></param>
 		protected override void OnOwnerKeyDown(object sender, KeyEventArgs e)
 		{
-			// bail out if we're not in editmode
-			if ( ! this.IsInEditMode)
+			// bail out if we're not in editmode, or the control has already handled the key
+			// (the Down that opened the drop-down)
+			if ( ! this.IsInEditMode || e.Handled )
 				return;
 			
 			// if the key is mapped then perform the mapped actions.
