@@ -203,6 +203,17 @@ public class ScheduleTests
 		Application.DoEvents();
 	}
 
+	// Presses and releases the pointer's buttons on the display through xdotool, then lets the form take the events.
+	static void Pointer( string xdotoolCommand )
+	{
+		System.Diagnostics.Process.Start( new System.Diagnostics.ProcessStartInfo( "xdotool", xdotoolCommand ) { UseShellExecute = false } ).WaitForExit();
+		for ( int i = 0; i < 6; i++ )
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep( 50 );
+		}
+	}
+
 	[Fact]
 	public void CalendarComboTakesDaysPickedInTheDropDownParsesTypedDatesAndRefusesThoseOutsideMinMax()
 	{
@@ -240,6 +251,17 @@ public class ScheduleTests
 			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Escape ) );
 			Assert.Equal( Day1.AddDays( 1 ), combo.Value );
 			Assert.Equal( "closed;", log[ 0 ] );
+			// A press held on a day, as a person makes it, leaves the drop-down open; the release takes the day.
+			log[ 0 ] = "";
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Down ) );
+			Control dropDown = Application.OpenForms[ Application.OpenForms.Count - 1 ].Controls[ 0 ];
+			Rectangle day = ( (IUltraControlElement)dropDown ).MainUIElement.GetDescendant( typeof( Infragistics.Win.UltraWinSchedule.MonthViewMulti.DayUIElement ), combo.CalendarInfo.GetDay( Day1.AddDays( 2 ), true ) ).Rect;
+			Point p = dropDown.PointToScreen( new Point( day.X + day.Width / 2, day.Y + day.Height / 2 ) );
+			Pointer( "mousemove " + p.X + " " + p.Y + " mousedown 1" );
+			Assert.True( combo.DroppedDown );
+			Pointer( "mouseup 1" );
+			Assert.False( combo.DroppedDown );
+			Assert.Equal( "value 2026-12-16;closed;", log[ 0 ] );
 			wm.Kill();
 			wm.WaitForExit();
 

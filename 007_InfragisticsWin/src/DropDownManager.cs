@@ -160,8 +160,10 @@ namespace Infragistics.Win
 			{
 				get
 				{
-					const int WS_EX_TOOLWINDOW = 0x80, WS_EX_NOACTIVATE = 0x8000000;
+					const int WS_EX_TOOLWINDOW = 0x80, WS_EX_NOACTIVATE = 0x8000000, WS_POPUP = unchecked( (int)0x80000000 );
 					CreateParams cp = base.CreateParams;
+					// Under Mono on X a popup without caption bypasses the window manager, so a press on it leaves the owner active.
+					cp.Style |= WS_POPUP;
 					cp.ExStyle |= WS_EX_TOOLWINDOW | WS_EX_NOACTIVATE;
 					return cp;
 				}
