@@ -15,12 +15,12 @@ public class IOleDBSecurityTests
 	}
 
 	// The PAD files' database element; the server is the stand-in with examples/005_IOleDBSecurityImp/master.sql loaded.
-	static string[] OpenPAD( string element )
+	static string[] OpenPAD( string element, string key = "a/lks54ZQnkju7M137E1bw==" )
 	{
 		string pad = System.IO.Path.GetTempFileName();
 		System.IO.File.WriteAllText( pad, "<?xml version=\"1.0\"?>\n<PAD>" + element + "</PAD>" );
 		string name, host, location, type, password;
-		new IOleDBSecurityImp.IOleDBSecurityImp().OpenPAD( pad, "a/lks54ZQnkju7M137E1bw==", "AezkBwdD8i7/9KhxOAWj6g==", out name, out host, out location, out type, out password );
+		new IOleDBSecurityImp.IOleDBSecurityImp().OpenPAD( pad, key, "AezkBwdD8i7/9KhxOAWj6g==", out name, out host, out location, out type, out password );
 		return new[] { name, host, location, type, password };
 	}
 
@@ -29,6 +29,12 @@ public class IOleDBSecurityTests
 	{
 		Assert.Equal( new[] { "ActDemo", "localhost\\ACT7", "/data/ActDemo.ADF", "SQLServer", "Act7Admin!" },
 			OpenPAD( "<ACT2005Database name=\"ActDemo\" host=\"localhost\" location=\"/data/ActDemo.ADF\" type=\"SQLServer\" />" ) );
+	}
+
+	[Fact]
+	public void OpenPADPassesOnAPasswordThatCannotBeDecrypted()
+	{
+		Assert.ThrowsAny<Exception>( () => OpenPAD( "<ACT2005Database name=\"ActDemo\" host=\"localhost\" location=\"/data/ActDemo.ADF\" type=\"SQLServer\" />", "AezkBwdD8i7/9KhxOAWj6g==" ) );
 	}
 
 	[Fact]

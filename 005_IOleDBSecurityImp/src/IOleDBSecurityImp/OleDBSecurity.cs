@@ -22,7 +22,6 @@ namespace IOleDBSecurityImp
 		private const string INSTANSE_NAME = "\\ACT7";				// an instance name for server
 		private const string DOTBACKSLASH = ".\\";					// a instance name for server
 		private const string BACKSLASH = "\\";						// a instance name for server
-        private static SqlConnection myConnection;
         private static Security mySecurity;
 
 		public string HashString( string cbh )
@@ -92,6 +91,7 @@ namespace IOleDBSecurityImp
 		{
 			mySecurity = new Security();
             String sPassword = "";
+            SqlConnection myConnection = null;
             try
             {
 				//Read the PTAAI from the database.  For this to work, we need a way to access the database, so the 
@@ -114,6 +114,7 @@ namespace IOleDBSecurityImp
             catch (Exception e)
             {
                 Console.WriteLine( "Login Error: Incorrect User name or password." + e.ToString() );
+                throw;
             }
             finally
             {
