@@ -75,8 +75,7 @@ namespace AccountingLinkConversion
             // Connect to the ACT database:
             try
             {
-                // {0} takes the decrypted password and {1} the new database name. If the password
-                // fetch failed, an empty password is formatted in and the later opens fail.
+                // {0} takes the decrypted password and {1} the new database name.
                 this.connectionString = String.Format(ACTADMIN_CONNECTION_STRING, actAdminPWD, this.newDatabaseName);
             }
             catch (Exception ex)
@@ -116,12 +115,13 @@ namespace AccountingLinkConversion
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show("Error: " + ex.Message);
+                throw;
             }
             finally
             {
                 conn.Close();
             }
-            // Returns the empty string after any failure, once the error has been shown.
+            // A failure is shown and passed on, so no connection string is built without the password.
             return actAdminPWD;
         }
         #endregion
