@@ -181,4 +181,19 @@ public class AdalWrapperTests : IDisposable
 		Assert.Equal("USR000000001", id.ToString());
 		Assert.Equal("USR000000001", System.Text.Encoding.ASCII.GetString(id.ToByteArray()));
 	}
+
+	[Fact]
+	public void PhonePartsReadOverAndOverKeepMemory()
+	{
+		Open();
+		var contacts = new Contact(db);
+		contacts.MoveFirst();
+		var phone = (MCPhoneNumber)contacts.GetData(3);
+		var process = System.Diagnostics.Process.GetCurrentProcess();
+		long before = process.WorkingSet64;
+		for (int i = 0; i < 1000000; i++)
+			Assert.Equal("1 555 1234567", phone.CountryCode + " " + phone.AreaCode + " " + phone.LocalPhone);
+		process.Refresh();
+		Assert.InRange(process.WorkingSet64 - before, long.MinValue, 32 << 20);
+	}
 }

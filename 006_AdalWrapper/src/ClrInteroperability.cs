@@ -73,6 +73,8 @@ public partial class MCPhoneNumber {
 		  return;
 
 		strSize = (int)strlen(ptr->GetWhole(0));
+		if (m_pszNumber != null)
+		  MemFree(m_pszNumber);
 		m_pszNumber = (sbyte*)MemAlloc((uint)(strSize+1));
 		memset (m_pszNumber, 0, (uint)(strSize+1));
 		strcpy (m_pszNumber, ptr->GetWhole(0));
@@ -155,6 +157,7 @@ public partial class MCPhoneNumber {
 		  j++;
 		}
 	  }
+	  MemFree(pchBuf);
 	}
   } // ValidateAlphaNumeric
 
