@@ -902,7 +902,7 @@ namespace Infragistics.Win
 					//
 					if ( null != owningControl )
 					{
-						Rectangle r1 = owningControl.RectangleToScreen( owningControl.Bounds );
+						Rectangle r1 = owningControl.RectangleToScreen( owningControl.ClientRectangle );
 						Rectangle r2 = owningControl.RectangleToScreen( this.Bounds );
 
 						// Height is clipped to the distance from the top of this box to the bottom

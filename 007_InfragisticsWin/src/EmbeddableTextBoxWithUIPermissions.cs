@@ -60,8 +60,8 @@ namespace Infragistics.Win
 		private long ConvertPointToLParam( Point pt )
 		{
 			// Packs the point as a mouse lParam: X in the low word, Y in the high word. For
-			// example, (10,20) gives 20*65536+10=1310730. Negative X spills into the high word.
-			return pt.X | ( pt.Y << 16 );
+			// example, (10,20) gives 20*65536+10=1310730. A negative X keeps to the low word.
+			return ( pt.X & 0xFFFF ) | ( pt.Y << 16 );
 		}
 
 		[DllImport( "User32.Dll", EntryPoint="SendMessage" )]
@@ -411,13 +411,14 @@ namespace Infragistics.Win
 					int tc = System.Environment.TickCount;
 					// A real click that comes within the system double-click time of a simulated
 					// click is turned into a double-click. The tick count is reset afterwards, so
-					// this happens only once per simulated click.
-					int upTime = EmbeddableTextBoxWithUIPermissions.mouseMessageTicks + System.Windows.Forms.SystemInformation.DoubleClickTime;
+					// this happens only once per simulated click. The difference is taken unsigned,
+					// so it holds when the tick count has wrapped to a negative value.
+					uint elapsed = (uint)( tc - EmbeddableTextBoxWithUIPermissions.mouseMessageTicks );
 
 					// If the current mouse message comes within the double click time of the
 					// simulated mouse down then change it into a WM_LBUTTONDBLCLK message.
 					//
-					if ( tc <= upTime )
+					if ( elapsed <= (uint)System.Windows.Forms.SystemInformation.DoubleClickTime )
 						m.Msg = EmbeddableTextBoxWithUIPermissions.WM_LBUTTONDBLCLK;
 					
 					EmbeddableTextBoxWithUIPermissions.mouseMessageTicks = 0;
