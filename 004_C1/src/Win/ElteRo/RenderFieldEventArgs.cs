@@ -187,6 +187,7 @@ namespace C1.Win.ElteRo
 				colorMajor = value;
 				// The major brush is only created when the color is set. DrawGrid needs ColorMajor
 				// and ColorMinor to have been assigned first, or it fills with a null brush.
+				if (brushMajor != null) brushMajor.Dispose();
 				brushMajor = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, Color.FromArgb(50, colorMajor), Color.Transparent);
 				owner.Invalidate();
 			}
@@ -198,6 +199,7 @@ namespace C1.Win.ElteRo
 			set
 			{
 				colorMinor = value;
+				if (brushMinor != null) brushMinor.Dispose();
 				brushMinor = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, Color.FromArgb(40, colorMinor), Color.Transparent);
 				owner.Invalidate();
 			}
