@@ -262,6 +262,22 @@ public class ScheduleTests
 			Pointer( "mouseup 1" );
 			Assert.False( combo.DroppedDown );
 			Assert.Equal( "value 2026-12-16;closed;", log[ 0 ] );
+			// Aligned left, the drop-down opens below the editor's left edge, also where that is not the owner's left edge.
+			combo.DropDownAlignRight = false;
+			UIElement edit = editor.ElementBeingEdited;
+			edit.Rect = new Rectangle( 40, edit.Rect.Y, edit.Rect.Width - 40, edit.Rect.Height );
+			editor.DropDown();
+			Assert.Equal( combo.PointToScreen( new Point( 40, 0 ) ).X, Application.OpenForms[ Application.OpenForms.Count - 1 ].Left );
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Escape ) );
+			combo.DropDownAlignRight = true;
+			// A drop-down that BeforeDropDown cancels leaves the button up, and a date typed then is taken on leaving.
+			combo.BeforeDropDown += delegate( object s, System.ComponentModel.CancelEventArgs e ) { e.Cancel = true; };
+			editor.RaiseKeyDownEvent( new KeyEventArgs( Keys.Down ) );
+			Assert.False( combo.DroppedDown );
+			UIElement button = editor.ElementBeingEdited.GetDescendant( typeof( Infragistics.Win.UltraWinSchedule.MonthViewMulti.CalendarDropDownButtonUIElement ) );
+			Assert.Equal( UIElementButtonState.Normal, ( (Infragistics.Win.UltraWinSchedule.MonthViewMulti.CalendarDropDownButtonUIElement)button ).ButtonState );
+			Type( combo, other, Day1.AddDays( 3 ).ToString( "d" ) );
+			Assert.Equal( Day1.AddDays( 3 ), combo.Value );
 			wm.Kill();
 			wm.WaitForExit();
 
@@ -312,6 +328,25 @@ public class ScheduleTests
 			combo.SpinButtonIncrement = SpinIncrementUnit.Months;
 			combo.PerformAction( CalendarComboAction.SpinUp );
 			Assert.Equal( Day1.AddDays( -7 ).AddMonths( 1 ), combo.Value );
+		}
+		finally { form.Dispose(); }
+	}
+
+	[Fact]
+	public void CalendarComboValueFollowsTheSelectedDays()
+	{
+		TextBox other; Form form; string[] log;
+		UltraCalendarCombo combo = MakeCombo( out other, out form, out log );
+		try
+		{
+			combo.AutoSelectionUpdate = true;
+			combo.DateSelectionType = DateSelectionType.LatestSelectedDay;
+			combo.Value = Day1;
+			// A selection from the value's day on gives its last day.
+			combo.CalendarInfo.SelectedDateRanges.Add( Day1, Day1.AddDays( 2 ) );
+			other.Focus();
+			Application.DoEvents();
+			Assert.Equal( Day1.AddDays( 2 ), combo.Value );
 		}
 		finally { form.Dispose(); }
 	}

@@ -534,6 +534,10 @@ namespace Infragistics.Win.UltraWinSchedule
 								if ( null != this.CalendarInfo.SelectedDateRanges &&
 									this.CalendarInfo.SelectedDateRanges.Count > 0 )
 									date = this.CalendarInfo.SelectedDateRanges[ 0 ].StartDate;
+
+								// DateSelectionType decides whether the earliest or the latest
+								// selected day becomes the value; the value is compared with that day.
+								bool calculated = this.GetCalculatedDateValue( ref date );
 								bool changed = false;
 								if ( this.dateValue != System.DBNull.Value && this.dateValue != null )
 									changed = ( (System.DateTime)this.dateValue != date );
@@ -543,9 +547,7 @@ namespace Infragistics.Win.UltraWinSchedule
 								if ( this.EditorCopy.IsInEditMode )
 									changed = true;
 								
-								// DateSelectionType decides whether the earliest or the latest
-								// selected day becomes the value.
-								if ( this.GetCalculatedDateValue( ref date ) )
+								if ( calculated )
 								{
 									if ( this.dateValue == System.DBNull.Value ||
 										( this.dateValue != System.DBNull.Value && 
@@ -792,10 +794,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			// now close the dropdown
 			if ( this.AutoCloseUp )
 			{
-				// A selection click always lifts a suspension before closing, so the suspension
-				// lasts for only one close.
+				// While auto close-up is suspended, a selection click leaves the drop-down open
+				// until ResumeAutoCloseUp.
 				if ( this.autoCloseUpSuspened )
-					this.ResumeAutoCloseUp( );
+					return;
 				
 				this.CloseUp();
 			}
@@ -5389,8 +5391,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public void SuspendAutoCloseUp( )
 		{
-			// The suspended flag is cleared again the next time a selection click closes the
-			// drop-down.
+			// The suspended flag stays set, and a selection click leaves the drop-down open,
+			// until ResumeAutoCloseUp.
 			CalendarComboEditor ceditor = this.Editor as CalendarComboEditor;
 			ceditor.SuspendAutoCloseUp( );
 			this.autoCloseUpSuspened = true;

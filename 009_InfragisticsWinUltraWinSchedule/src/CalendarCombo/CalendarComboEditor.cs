@@ -169,14 +169,14 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 			// drop down panel below the bottom right corner of the element to avoid.  otherwise, put the upper 
 			// right corner of the drop down panel below the bottom left corner of the element to avoid
 			Point	displayPoint;
-			// The screen anchor is the bottom-right corner when right-aligned, otherwise the
-			// bottom-left; a hidden owner control anchors at its screen origin.
+			// The screen anchor is the editor's bottom-right corner when right-aligned, otherwise
+			// its bottom-left; a hidden owner control anchors at its screen origin.
 			if (this.CalendarComboControl.DropDownAlignRight)
 				displayPoint = element.OwnerControl.PointToScreen( element.OwnerControl.Visible 
 					? new Point( rectToAvoid.Right, rectToAvoid.Bottom ) : new Point( 0, 0 ) );
 			else
 				displayPoint = element.OwnerControl.PointToScreen( element.OwnerControl.Visible 
-					? new Point( 0, rectToAvoid.Bottom ) : new Point( 0, 0 ) );
+					? new Point( element.Rect.Left, rectToAvoid.Bottom ) : new Point( 0, 0 ) );
 
 			// get the screen rectangle of the element to avoid
 			Rectangle screenRectToAvoid = Rectangle.Empty;
@@ -232,9 +232,15 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 				CancelEventArgs beforeDropDownArgs = new CancelEventArgs();
 				this.CalendarComboControl.FireEvent( CalendarComboEventIds.BeforeDropDown, beforeDropDownArgs );
 
-				// Cancelling leaves the calendar's prepared state but does not open the popup.
+				// Cancelling leaves the calendar's prepared state but does not open the popup; the
+				// button and the owner's leave notification are put back as a close-up does.
 				if ( beforeDropDownArgs.Cancel )
+				{
+					if ( null != buttonElement )
+						buttonElement.ButtonState = UIElementButtonState.Normal;
+					this.TextBox.DisableOwnerOnLeaveNotification = false;
 					return false;
+				}
 				// --------------------------------------------------------------------------------
 			}
 
@@ -960,7 +966,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 			object newValue = this.GetDateFromTextBoxText();
 			// ValueChanged is raised for valid text, and also once when text stops parsing after a
 			// previous value, so clearing the date is reported.
-			if (this.IsValid || (newValue == DBNull.Value && this.lastEditorValue != null))
+			if (this.IsValid || (newValue == DBNull.Value && this.lastEditorValue != null && this.lastEditorValue != DBNull.Value))
 				this.RaiseValueChangedEvent();
 
 			// Control TextChanged is skipped while OnAfterEnterEditMode sets the initial text.
