@@ -135,6 +135,16 @@ public class ScheduleTests
 		dv.Drag( new Point( r.X + r.Width / 2, r.Bottom - 2 ), Center( SlotRect( dv, Day1, 3 ) ) );
 		Assert.Equal( Day1.AddHours( 9 ), call.EndDateTime );
 		Assert.Equal( UltraDayViewState.None, dv.CurrentState & ( UltraDayViewState.ResizingAppointment | UltraDayViewState.DraggingAppointments ) );
+
+		// A resize is anchored at the slot of the edge that stays: the first one for the bottom edge, the last for the top.
+		r = ApptRect( dv, meeting );
+		dv.Drag( new Point( r.X + 20, r.Bottom - 2 ), Center( SlotRect( dv, Day1, 10 ) ) );
+		r = ApptRect( dv, meeting );
+		dv.Drag( new Point( r.X + 20, r.Bottom - 2 ), new Point( r.X + 20, r.Bottom - 2 ) );
+		Assert.Equal( Day1.AddHours( 9 ), ( (SelectableTimeSlot)dv.Root.GetDescendant( typeof( AppointmentUIElement ), meeting ).SelectableItem ).StartDateTime );
+		r = ApptRect( dv, meeting );
+		dv.Drag( new Point( r.X + 20, r.Top + 1 ), new Point( r.X + 20, r.Top + 1 ) );
+		Assert.Equal( Day1.AddHours( 10 ), ( (SelectableTimeSlot)dv.Root.GetDescendant( typeof( AppointmentUIElement ), meeting ).SelectableItem ).StartDateTime );
 	}
 
 	[Fact]

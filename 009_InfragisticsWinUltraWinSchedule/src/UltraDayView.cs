@@ -879,7 +879,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		[EditorBrowsable(EditorBrowsableState.Advanced)] 
 		public void ResetScrollbarVisible()
 		{			
-			this.scrollbarVisible = true;
+			this.ScrollbarVisible = true;
 		}
 
 		#endregion ScrollbarVisible

@@ -54,7 +54,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 			// fill the imagelist with the images this appointment needs to display, if any
             //
-			ImageList imageList = new ImageList();
+			using ImageList imageList = new ImageList();
 			Image calendarTypeImage = this.Appointment.calendarTypeImage;
 			Image calendarRecurringImage = this.Appointment.calendarRecurringImage;
 			Image calendarAlarmImage = this.Appointment.calendarAlarmImage;
@@ -479,9 +479,9 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
                     // of the appointment, etc.
                     //
 					if ( this.resizingFromBottom )
-						timeSlotNearestBegin	= this.DayView.TimeSlotNearestPoint( new Point( this.RectInsideBorders.X + 3, this.RectInsideBorders.Bottom - 3 ), true );
-					else
 						timeSlotNearestBegin	= this.DayView.TimeSlotNearestPoint( new Point( this.RectInsideBorders.X + 3, this.RectInsideBorders.Y + 3 ), true );
+					else
+						timeSlotNearestBegin	= this.DayView.TimeSlotNearestPoint( new Point( this.RectInsideBorders.X + 3, this.RectInsideBorders.Bottom - 3 ), true );
 
 					
 					// if there's no timeslot, then the user set the resize in a place that

@@ -104,8 +104,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		/// <param name="drawParams">Describes the parameters used to draw elements.</param>
 		protected override void DrawForeground( ref UIElementDrawParams drawParams )
 		{
-			// The pen is not disposed here.
-			Pen p = new Pen( Color.Black,1 );
+			using Pen p = new Pen( Color.Black,1 );
 			for ( int i = 0; i < this.DayView.VisibleDays.Count; i ++ )
 			{
 				// A line is drawn at each day's left edge, including the first, offset from this
