@@ -49,6 +49,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		// Old value of attached activity text
 		private string oldValue = "";
 
+		// Font created for the attached activity; disposed when the next one replaces it.
+		private Font activityFont = null;
+
 		protected ISilentTextBoxOwner owner = null;
 		#endregion Member Variables
 
@@ -415,6 +418,9 @@ namespace Infragistics.Win.UltraWinSchedule
 					parentFont = createdFont;
 			}
 			this.Font = createdFont;
+			if ( null != this.activityFont )
+				this.activityFont.Dispose( );
+			this.activityFont = createdFont;
 		}
 		#endregion Private Methods
 

@@ -116,13 +116,15 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			set
 			{
-				// The box owns its font copy: the previous copy is disposed and a clone stored, so
-				// the caller keeps ownership of the font passed in; a null value throws.
-				if ( null != this.overrideFont )
-					this.overrideFont.Dispose( );
+				// The box owns its font copy: a clone is stored and the previous copy disposed after
+				// (the value may be that copy), so the caller keeps ownership of the font passed in;
+				// a null value throws.
+				Font previousFont = this.overrideFont;
 
 				this.overrideFont = value.Clone( ) as Font;
 				base.Font = this.overrideFont;
+				if ( null != previousFont )
+					previousFont.Dispose( );
 			}
 			get
 			{
