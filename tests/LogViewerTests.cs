@@ -111,4 +111,33 @@ public class LogViewerTests : IDisposable
 			Assert.Equal(2, preview.GetPreviewPageInfo().Length);
 		}
 	}
+
+	[Fact]
+	public void PrintFromThePreviewPrintsEveryPage()
+	{
+		Assert.True(PrinterSettings.InstalledPrinters.Count > 0, "no printer: .ci/run starts CUPS with a PDF queue");
+		for (int i = 0; i < 80; i++)
+			Trace.WriteLine("entry " + i, TraceCategory.Application, TraceLevel.Info);
+		PreviewPrintController printed = new PreviewPrintController();
+		using (Viewer v = Open(true))
+		using (Timer print = new Timer())
+		{
+			PrintDocument pd = Get<PrintDocument>(v, "pd");
+			int rendered = 0;
+			pd.EndPrint += delegate { rendered++; };
+			// Once the preview has drawn its pages, print as the preview's Print button does, then close it.
+			print.Interval = 100;
+			print.Tick += delegate
+			{
+				if (rendered == 0) return;
+				print.Stop();
+				pd.PrintController = printed;
+				pd.Print();
+				foreach (Form f in Application.OpenForms) if (f is PrintPreviewDialog) { f.Close(); break; }
+			};
+			print.Start();
+			typeof(Viewer).GetMethod("menuItemPrintPreview_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(v, new object[] { null, EventArgs.Empty });
+		}
+		Assert.Equal(2, printed.GetPreviewPageInfo().Length);
+	}
 }

@@ -1044,8 +1044,11 @@ namespace Act.Shared.Diagnostics {
 				//check if last page
 				if (curline < lstview.Items.Count)
 					ev.HasMorePages = true;
-				else 
+				else {
 					ev.HasMorePages = false;
+					// The next print of pd (the preview's Print button) starts again at the first line.
+					curline = 0;
+				}
 			}	catch	{
 				MessageBox.Show(ResMan.GetString("ERR_PRINT"),ResMan.GetString("ERR_PRINT_CAPTION"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
