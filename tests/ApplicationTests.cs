@@ -16,7 +16,8 @@ using Xunit;
 public class ApplicationTests
 {
 	static readonly Type Program = typeof(global::Act.Application.Interop.ActApplicationInterop).Assembly.GetType("Act.Application.Act");
-	static readonly string User = WindowsIdentity.GetCurrent().Name;
+	// Act.exe names its atoms with the user name, the domain separator replaced.
+	static readonly string User = WindowsIdentity.GetCurrent().Name.Replace('\\', '+');
 
 	static object Call(string method, params object[] args)
 	{

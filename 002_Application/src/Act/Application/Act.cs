@@ -80,7 +80,7 @@ namespace Act.Application
 		{
             bool bShowSplash = true;
 			string wi = WindowsIdentity.GetCurrent().Name.ToString();
-			wi.Replace('\\','+');
+			wi = wi.Replace('\\','+');
 
 			// When fast load is off, a second copy exits here before any argument handling or
 			// forwarding.

@@ -61,8 +61,8 @@ namespace Act.Application
 			IntPtr hdc = User32.BeginPaint(Handle, ref ps);
 			try
 			{
-				Graphics g = Graphics.FromHdc(hdc);
-				g.DrawImage(image, 0, 0);
+				using (Graphics g = Graphics.FromHdc(hdc))
+					g.DrawImage(image, 0, 0);
 			}
 			finally
 			{
