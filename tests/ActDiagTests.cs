@@ -203,6 +203,21 @@ public class ActDiagTests : IDisposable
 	}
 
 	[Fact]
+	public void ListJobsDoNothingWhileNoRowIsSelected()
+	{
+		DataGrid grid = Find<DataGrid>(form, "databaseGrid");
+		grid.DataSource = null;
+		Assert.Equal(-1, grid.CurrentRowIndex);
+		using (Answers answers = new Answers())
+		{
+			Assert.Null(Record.Exception(() => Menu("Fix &Multi-Linked Secondary Contacts")));
+			Assert.Null(Record.Exception(() => Menu("Recover &Groups")));
+			Assert.Null(Record.Exception(() => ListMenu("&Unlock")));
+			Assert.Empty(answers.Captions);
+		}
+	}
+
+	[Fact]
 	public void RemoveAccountingLinksNeedsAnAdministratorsLogon()
 	{
 		string user = "Chris", password = "chris";

@@ -15,13 +15,13 @@ using System.Data.SqlClient;
 		private void OnFixMultiLinkedClick(object sender, System.EventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			Database database = this[databaseGrid.CurrentRowIndex];
-			string databaseName = database.Name;
 			string newLine = System.Environment.NewLine;
 			string desktopPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
 			string fileTitle = Strings.GetString("MultiLinkedSecondaryFileName");
 			if (databaseGrid.CurrentRowIndex > -1)
 			{
+				Database database = this[databaseGrid.CurrentRowIndex];
+				string databaseName = database.Name;
 				DialogResult confirm = MessageBox.Show(Strings.GetString("ConfirmRunRebuildMultiLinkSecondary"), Strings.GetString("DBFIXMultiLinkedSecondaryText"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				if (confirm == DialogResult.No)
 					return;
@@ -237,9 +237,9 @@ using System.Data.SqlClient;
 		private void OnRecoverGroupsClick(object sender, System.EventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			string databaseName = this[this.databaseGrid.CurrentRowIndex].Name;
 			if (this.databaseGrid.CurrentRowIndex > -1)
 			{
+				string databaseName = this[this.databaseGrid.CurrentRowIndex].Name;
 				if (connection != null && connection.State == ConnectionState.Closed)
 					connection.Open();
 				int action = 13;

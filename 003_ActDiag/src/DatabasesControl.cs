@@ -10,6 +10,11 @@ namespace ActDiag
 	{
 		private void UnlockDatabase(object sender, EventArgs e)
 		{
+			if (this.databaseGrid.CurrentRowIndex <= -1)
+			{
+				return;
+			}
+
 			var lx = this[this.databaseGrid.CurrentRowIndex];
 			var str1 = lx.Name;
 			switch (str1)
@@ -35,11 +40,6 @@ namespace ActDiag
 					MessageBox.Show(message2, caption2, buttons2, icon2);
 					return;
 				}
-			}
-
-			if (this.databaseGrid.CurrentRowIndex <= -1)
-			{
-				return;
 			}
 
 			Cursor.Current = Cursors.WaitCursor;
