@@ -319,6 +319,17 @@ public class ActDiagTests : IDisposable
 		Assert.False(form.Visible);
 	}
 
+	[Fact]
+	public void NetworkPanelIsBuiltWhereTheTcpKeyIsAbsent()
+	{
+		Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\Microsoft\\Microsoft SQL Server\\ACT7\\MSSQLServer\\SuperSocketNetLib\\Tcp");
+		using (EnableConfigsForm panel = new EnableConfigsForm(form, server.Connection))
+		{
+			Assert.Equal("", Find<TextBox>(panel, "tcpPortTextBox").Text);
+			Assert.Equal("Static", Find<Label>(panel, "portTypeLabel").Text);
+		}
+	}
+
 	/// <summary>
 	/// Answers the message boxes a job shows, in turn (Yes once the list is used up), keeping their captions;
 	/// hands any other modal window to the dialog handler.

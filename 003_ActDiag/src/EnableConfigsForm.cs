@@ -58,8 +58,8 @@ namespace ActDiag
             this.resetPasswordTextBox.Text = ActDiagForm.Strings.GetString("ResetSQLPassword");
             this.accountAuditTextBox.Text = ActDiagForm.Strings.GetString("ExplainSQLAccountAudit");
             this.tcpPortsTextBox.Text = ActDiagForm.Strings.GetString("ExplainTcpPorts");
-            // Reads the registry during construction, so a missing Tcp key or TcpPort value throws
-            // out of the constructor.
+            // Reads the registry during construction; a missing Tcp key or TcpPort value leaves the
+            // port empty.
             this.RefreshSettings();
         }
 
@@ -133,14 +133,16 @@ namespace ActDiag
             try
             {
                 string fileName = "SecurityCmdLnApp.exe";
-                Process process = new Process();
-                process.StartInfo.FileName = fileName;
-                process.StartInfo.CreateNoWindow = true;
-                process.StartInfo.UseShellExecute = false;
-                process.Start();
-                // Blocks the UI thread until the reset tool exits; the window does not repaint
-                // meanwhile.
-                process.WaitForExit();
+                using (Process process = new Process())
+                {
+                    process.StartInfo.FileName = fileName;
+                    process.StartInfo.CreateNoWindow = true;
+                    process.StartInfo.UseShellExecute = false;
+                    process.Start();
+                    // Blocks the UI thread until the reset tool exits; the window does not repaint
+                    // meanwhile.
+                    process.WaitForExit();
+                }
                 MessageBox.Show(ActDiagForm.Strings.GetString("CompletedResetSQLPassword"), ActDiagForm.Strings.GetString("ResetSQLPasswordText"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // After a reset that reached this line, the whole diagnostic form is closed, not
                 // just this panel.
@@ -150,7 +152,7 @@ namespace ActDiag
             {
                 Console.WriteLine(exception.Message);
                 // Native error 2 is file not found and 5 is access denied; any other Win32 error
-                // is written to the console only and no message is shown.
+                // is shown with its own message.
                 if (exception.NativeErrorCode == 2)
                 {
                     string text3 = exception.Message + ActDiagForm.Strings.GetString("SecurityCmdLnAppFileNotFound");
@@ -161,6 +163,10 @@ namespace ActDiag
                     string text4 = exception.Message + ActDiagForm.Strings.GetString("SecurityCmdLnAppFilePermissionDenied");
                     string text5 = ActDiagForm.Strings.GetString("ResetSQLPasswordText");
                     MessageBox.Show(text4, text5, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
+                else
+                {
+                    MessageBox.Show(exception.Message, ActDiagForm.Strings.GetString("ResetSQLPasswordText"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             catch (Exception exception2)
@@ -208,34 +214,39 @@ namespace ActDiag
 
         private string GetTcpPort()
         {
-            // No null checks: a missing key or TcpPort value ends in a NullReferenceException for
-            // the caller.
-            RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpPortKey);
-            string str = subKey.GetValue(tcpPortValue).ToString();
-            return str;
+            // A missing key or TcpPort value yields null, an empty port for the caller.
+            using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpPortKey))
+            {
+                object value = (subKey == null) ? null : subKey.GetValue(tcpPortValue);
+                return (value == null) ? null : value.ToString();
+            }
         }
 
         private string GetTcpDynamicPorts()
         {
-            // A missing value yields null, but a missing key still throws here.
-            RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpDynamicPortsKey);
-            object value = subKey.GetValue(tcpDynamicPortsValue);
-            string str = (value == null) ? null : value.ToString();
-            return str;
+            // A missing value or a missing key yields null.
+            using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpDynamicPortsKey))
+            {
+                object value = (subKey == null) ? null : subKey.GetValue(tcpDynamicPortsValue);
+                string str = (value == null) ? null : value.ToString();
+                return str;
+            }
         }
 
         private bool IsServerHidden()
         {
-            RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpHideFlagKey);
             int num = 0;
             // A missing value, a missing key or non-numeric text all fall back to 0, so the server
             // reads as not hidden.
-            try
+            using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpHideFlagKey))
             {
-                num = int.Parse(subKey.GetValue(tcpHideFlagValue).ToString());
-            }
-            catch (Exception)
-            {
+                try
+                {
+                    num = int.Parse(subKey.GetValue(tcpHideFlagValue).ToString());
+                }
+                catch (Exception)
+                {
+                }
             }
             // Any nonzero number, negative ones included, means hidden.
             bool flag = num != 0;
@@ -246,16 +257,18 @@ namespace ActDiag
         {
             RegistryKey localMachine = Registry.LocalMachine;
             RegistryKey key = localMachine;
-            RegistryKey subKey = key.OpenSubKey(superSocketNetLibKey);
             ArrayList protocols = null;
-            try
+            using (RegistryKey subKey = key.OpenSubKey(superSocketNetLibKey))
             {
-                // ProtocolList must be a multi-string value; a missing key, a missing value or any
-                // other value type lands in the catch and reports no protocols.
-                protocols = new ArrayList((string[]) subKey.GetValue("ProtocolList"));
-            }
-            catch (Exception)
-            {
+                try
+                {
+                    // ProtocolList must be a multi-string value; a missing key, a missing value or any
+                    // other value type lands in the catch and reports no protocols.
+                    protocols = new ArrayList((string[]) subKey.GetValue("ProtocolList"));
+                }
+                catch (Exception)
+                {
+                }
             }
             // An empty list counts the same as none.
             return (protocols != null) && (protocols.Count > 0);
@@ -279,12 +292,14 @@ namespace ActDiag
                     // The wait cursor stays up while WaitForExit blocks; finally puts it back even
                     // when the launch fails.
                     Cursor.Current = Cursors.WaitCursor;
-                    Process process = new Process();
-                    process.StartInfo.FileName = "cliconfg.exe";
-                    process.StartInfo.CreateNoWindow = false;
-                    process.StartInfo.UseShellExecute = false;
-                    process.Start();
-                    process.WaitForExit();
+                    using (Process process = new Process())
+                    {
+                        process.StartInfo.FileName = "cliconfg.exe";
+                        process.StartInfo.CreateNoWindow = false;
+                        process.StartInfo.UseShellExecute = false;
+                        process.Start();
+                        process.WaitForExit();
+                    }
                 }
                 catch (Win32Exception exception)
                 {
@@ -329,9 +344,10 @@ namespace ActDiag
                     process.StartInfo.CreateNoWindow = false;
                     process.StartInfo.UseShellExecute = false;
                     process.Start();
-                    // Protocol settings are not reread here, so the panel shows the old values
-                    // until another refresh.
+                    // The protocol settings are reread once the tool exits, so changes made in it
+                    // appear at once.
                     process.WaitForExit();
+                    this.RefreshSettings();
                 }
                 catch (Win32Exception exception)
                 {
@@ -351,6 +367,7 @@ namespace ActDiag
                 }
                 finally
                 {
+                    process.Dispose();
                     Cursor.Current = Cursors.Default;
                 }
             }
