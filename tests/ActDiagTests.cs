@@ -294,6 +294,27 @@ public class ActDiagTests : IDisposable
 	}
 
 	[Fact]
+	public void AutoShrinkAndAutoCloseThatFailAreShownAndKeepTheStoredState()
+	{
+		DatabaseSettingsUC settings = OpenSetting("Reindex Threshold");
+		using (new Answers())
+			Find<TabControl>(settings, "tabControl").SelectedIndex = 1;
+		bool shrink = Find<CheckBox>(settings, "chkAutoShrink").Checked, close = Find<CheckBox>(settings, "chkAutoClose").Checked;
+		Select("ActDiagDemo");
+		using (new Answers())
+			Menu("De&tach");
+		Find<CheckBox>(settings, "chkAutoShrink").Checked = !shrink;
+		Find<CheckBox>(settings, "chkAutoClose").Checked = !close;
+		using (Answers answers = new Answers())
+		{
+			Find<Button>(settings, "btnApplyProperties").PerformClick();
+			Assert.Equal(new[] { "ACT! -  ActDiagDemo", "ACT! -  ActDiagDemo" }, answers.Captions);
+		}
+		Assert.Equal(shrink, Find<CheckBox>(settings, "chkAutoShrink").Checked);
+		Assert.Equal(close, Find<CheckBox>(settings, "chkAutoClose").Checked);
+	}
+
+	[Fact]
 	public void NetworkPanelShowsTcpSettingsAndRunsItsToolsAndDialogs()
 	{
 		Assert.Equal("Static", Find<Label>(form, "portTypeLabel").Text);

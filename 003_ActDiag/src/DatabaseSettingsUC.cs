@@ -83,9 +83,11 @@ namespace ActDiag
 				MessageBox.Show(Strings.GetString("ConfirmSQLDBSettings"), Strings.GetString("SQLDatabaseSettingsText"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 
 				// Loading the check boxes raises CheckedChanged, which enables the Apply and Reset
-				// property buttons even though nothing has been edited yet.
+				// property buttons even though nothing has been edited yet, so they are turned off
+				// again afterwards.
 				DB_Checks_PropertySettings(true);
 				DB_Checks(true);
+				btnApply_Cancel_Properties_Buttons_Enable(false);
 			}
 		}
 
@@ -257,10 +259,14 @@ namespace ActDiag
 					{
 						Console.WriteLine(err);
 					}
+					chkAutoShrink.Checked = isAutoShrinkSet;
+					MessageBox.Show(e.Message, "ACT! -  "+DBName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				catch(Exception ex)
 				{
 					Console.WriteLine(ex);
+					chkAutoShrink.Checked = isAutoShrinkSet;
+					MessageBox.Show(ex.Message, "ACT! -  "+DBName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 
 			}
@@ -339,10 +345,14 @@ namespace ActDiag
 					{
 						Console.WriteLine(err);
 					}
+					chkAutoClose.Checked = isAutoCloseSet;
+					MessageBox.Show(e.Message, "ACT! -  "+strDBname, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				catch(Exception ex)
 				{
 					Console.WriteLine(ex);
+					chkAutoClose.Checked = isAutoCloseSet;
+					MessageBox.Show(ex.Message, "ACT! -  "+strDBname, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 			auditLog.Dispose();
