@@ -163,6 +163,27 @@ public class ActDiagTests : IDisposable
 	}
 
 	[Fact]
+	public void AttachClosesTheConnectionWhenCancelledAndReportsADatabaseWithoutTheProgramsObjects()
+	{
+		using (new Answers(f => f.Close()))
+			Menu("&Attach...");
+		Assert.Equal(ConnectionState.Closed, server.Connection.State);
+		Scalar("CREATE DATABASE ActDiagBare");
+		ListMenu("&Refresh");
+		Select("ActDiagBare");
+		using (new Answers())
+			Menu("De&tach");
+		using (Answers answers = new Answers(f => { Child<ListBox>(f).SelectedItem = "ActDiagBare.mdf"; Child<Button>(f).PerformClick(); }))
+		{
+			Assert.Null(Record.Exception(() => Menu("&Attach...")));
+			Assert.Equal(new[] { "Detach Database", "Attach Database" }, answers.Captions);
+		}
+		Scalar("DROP DATABASE ActDiagBare");
+		File.Delete(DatabasesControl.DataFolderPath.Replace('\\', '/') + "/ActDiagBare.mdf");
+		File.Delete(DatabasesControl.DataFolderPath.Replace('\\', '/') + "/ActDiagBare_log.ldf");
+	}
+
+	[Fact]
 	public void RebuildSyncObjectsRebuildsAndLogs()
 	{
 		Select("ActDiagDemo");

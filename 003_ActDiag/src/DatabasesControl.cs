@@ -205,9 +205,14 @@ namespace ActDiag
 			{
 				MessageBox.Show(ex.Message);
 			}
+			finally
+			{
+				dialog.Dispose();
+			}
 			dataFile = dialog.SelectedFile;
 			if (dataFile == string.Empty)
 			{
+				this.connection.Close();
 				return;
 			}
 
@@ -220,6 +225,7 @@ namespace ActDiag
 			string caption = Strings.GetString("DetachDatabaseText");
 			if (MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 			{
+				this.connection.Close();
 				return;
 			}
 
@@ -258,12 +264,14 @@ namespace ActDiag
 					message += Strings.GetString("FileIssue");
 				}
 				MessageBox.Show(message, Strings.GetString("DetachDatabaseText"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				this.connection.Close();
 				return;
 			}
 			catch (Exception ex)
 			{
 				string messageText = ex.ToString();
 				MessageBox.Show(messageText, Strings.GetString("AttachDatabaseText"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				this.connection.Close();
 				return;
 			}
 
@@ -381,7 +389,14 @@ namespace ActDiag
 				command.CommandType = CommandType.Text;
 				command.CommandText = sql;
 				command.CommandTimeout = CommandTimeout;
-				command.ExecuteNonQuery();
+				try
+				{
+					command.ExecuteNonQuery();
+				}
+				catch (Exception deleteException)
+				{
+					Console.WriteLine(deleteException);
+				}
 				string failureMessage = Strings.GetString("AttachDatabaseText") + " " + databaseName;
 				int failureStatus = 2;
 				if (eventLogId > 0)
