@@ -224,6 +224,7 @@ using System.Data.SqlClient;
 				}
 				finally
 				{
+					writer.Close();
 					connection.Close();
 					Cursor.Current = Cursors.Default;
 				}

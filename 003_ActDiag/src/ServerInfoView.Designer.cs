@@ -62,8 +62,13 @@ namespace ActDiag {
 			command.CommandText = commandText;
 			loginConnection.Open();
 
-			object value = command.ExecuteScalar();
-			loginConnection.Close();
+			object value;
+			try {
+				value = command.ExecuteScalar();
+			}
+			finally {
+				loginConnection.Close();
+			}
 
 			string encoded = value.ToString();
 			int length = 0;
@@ -333,8 +338,10 @@ namespace ActDiag {
 
 		internal string GetSqlBinnPath() {
 			Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
-			Microsoft.Win32.RegistryKey setupKey = localMachine.OpenSubKey(SetupKeyPath);
-			object value = setupKey.GetValue(SqlPathValue);
+			object value;
+			using (Microsoft.Win32.RegistryKey setupKey = localMachine.OpenSubKey(SetupKeyPath)) {
+				value = setupKey == null ? null : setupKey.GetValue(SqlPathValue);
+			}
 			string path = value != null ? value.ToString() : null;
 			if (path != null) {
 				path += "\\binn";
@@ -344,9 +351,10 @@ namespace ActDiag {
 
 		internal string GetServiceAccount() {
 			Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
-			Microsoft.Win32.RegistryKey serviceKey = localMachine.OpenSubKey(ServiceKeyPath);
-			string account = serviceKey.GetValue(ObjectNameValue).ToString();
-			return account;
+			using (Microsoft.Win32.RegistryKey serviceKey = localMachine.OpenSubKey(ServiceKeyPath)) {
+				string account = serviceKey.GetValue(ObjectNameValue).ToString();
+				return account;
+			}
 		}
 
 		private ServerInfo LoadServerInfo() {

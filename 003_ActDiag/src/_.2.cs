@@ -180,14 +180,20 @@ namespace ActDiag
             {
                System.Windows.Forms.MessageBox.Show(dialogException.Message);
             }
+            finally
+            {
+                logonDialog.Dispose();
+            }
             string logonResult = logonDialog.ל;
             if (logonResult == null)
             {
+                this.connection.Close();
                 return;
             }
             if (!logonDialog.le)
             {
                 System.Windows.Forms.MessageBox.Show(ActDiagForm.Strings.GetString("UserNotDBAdmin") + " " + name, ActDiagForm.Strings.GetString("RunUserDBLogon"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                this.connection.Close();
                 return;
             }
             int cMessage = 14;
