@@ -133,16 +133,15 @@ namespace ActDiag
             try
             {
                 string fileName = "SecurityCmdLnApp.exe";
-                using (Process process = new Process())
-                {
-                    process.StartInfo.FileName = fileName;
-                    process.StartInfo.CreateNoWindow = true;
-                    process.StartInfo.UseShellExecute = false;
-                    process.Start();
-                    // Blocks the UI thread until the reset tool exits; the window does not repaint
-                    // meanwhile.
-                    process.WaitForExit();
-                }
+                Process process = new Process();
+                process.StartInfo.FileName = fileName;
+                process.StartInfo.CreateNoWindow = true;
+                process.StartInfo.UseShellExecute = false;
+                process.Start();
+                // Blocks the UI thread until the reset tool exits; the window does not repaint
+                // meanwhile.
+                process.WaitForExit();
+                process.Dispose();
                 MessageBox.Show(ActDiagForm.Strings.GetString("CompletedResetSQLPassword"), ActDiagForm.Strings.GetString("ResetSQLPasswordText"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // After a reset that reached this line, the whole diagnostic form is closed, not
                 // just this panel.
@@ -235,19 +234,19 @@ namespace ActDiag
 
         private bool IsServerHidden()
         {
+            RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpHideFlagKey);
             int num = 0;
             // A missing value, a missing key or non-numeric text all fall back to 0, so the server
             // reads as not hidden.
-            using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpHideFlagKey))
+            try
             {
-                try
-                {
-                    num = int.Parse(subKey.GetValue(tcpHideFlagValue).ToString());
-                }
-                catch (Exception)
-                {
-                }
+                num = int.Parse(subKey.GetValue(tcpHideFlagValue).ToString());
             }
+            catch (Exception)
+            {
+            }
+            if (subKey != null)
+                subKey.Close();
             // Any nonzero number, negative ones included, means hidden.
             bool flag = num != 0;
             return flag;
@@ -257,19 +256,19 @@ namespace ActDiag
         {
             RegistryKey localMachine = Registry.LocalMachine;
             RegistryKey key = localMachine;
+            RegistryKey subKey = key.OpenSubKey(superSocketNetLibKey);
             ArrayList protocols = null;
-            using (RegistryKey subKey = key.OpenSubKey(superSocketNetLibKey))
+            try
             {
-                try
-                {
-                    // ProtocolList must be a multi-string value; a missing key, a missing value or any
-                    // other value type lands in the catch and reports no protocols.
-                    protocols = new ArrayList((string[]) subKey.GetValue("ProtocolList"));
-                }
-                catch (Exception)
-                {
-                }
+                // ProtocolList must be a multi-string value; a missing key, a missing value or any
+                // other value type lands in the catch and reports no protocols.
+                protocols = new ArrayList((string[]) subKey.GetValue("ProtocolList"));
             }
+            catch (Exception)
+            {
+            }
+            if (subKey != null)
+                subKey.Close();
             // An empty list counts the same as none.
             return (protocols != null) && (protocols.Count > 0);
         }
@@ -292,14 +291,13 @@ namespace ActDiag
                     // The wait cursor stays up while WaitForExit blocks; finally puts it back even
                     // when the launch fails.
                     Cursor.Current = Cursors.WaitCursor;
-                    using (Process process = new Process())
-                    {
-                        process.StartInfo.FileName = "cliconfg.exe";
-                        process.StartInfo.CreateNoWindow = false;
-                        process.StartInfo.UseShellExecute = false;
-                        process.Start();
-                        process.WaitForExit();
-                    }
+                    Process process = new Process();
+                    process.StartInfo.FileName = "cliconfg.exe";
+                    process.StartInfo.CreateNoWindow = false;
+                    process.StartInfo.UseShellExecute = false;
+                    process.Start();
+                    process.WaitForExit();
+                    process.Dispose();
                 }
                 catch (Win32Exception exception)
                 {
