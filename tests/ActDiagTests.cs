@@ -15,7 +15,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 9-15: the diagnostics program against the SQL Server stand-in, with 003_ActDiag/data/setup.sh run before each test.
+/// The diagnostics program against the SQL Server stand-in, with ActDiag/data/setup.sh run before each test.
 /// </summary>
 public class ActDiagTests : IDisposable
 {
@@ -26,7 +26,7 @@ public class ActDiagTests : IDisposable
 
 	public ActDiagTests()
 	{
-		Process setup = Process.Start(new ProcessStartInfo("bash", Path.Combine(Root, "003_ActDiag/data/setup.sh")) { UseShellExecute = false });
+		Process setup = Process.Start(new ProcessStartInfo("bash", Path.Combine(Root, "ActDiag/data/setup.sh")) { UseShellExecute = false });
 		setup.WaitForExit();
 		Assert.Equal(0, setup.ExitCode);
 		Directory.CreateDirectory(Desktop);

@@ -6,7 +6,7 @@ using AdalWrapper;
 using AdalWrapperExample;
 using Xunit;
 
-// Part 006 on the sample database the README example writes (examples/006_AdalWrapper/SampleDatabase.cs).
+// AdalWrapper on the sample database the README example writes (examples/AdalWrapper/SampleDatabase.cs).
 public class AdalWrapperTests : IDisposable
 {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "AdalWrapperTests-" + Guid.NewGuid().ToString("N"));

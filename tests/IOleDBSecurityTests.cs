@@ -14,7 +14,7 @@ public class IOleDBSecurityTests
 		Assert.Equal( expected.ToString(), new IOleDBSecurityImp.IOleDBSecurityImp().HashString( "secret" ) );
 	}
 
-	// The PAD files' database element; the server is the stand-in with examples/005_IOleDBSecurityImp/master.sql loaded.
+	// The PAD files' database element; the server is the stand-in with examples/IOleDBSecurityImp/master.sql loaded.
 	static string[] OpenPAD( string element, string key = "a/lks54ZQnkju7M137E1bw==" )
 	{
 		string pad = System.IO.Path.GetTempFileName();

@@ -7,9 +7,9 @@ using AdalWrapperExample;
 using Xunit;
 
 /// <summary>
-/// Part 001 as Act.exe runs it: each test runs in a domain with Act.exe.config (the plug-in named in its
+/// The accounting-link plug-in as Act.exe runs it: each test runs in a domain with Act.exe.config (the plug-in named in its
 /// Plugins setting, the cipher key, the server), so ActApplication loads the plug-in; conversions go into the
-/// SQL Server stand-in (access account from examples/005_IOleDBSecurityImp/master.sql).
+/// SQL Server stand-in (access account from examples/IOleDBSecurityImp/master.sql).
 /// </summary>
 public class PluginTests
 {
@@ -30,7 +30,7 @@ public class PluginTests
 		}
 	}
 
-	// The 006 example's sample database with two contacts carrying unique ids, and its .RDB when links are given.
+	// The AdalWrapper example's sample database with two contacts carrying unique ids, and its .RDB when links are given.
 	static string OldDatabase(string links)
 	{
 		if (Directory.Exists(Folder))

@@ -1,5 +1,5 @@
 // Stand-in for the outside report library C1.Win.C1Report: a small report model (sections and
-// fields measured in twips) with only the members the report designer (004) and its example call.
+// fields measured in twips) with only the members the report designer (C1.Win.ElteRo) and its example call.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

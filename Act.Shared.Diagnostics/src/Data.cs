@@ -1,0 +1,4 @@
+// The shared data namespace the log viewer imports; this project declares no types in it.
+namespace Act.Shared.Data
+{
+}
