@@ -221,7 +221,7 @@ namespace AccountingLinkConversion
                             {
 
                                 Guid clsid = new Guid(links.Driver);
-                                int type = (int)links.BackOfficeType;
+                                int type = links.BackOfficeType;
                                 byte[] bytes = links.BackOfficeId as byte[];
                                 // The raw back-office id bytes are stored as Base64 text. For
                                 // example, 3 bytes become 4 characters and 4 bytes become 8
