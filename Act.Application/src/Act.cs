@@ -377,7 +377,7 @@ namespace Act.Application
 			// message tells the first copy to read them.
 			cache.WriteObject("ACT! Command Line Info", args);
 
-			User32.PostMessage(hWnd, ActApplication.WM_SHARED_COMMAND_LINE_INFO_READY, (int)0, (int)0);
+			User32.PostMessage(hWnd, ActApplication.WM_SHARED_COMMAND_LINE_INFO_READY, 0, 0);
 		}
 		
 		public static void ActivateFirstInstance() 
