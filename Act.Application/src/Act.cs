@@ -120,19 +120,19 @@ namespace Act.Application
 					}
 					else
 					{
-						bool b1 = false;
+						bool rerunStayRunning = false;
 						for(int i = 0 ; i < args.Length; i++)
 						{		
 							if(args[i].Equals(RERUN_STAY_RUNNING_SWITCH))
 							{
-								b1 = true;
+								rerunStayRunning = true;
 								ActApplication.StayRunning = true;
 								bShowSplash = false;
 								ActApplication.PreloadMode = true;
 							}
 
 						}
-						if(b1)
+						if(rerunStayRunning)
 						{
 							// A rerun stay-running copy waits until every other process with the
 							// same name has exited, then continues start-up as the first copy.
@@ -254,11 +254,11 @@ namespace Act.Application
                 // If the font is missing, GDI+ falls back to another family, so comparing the
                 // resulting name is what detects it.
                 string defaultFontName = rm.GetString("DefaultFont");
-                Font exists = new Font(defaultFontName, 10f);
-                if ((null != exists && exists.Name == defaultFontName))
+                Font font = new Font(defaultFontName, 10f);
+                if ((null != font && font.Name == defaultFontName))
                 {
                     fontExists = true;
-                    exists.Dispose();
+                    font.Dispose();
                 }
             }
             catch
