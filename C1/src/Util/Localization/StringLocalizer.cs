@@ -36,7 +36,7 @@ namespace C1.Util.Localization
 		}
 
 		// Looks a display text up in the values table; a text with no entry is returned as it is.
-		internal static string fh(string s)
+		internal static string GetValue(string s)
 		{
 			lock (sync) { Load(); return (string)values[s] ?? s; }
 		}

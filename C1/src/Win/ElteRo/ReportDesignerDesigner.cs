@@ -24,7 +24,7 @@ namespace C1.Win.ElteRo
             // Let the base class do its initialization first.
             base.Initialize(component);
             // Add AboutBox verb to the list of verbs.
-            string sAboutElteRo = StringLocalizer.fh("About ElteRo...");
+            string sAboutElteRo = StringLocalizer.GetValue("About ElteRo...");
             // The verb is added after base.Initialize so that this.Verbs and this.Component
             // already refer to the initialized designer; the caption comes from StringLocalizer,
             // so the menu text follows the localized resource.
