@@ -599,12 +599,12 @@ namespace C1.Win.ElteRo
 			Moved = 0x1,
 			Edited = 0x2
 		}
-		PendingAction kp;
+		PendingAction pending;
 
 		internal KeyHandler(ElteRo owner)
 		{
 			this.owner = owner;
-			this.kp = PendingAction.None;
+			this.pending = PendingAction.None;
 		}
 		internal void HandleKeyDown(System.Windows.Forms.KeyEventArgs e)
 		{
@@ -627,14 +627,14 @@ namespace C1.Win.ElteRo
 				{
 					owner.PushUndoStep();
 					owner.DeleteFields();
-					kp |= PendingAction.Edited;
-					kp |= PendingAction.Moved;
+					pending |= PendingAction.Edited;
+					pending |= PendingAction.Moved;
 					break;
 				}
 				case Keys.Tab:
 				{
 					owner.SelectNextField(e.Shift);
-					kp |= PendingAction.Edited;
+					pending |= PendingAction.Edited;
 					e.Handled = true;
 					break;
 				}
@@ -677,9 +677,9 @@ namespace C1.Win.ElteRo
 			owner.Update();
 		}
 
-		internal void MoveSelection(int dx, int dy, bool bContainerOnly)
+		internal void MoveSelection(int dx, int dy, bool bResizing)
 		{
-			if (bContainerOnly)
+			if (bResizing)
 			{
 				// With Shift, only the first selected field's top-left corner decides whether a
 				// resize is allowed.
@@ -697,13 +697,13 @@ namespace C1.Win.ElteRo
 				if (!bMove) return;
 			}
 
-			// Only the first move in a burst of key repeats pushes an undo step. kp is cleared on
+			// Only the first move in a burst of key repeats pushes an undo step. pending is cleared on
 			// key-up, so one held arrow becomes a single undo.
-			if (kp == PendingAction.None)
+			if (pending == PendingAction.None)
 			{
 				owner.PushUndoStep();
 			}
-			if (bContainerOnly)
+			if (bResizing)
 			{
 				owner.ResizeSelected(dx, dy);
 			}
@@ -711,7 +711,7 @@ namespace C1.Win.ElteRo
 			{
 				owner.MoveSelected(dx, dy);
 			}
-			kp |= PendingAction.Moved;
+			pending |= PendingAction.Moved;
 		}
 
 		internal void HandleKeyUp(System.Windows.Forms.KeyEventArgs e)
@@ -722,15 +722,15 @@ namespace C1.Win.ElteRo
 			}
 			// Work is put off until key-up so that remeasuring and dirty marking run once per key
 			// press, not once per repeat.
-			if ((kp & PendingAction.Edited) != 0)
+			if ((pending & PendingAction.Edited) != 0)
 			{
 				owner.MeasureXAllFields();
 			}
-			if ((kp & PendingAction.Moved) != 0)
+			if ((pending & PendingAction.Moved) != 0)
 			{
 				owner.RecordDirty();
 			}
-			kp = PendingAction.None;
+			pending = PendingAction.None;
 		}
 
 		internal bool IsNavigationKey(Keys keyData)
