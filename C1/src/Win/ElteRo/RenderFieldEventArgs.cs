@@ -231,22 +231,22 @@ namespace C1.Win.ElteRo
 
 			// 1 inch = 1440 twips
 			// 1 cm = 567 twips
-			int numSteps;
+			int twipsPerUnit;
 			if (bMetric)
 			{
 				majorInterval = 2;
-				numSteps = 567;
+				twipsPerUnit = 567;
 			}
 			else
 			{
 				majorInterval = 8;
-				numSteps = 1440;
+				twipsPerUnit = 1440;
 			}
 			// The interval is split into majorInterval ticks: 8 eighths per inch, or 2
 			// half-centimetre ticks per cm. At 96 dpi an inch gives 96/8 = 12 pixels per tick.
 			// Integer division drops the remainder, so drift builds up over long distances.
-			tickSize.X = owner.ToPixelsX(numSteps) / majorInterval;
-			tickSize.Y = owner.ToPixelsY(numSteps) / majorInterval;
+			tickSize.X = owner.ToPixelsX(twipsPerUnit) / majorInterval;
+			tickSize.Y = owner.ToPixelsY(twipsPerUnit) / majorInterval;
 
             owner.Invalidate();
 		}
@@ -351,8 +351,8 @@ namespace C1.Win.ElteRo
 		{
 			get
 			{
-				int code = SectionType;
-				return code < 0 ? null : owner.Report.Sections[code];
+				int type = SectionType;
+				return type < 0 ? null : owner.Report.Sections[type];
 			}
 		}
 		public double SectionX
@@ -400,7 +400,7 @@ namespace C1.Win.ElteRo
 			if (HitTestRulers()) return;
 			if (HitTestRenderFields()) return;
 			if (HitTestBetweenSections()) return;
-			if (HitTestControlWindow()) return;
+			if (HitTestSectionHeader()) return;
 			if (iSection < 0) { code = HitCodeEnum.Empty; return; }
 			int xLimit = GetActualRightEdge();
 			code = xClick <= xLimit ? HitCodeEnum.InSection : HitCodeEnum.OutSection;
@@ -426,7 +426,7 @@ namespace C1.Win.ElteRo
 			}
 			return false;
 		}
-		bool HitTestControlWindow()
+		bool HitTestSectionHeader()
 		{
 			if (bSectionHeader)
 			{
