@@ -71,7 +71,7 @@ namespace C1.Win.ElteRo
 			}
 			catch{}
 
-			Font = (System.Drawing.Font)field.Font;
+			Font = field.Font;
 			ForeColor = field.ForeColor;
 			BackColor = color;
 			
@@ -513,7 +513,7 @@ namespace C1.Win.ElteRo
 				C1.Win.C1Report.Field osel = (C1.Win.C1Report.Field)selectedFields[selectedFields.Count-1];
 				for (int i = fields.Count - 1; i >= 0; i--)
 				{
-					if ((object)fields[i] == (object)osel)
+					if (fields[i] == osel)
 					{
 						if (HitTestRenderFields(osel, true))
 						{
