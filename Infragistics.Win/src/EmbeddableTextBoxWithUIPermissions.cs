@@ -21,15 +21,15 @@ namespace Infragistics.Win
 		/// </summary>
 		private const int WM_CANCELMODE = 31;
 		private const int WM_USER = 1024;
-		private const int WM_LBUTTONDOWN = 513;
+		private const int WM_LBUTTONDOWN = NativeWindowMethods.WM_LBUTTONDOWN;
 		private const int WM_LBUTTONDBLCLK = 515;
 		private const int PM_REMOVE = 1;
 		private const int EM_SETSEL = 177;
 		private const int UWM_SIMULATE_LBUTTONDOWN = 1280;
 
-		private const int WM_KEYDOWN = 256;
-		private const int WM_KEYUP = 257;
-		private const int WM_CHAR = 258;
+		private const int WM_KEYDOWN = NativeWindowMethods.WM_KEYDOWN;
+		private const int WM_KEYUP = NativeWindowMethods.WM_KEYUP;
+		private const int WM_CHAR = NativeWindowMethods.WM_CHAR;
 
 		#endregion Constants
 
