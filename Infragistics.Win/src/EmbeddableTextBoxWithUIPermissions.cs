@@ -204,11 +204,11 @@ namespace Infragistics.Win
 							// Use the intercept mechanism to determine if space should be consumed.
 							// 
 							// ------------------------------------------------------------------------------
-							Keys intProp = (Keys)Keys.Space;
-							intProp = intProp | Control.ModifierKeys; 
+							Keys keyData = Keys.Space;
+							keyData = keyData | Control.ModifierKeys; 
 							// A space mapped to an owner command is swallowed here, so it is not
 							// typed as text.
-							if ( this.OwningElement.Owner.IsKeyMapped( intProp, this.OwningElement ) )
+							if ( this.OwningElement.Owner.IsKeyMapped( keyData, this.OwningElement ) )
 								return true;
 							// ------------------------------------------------------------------------------
 						}
@@ -363,10 +363,10 @@ namespace Infragistics.Win
 				if ( null == this.OwningElement )
 					return false;
 
-				Keys intProp = (Keys)Keys.Enter;
-				intProp = intProp | Control.ModifierKeys;
+				Keys keyData = Keys.Enter;
+				keyData = keyData | Control.ModifierKeys;
 				
-				return !this.OwningElement.Owner.IsKeyMapped( intProp, this.OwningElement );
+				return !this.OwningElement.Owner.IsKeyMapped( keyData, this.OwningElement );
 			}
 		}
 
@@ -387,10 +387,10 @@ namespace Infragistics.Win
 				if ( null == this.OwningElement )
 					return false;
 
-				Keys intProp = (Keys)Keys.Tab; 
-				intProp = intProp | Control.ModifierKeys;
+				Keys keyData = Keys.Tab; 
+				keyData = keyData | Control.ModifierKeys;
 
-				return !this.OwningElement.Owner.IsKeyMapped( intProp, this.OwningElement );
+				return !this.OwningElement.Owner.IsKeyMapped( keyData, this.OwningElement );
 			}
 		}
 
