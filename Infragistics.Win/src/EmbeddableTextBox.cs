@@ -157,9 +157,7 @@ namespace Infragistics.Win
 			{
 				// Forces full opacity when transparency is not allowed. For example,
 				// ARGB(0,255,0,0) becomes ARGB(255,255,0,0).
-				Color drawBackColor = Color.FromArgb( 255, appData.BackColor );
-                // this sets the back color here
-				this.BackColor = drawBackColor;
+				this.BackColor = Color.FromArgb( 255, appData.BackColor );
 			}
 
 			TextHAlign = appData.TextHAlign;
@@ -351,15 +349,14 @@ namespace Infragistics.Win
 					// --------------------------------------------------------------------------
 					if ( null != val )
 					{
-						string inputText = string.Empty ;
-						inputText =owningElement.Editor.DataValueToText(val, owningElement.Owner, owningElement.OwnerContext);
+						string inputText = owningElement.Editor.DataValueToText(val, owningElement.Owner, owningElement.OwnerContext);
 						if (inputText!=null)
 						{
-							this.SetTextWithoutFiringValueChangedEvent(inputText);;
+							this.SetTextWithoutFiringValueChangedEvent(inputText);
 						}
 						else
 						{
-							this.SetTextWithoutFiringValueChangedEvent(string.Empty);;
+							this.SetTextWithoutFiringValueChangedEvent(string.Empty);
 						}
 					}
 						// --------------------------------------------------------------------------
@@ -1120,7 +1117,7 @@ namespace Infragistics.Win
 
 			// Set the font attributes
 			//
-			Font fontAttrs = (Font)appData.FontData.CreateFont( this.Font );
+			Font fontAttrs = appData.FontData.CreateFont( this.Font );
 
 			if ( null != fontAttrs )
 				this.Font = fontAttrs.Clone() as Font;

@@ -112,7 +112,7 @@ namespace Infragistics.Win
 		public void CopyTo( Array array, int index )
 		{
 			this.VerifyMappingsAreLoaded();
-			( (ICollection)this.List ).CopyTo( array, index );
+			this.List.CopyTo( array, index );
 		}
 
 		/// <summary>
