@@ -1044,11 +1044,11 @@ namespace Infragistics.Win
 				System.Windows.Forms.Form activeForm = System.Windows.Forms.Form.ActiveForm;
 
 				System.Windows.Forms.Control owningControl = this.OwningElement.Owner.GetControl( this.OwningElement.OwnerContext );
-				System.Windows.Forms.Form grdForm = owningControl.FindForm();
+				System.Windows.Forms.Form owningForm = owningControl.FindForm();
     
 				// If the owning control's form is not the active form, the leave notifications
 				// must not be suppressed.
-				if ( grdForm == null || grdForm != activeForm )
+				if ( owningForm == null || owningForm != activeForm )
 				{
 					disableOwnerOnLeaveNotification = false;
 					// Leave notifications are re-enabled only when the owning control's form is
