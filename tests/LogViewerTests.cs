@@ -104,7 +104,7 @@ public class LogViewerTests : IDisposable
 			PrintDocument pd = Get<PrintDocument>(v, "pd");
 			PreviewPrintController preview = new PreviewPrintController();
 			pd.PrintController = preview;
-			typeof(Viewer).GetMethod("menuItem1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(v, new object[] { null, EventArgs.Empty });
+			typeof(Viewer).GetMethod("menuItemPrintPane_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(v, new object[] { null, EventArgs.Empty });
 			Assert.Single(preview.GetPreviewPageInfo());
 			// The list's own printing is back in place afterwards: 80 entries take two pages.
 			pd.Print();

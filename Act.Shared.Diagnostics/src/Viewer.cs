@@ -88,7 +88,7 @@ namespace Act.Shared.Diagnostics {
 			
 			pd.DocumentName = ResMan.GetString("docname");
 			// Prints and previews of pd draw the list; PrintPane draws the pane with its own handler.
-			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPagesX);
+			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPages);
 			
 			frmViewer_Resize(null, null);
 			// Closing an unfinished log first lets populateGrid parse it.
@@ -180,7 +180,7 @@ namespace Act.Shared.Diagnostics {
 			this.menuItemPrintPane.ShowShortcut = ((bool)(resources.GetObject("menuItemPrintPane.ShowShortcut")));
 			this.menuItemPrintPane.Text = resources.GetString("menuItemPrintPane.Text");
 			this.menuItemPrintPane.Visible = ((bool)(resources.GetObject("menuItemPrintPane.Visible")));
-			this.menuItemPrintPane.Click += new System.EventHandler(this.menuItem1_Click);
+			this.menuItemPrintPane.Click += new System.EventHandler(this.menuItemPrintPane_Click);
 			// 
 			// columnHeader3
 			// 
@@ -262,7 +262,7 @@ namespace Act.Shared.Diagnostics {
 			this.menuItemPrint.ShowShortcut = ((bool)(resources.GetObject("menuItemPrint.ShowShortcut")));
 			this.menuItemPrint.Text = resources.GetString("menuItemPrint.Text");
 			this.menuItemPrint.Visible = ((bool)(resources.GetObject("menuItemPrint.Visible")));
-			this.menuItemPrint.Click += new System.EventHandler(this.menuItemPrint_Click_1);
+			this.menuItemPrint.Click += new System.EventHandler(this.menuItemPrint_Click);
 			// 
 			// menuItemPageSetup
 			// 
@@ -629,7 +629,7 @@ namespace Act.Shared.Diagnostics {
 		#endregion
 		
 		#region EventHandlers
-		private void menuItem1_Click(object sender, System.EventArgs e) 
+		private void menuItemPrintPane_Click(object sender, System.EventArgs e) 
 		{
 			// Does nothing unless an entry is selected.
 			if (lstview.SelectedItems.Count > 0) 
@@ -642,7 +642,7 @@ namespace Act.Shared.Diagnostics {
 			this.PageSetup();
 		}
 
-		private void menuItemPrint_Click_1(object sender, System.EventArgs e) {
+		private void menuItemPrint_Click(object sender, System.EventArgs e) {
 			this.PrintAll();
 		}
 
@@ -891,7 +891,7 @@ namespace Act.Shared.Diagnostics {
 		/// Prints the currently selected message
 		/// </summary>
 		private void PrintPane() {
-			pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPagesX);
+			pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPages);
 			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPane);
 			try	{			
 				this.pd.Print();
@@ -899,7 +899,7 @@ namespace Act.Shared.Diagnostics {
 				MessageBox.Show(ResMan.GetString("ERR_PRINT"),ResMan.GetString("ERR_PRINT_CAPTION"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}	finally	{
 				pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPane);
-				pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPagesX);
+				pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPages);
 			}
 		}
 		
@@ -976,7 +976,7 @@ namespace Act.Shared.Diagnostics {
 		/// <summary>
 		/// Prints all of the pages.
 		/// </summary>
-		private void pd_PrintPagesX(object sender, System.Drawing.Printing.PrintPageEventArgs ev) {
+		private void pd_PrintPages(object sender, System.Drawing.Printing.PrintPageEventArgs ev) {
 			try {
 				float linesPerPage = 0;
 				float ypos = 0;

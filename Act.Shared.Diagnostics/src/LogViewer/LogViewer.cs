@@ -6,17 +6,17 @@ namespace Act.Shared.Diagnostics.LogViewer
     {
         public static void Main(string[] args)
         {
-            bool v = false;
+            bool showLast = false;
 
             // Only an exact, case-sensitive "-x" as the first argument sets the flag; other
             // arguments are ignored.
             if (args != null && args.Length > 0 && args[0] == "-x")
             {
-                v = true;
+                showLast = true;
             }
 
             // Run blocks until the Viewer form closes.
-            Application.Run(new Viewer(v));
+            Application.Run(new Viewer(showLast));
         }
     }
 }
