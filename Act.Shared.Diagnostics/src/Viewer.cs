@@ -787,7 +787,7 @@ namespace Act.Shared.Diagnostics {
 							// lstview_SelectedIndexChanged reads them by index: 0 severity, 1
 							// type, 2 date, 3 time, 5 message, 6 stack trace.
 							string[] message = {msg.locsev, msg.loctype, msg.date, msg.time, msg.loccat, msg.message, msg.stacktrace};
-							lstview.Items.Add(new ListViewItem(message, this.getSeverity((string)msg.severity)));
+							lstview.Items.Add(new ListViewItem(message, this.getSeverity(msg.severity)));
 						}
 					}
 				}
@@ -1137,10 +1137,10 @@ namespace Act.Shared.Diagnostics {
 				using ( StreamReader sr = new StreamReader(XMLpath)) {
 					string line = sr.ReadToEnd();
 					if (line != null) {
-						if (line.ToString().IndexOf("</Session>") == -1) {
+						if (line.IndexOf("</Session>") == -1) {
 							closingTags = "</Session>";
 						}
-						if (line.ToString().IndexOf("</L:LOG>") == -1) {
+						if (line.IndexOf("</L:LOG>") == -1) {
 							closingTags += "</L:LOG>";
 						}
 					}
