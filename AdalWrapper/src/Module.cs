@@ -403,7 +403,7 @@ internal partial class Module
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged), System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe int DirectoryListLoad(CDALDirectoryList* list, int option1, int option2);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged), System.Security.SuppressUnmanagedCodeSecurity]
-    public static extern unsafe ATL.z* StringArrayElementAt(CStringArray* array, int index);
+    public static extern unsafe ATL.CStringT* StringArrayElementAt(CStringArray* array, int index);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged), System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe int StringArrayGetSize(CStringArray* array);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged), System.Security.SuppressUnmanagedCodeSecurity]
@@ -436,8 +436,8 @@ internal partial class Module
     /// <summary>
     /// The allocator has no state, so assignment copies nothing and returns the target.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.a* AllocatorAssign(std.a* _Left, std.a* source) { return _Left; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std._DebugHeapString* DebugHeapStringAssign(std._DebugHeapString* _Left, std._DebugHeapString* _Right) { ktr((std.bc*)_Left, (std.bc*)_Right); return _Left; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.Allocator* AllocatorAssign(std.Allocator* _Left, std.Allocator* source) { return _Left; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std._DebugHeapString* DebugHeapStringAssign(std._DebugHeapString* _Left, std._DebugHeapString* _Right) { ktr((std.DebugString*)_Left, (std.DebugString*)_Right); return _Left; }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe std._Timevec* TimevecAssign(std._Timevec* _Left, std._Timevec* _Right) { TimevecTransfer(_Left, _Right); return _Left; }
     /// <summary>
     /// Moves the single int handle from _Right to _Left and zeroes the source. Afterwards only
@@ -523,7 +523,7 @@ internal partial class Module
     /// <summary>
     /// Always reports 0 for a lock, whatever is locked or by whom.
     /// </summary>
-    public static unsafe int IAppCallbackOnLocked(IDALAppCallback* pThis, int whatsLocked, ATL.z* whoLocked) { return 0; }
+    public static unsafe int IAppCallbackOnLocked(IDALAppCallback* pThis, int whatsLocked, ATL.CStringT* whoLocked) { return 0; }
     public static unsafe void IAppCallbackOnLogoffNotify(IDALAppCallback* pThis, sbyte* pLogoffMessage, int minutesRemaining, int fFirstNotification) { }
     public static unsafe int IAppCallbackShowMessage(IDALAppCallback* pThis, sbyte* pMsg, int flags) { return 0; }
     /// <summary>
@@ -539,7 +539,7 @@ internal partial class Module
     /// same constant 2.
     /// </summary>
     public static unsafe int AppCallbackGetLogonMode(CDALAppCallback* pThis) { return 2; }
-    public static unsafe int AppCallbackChangePassword(CDALAppCallback* pThis, ATL.z* user, ATL.z* currPassword, int status) { return 2; }
+    public static unsafe int AppCallbackChangePassword(CDALAppCallback* pThis, ATL.CStringT* user, ATL.CStringT* currPassword, int status) { return 2; }
     public static unsafe int AppCallbackSelectDatabase(CDALAppCallback* pThis) { return 2; }
     public static unsafe int AppCallbackSelectContact(CDALAppCallback* pThis, CDALContact* contact, int fAllowSelect) { return 2; }
     public static unsafe void AppCallbackContactChanged(CDALAppCallback* pThis, CDALContact* contact) { }
@@ -554,7 +554,7 @@ internal partial class Module
     /// Reads the field count from the array embedded at offset 12 of the schema. ArrayGetSize in
     /// turn reads that array's count at its own offset 12.
     /// </summary>
-    public static unsafe int SchemaGetFieldCount(CDALSchema* pThis) { int result = ArrayGetSize((cb*)((nint)pThis + 12)); return result; }
+    public static unsafe int SchemaGetFieldCount(CDALSchema* pThis) { int result = ArrayGetSize((CArray*)((nint)pThis + 12)); return result; }
     /// <summary>
     /// The Mercury callback defaults differ from the CDALAppCallback ones. Here ChangePassword,
     /// SelectDatabase and SelectContact return 1 rather than 2.
@@ -613,144 +613,144 @@ internal partial class Module
     /// <summary>
     /// Frees any heap buffer and leaves the string empty, with the inline capacity of 15.
     /// </summary>
-    public static unsafe void DebugStringDestroy(std.bc* pThis) { DebugStringTidy(pThis, true, 0u); }
+    public static unsafe void DebugStringDestroy(std.DebugString* pThis) { DebugStringTidy(pThis, true, 0u); }
     /// <summary>
     /// Size is at offset 20 and capacity at offset 24. For capacity 16 and above, offset 4 holds a
     /// heap pointer. Below that, offset 4 is the start of a 16-byte inline buffer.
     /// </summary>
-    public static unsafe uint StringSize(std.c* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL._ATL_SAFE_ALLOCA_IMPL.q* SafeAllocaConstruct(ATL._ATL_SAFE_ALLOCA_IMPL.q* pThis) { pThis->m_head = null; return pThis; }
+    public static unsafe uint StringSize(std.String* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* SafeAllocaConstruct(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* pThis) { pThis->m_head = null; return pThis; }
     /// <summary>
     /// A null buffer here means nothing is allocated yet.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.y* TempBufferConstruct(ATL.y* pThis) { pThis->m_pszBuffer = null; return pThis; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CTempBuffer* TempBufferConstruct(ATL.CTempBuffer* pThis) { pThis->m_pszBuffer = null; return pThis; }
     /// <summary>
     /// The inline storage starts at offset 4. Only a buffer outside it came from the heap, so only
     /// that one is released.
     /// </summary>
-    public static unsafe void TempBufferDestruct(ATL.y* pThis) { if (!(pThis->m_pszBuffer == (sbyte*)((nint)pThis + 4))) { TempBufferFreeHeap(pThis); } }
-    public static unsafe sbyte* TempBufferGetBuffer(ATL.y* pThis) { sbyte* result = pThis->m_pszBuffer; return result; }
-    public static unsafe sbyte* TempBufferAllocate(ATL.y* pThis, uint nElements) { sbyte* result = kur(pThis, nElements); return result; }
+    public static unsafe void TempBufferDestruct(ATL.CTempBuffer* pThis) { if (!(pThis->m_pszBuffer == (sbyte*)((nint)pThis + 4))) { TempBufferFreeHeap(pThis); } }
+    public static unsafe sbyte* TempBufferGetBuffer(ATL.CTempBuffer* pThis) { sbyte* result = pThis->m_pszBuffer; return result; }
+    public static unsafe sbyte* TempBufferAllocate(ATL.CTempBuffer* pThis, uint nElements) { sbyte* result = kur(pThis, nElements); return result; }
     /// <summary>
     /// Points at the inline buffer before conversion. W2AInit replaces it with a heap block when
     /// the text is too long.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.x* W2AConstruct(ATL.x* pThis, ushort* psz) { pThis->m_psz = (sbyte*)((nint)pThis + 4); W2AInit(pThis, psz, kqo()); return pThis; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CW2A* W2AConstruct(ATL.CW2A* pThis, ushort* psz) { pThis->m_psz = (sbyte*)((nint)pThis + 4); W2AInit(pThis, psz, kqo()); return pThis; }
     /// <summary>
     /// Frees only a heap block, with free, matching the malloc in W2AInit.
     /// </summary>
-    public static unsafe void W2ADestruct(ATL.x* pThis) { if (!(pThis->m_psz == (sbyte*)((nint)pThis + 4))) { free(pThis->m_psz); } }
-    public static unsafe sbyte* W2AGetString(ATL.x* pThis) { sbyte* result = pThis->m_psz; return result; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.z* CStringCopyConstruct(ATL.z* pThis, ATL.z* strSrc) { SimpleStringCopyConstruct((ATL.be*)pThis, (ATL.be*)strSrc); return pThis; }
+    public static unsafe void W2ADestruct(ATL.CW2A* pThis) { if (!(pThis->m_psz == (sbyte*)((nint)pThis + 4))) { free(pThis->m_psz); } }
+    public static unsafe sbyte* W2AGetString(ATL.CW2A* pThis) { sbyte* result = pThis->m_psz; return result; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CStringT* CStringCopyConstruct(ATL.CStringT* pThis, ATL.CStringT* strSrc) { SimpleStringCopyConstruct((ATL.CSimpleString*)pThis, (ATL.CSimpleString*)strSrc); return pThis; }
     /// <summary>
     /// The alarm array is treated as a pointer array, so each element is a CDALAlarm pointer.
     /// </summary>
-    public static unsafe CDALAlarm** AlarmArrayElementAt(bj* pThis, int nIndex) { void** result = PtrArrayElementAt((CPtrArray*)pThis, nIndex); return (CDALAlarm**)result; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.bb* AllocatorConvertB(std.bb* _Left, std.bb* _Right) { AllocatorCopy((std.bd*)_Left, (std.bd*)_Right); return _Left; }
+    public static unsafe CDALAlarm** AlarmArrayElementAt(CDALAlarmPtrArray* pThis, int nIndex) { void** result = PtrArrayElementAt((CPtrArray*)pThis, nIndex); return (CDALAlarm**)result; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.DebugHeapAllocator* DebugHeapAllocatorCopy(std.DebugHeapAllocator* _Left, std.DebugHeapAllocator* _Right) { AllocatorCopy((std.CharAllocator*)_Left, (std.CharAllocator*)_Right); return _Left; }
     /// <summary>
     /// Assigns _Count characters of _Right starting at _Roff. An offset past the end throws, and
     /// the count is clamped to what remains. Example: size 10, offset 3, count 100 copies 7
     /// characters.
     /// </summary>
-    public static unsafe std.bc* DebugStringAssign(std.bc* pThis, std.bc* _Right, uint _Roff, uint _Count) { uint _Size = DebugStringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { DebugStringErase(pThis, _Roff + _Num, yj); DebugStringErase(pThis, 0u, _Roff); return pThis; } if (DebugStringGrow(pThis, _Num, false)) { CharCopy(DebugStringGetPtr(pThis), (sbyte*)((nint)DebugStringGetConstPtr(_Right) + (int)_Roff), _Num); kvb(pThis, _Num); } return pThis; }
+    public static unsafe std.DebugString* DebugStringAssign(std.DebugString* pThis, std.DebugString* _Right, uint _Roff, uint _Count) { uint _Size = DebugStringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { DebugStringErase(pThis, _Roff + _Num, yj); DebugStringErase(pThis, 0u, _Roff); return pThis; } if (DebugStringGrow(pThis, _Num, false)) { CharCopy(DebugStringGetPtr(pThis), (sbyte*)((nint)DebugStringGetConstPtr(_Right) + (int)_Roff), _Num); kvb(pThis, _Num); } return pThis; }
     /// <summary>
     /// When the string uses a heap buffer (capacity 16 or more), the first _Newsize characters are
     /// moved back into the inline buffer before the heap block is freed. Capacity is then reset to
     /// the inline 15 and the size set to _Newsize. _Newsize must be 15 or less when a heap buffer
     /// is in use.
     /// </summary>
-    public static unsafe void DebugStringTidy(std.bc* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } DebugAllocatorDeallocate((std.bb*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; kvb(pThis, _Newsize); }
+    public static unsafe void DebugStringTidy(std.DebugString* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } DebugAllocatorDeallocate((std.DebugHeapAllocator*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; kvb(pThis, _Newsize); }
     /// <summary>
     /// Capacity 16 or more means heap storage, reached through the pointer at offset 4. Otherwise
     /// the characters sit inline at offset 4.
     /// </summary>
-    public static unsafe sbyte* DebugStringGetConstPtr(std.bc* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.bk* AllocatorConvertK(std.bk* _Left, std.bb* _Right) { AllocatorConvertB((std.bb*)_Left, _Right); return _Left; }
+    public static unsafe sbyte* DebugStringGetConstPtr(std.DebugString* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.ReboundDebugHeapAllocator* DebugHeapAllocatorConvert(std.ReboundDebugHeapAllocator* _Left, std.DebugHeapAllocator* _Right) { DebugHeapAllocatorCopy((std.DebugHeapAllocator*)_Left, _Right); return _Left; }
     /// <summary>
     /// The allocator is stateless, so copying it is a no-op.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.bd* AllocatorCopy(std.bd* _Left, std.bd* source) { return _Left; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.CharAllocator* AllocatorCopy(std.CharAllocator* _Left, std.CharAllocator* source) { return _Left; }
     /// <summary>
     /// Same rules as DebugStringAssign: out-of-range offsets throw, the count is clamped,
     /// self-assignment erases the tail then the head, and an empty result skips the copy.
     /// </summary>
-    public static unsafe std.c* StringAssign(std.c* pThis, std.c* _Right, uint _Roff, uint _Count) { uint _Size = StringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { StringErase(pThis, _Roff + _Num, yi); StringErase(pThis, 0u, _Roff); return pThis; } if (StringGrow(pThis, _Num, false)) { CharCopy(StringGetPtr(pThis), (sbyte*)((nint)StringGetConstPtr(_Right) + (int)_Roff), _Num); kvg(pThis, _Num); } return pThis; }
+    public static unsafe std.String* StringAssign(std.String* pThis, std.String* _Right, uint _Roff, uint _Count) { uint _Size = StringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { StringErase(pThis, _Roff + _Num, yi); StringErase(pThis, 0u, _Roff); return pThis; } if (StringGrow(pThis, _Num, false)) { CharCopy(StringGetPtr(pThis), (sbyte*)((nint)StringGetConstPtr(_Right) + (int)_Roff), _Num); kvg(pThis, _Num); } return pThis; }
     /// <summary>
     /// Same shrink-to-inline logic as DebugStringTidy, but the heap block is released with delete,
     /// matching AllocateChars.
     /// </summary>
-    public static unsafe void StringTidy(std.c* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } AllocatorDeallocate((std.bd*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; kvg(pThis, _Newsize); }
-    public static unsafe sbyte* StringGetConstPtr(std.c* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.bl* AllocatorConvertL(std.bl* _Left, std.bd* _Right) { AllocatorCopy((std.bd*)_Left, _Right); return _Left; }
+    public static unsafe void StringTidy(std.String* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } AllocatorDeallocate((std.CharAllocator*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; kvg(pThis, _Newsize); }
+    public static unsafe sbyte* StringGetConstPtr(std.String* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.ReboundAllocator* AllocatorConvert(std.ReboundAllocator* _Left, std.CharAllocator* _Right) { AllocatorCopy((std.CharAllocator*)_Left, _Right); return _Left; }
     /// <summary>
     /// Pairs with AllocateBytes in TempBufferAllocateHeap, so both must stay on malloc/free.
     /// </summary>
-    public static unsafe void TempBufferFreeHeap(ATL.y* pThis) { FreeBytes(pThis->m_pszBuffer); }
+    public static unsafe void TempBufferFreeHeap(ATL.CTempBuffer* pThis) { FreeBytes(pThis->m_pszBuffer); }
     /// <summary>
     /// A null input yields a null result, and nothing is converted or allocated.
     /// </summary>
-    public static unsafe void W2AInit(ATL.x* pThis, ushort* psz, uint nCodePage) { if (psz == null) { pThis->m_psz = null; } else { int _nBytes; int nLength = lstrlenW(psz) + 1; _nBytes = (nLength * 2); if (_nBytes > 128) { pThis->m_psz = (sbyte*)malloc((uint)_nBytes); if (pThis->m_psz == null) { kqs(-2147024882); } } if (WideCharToMultiByte(nCodePage, 0u, psz, nLength, pThis->m_psz, _nBytes, null, null) == 0) { ThrowLastWin32(); } } }
+    public static unsafe void W2AInit(ATL.CW2A* pThis, ushort* psz, uint nCodePage) { if (psz == null) { pThis->m_psz = null; } else { int _nBytes; int nLength = lstrlenW(psz) + 1; _nBytes = (nLength * 2); if (_nBytes > 128) { pThis->m_psz = (sbyte*)malloc((uint)_nBytes); if (pThis->m_psz == null) { kqs(-2147024882); } } if (WideCharToMultiByte(nCodePage, 0u, psz, nLength, pThis->m_psz, _nBytes, null, null) == 0) { ThrowLastWin32(); } } }
     /// <summary>
     /// The new string attaches to whatever data block kvj returns for the source's data.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.be* SimpleStringCopyConstruct(ATL.be* pThis, ATL.be* strSrc) { ATL.CStringData* pSrcData = SimpleStringGetData(strSrc); ATL.CStringData* pNewData = kvj(pSrcData); SimpleStringAttach(pThis, pNewData); return pThis; }
-    public static unsafe void SimpleStringDestruct(ATL.be* pThis) { ATL.CStringData* pData = SimpleStringGetData(pThis); kqx(pData); }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CSimpleString* SimpleStringCopyConstruct(ATL.CSimpleString* pThis, ATL.CSimpleString* strSrc) { ATL.CStringData* pSrcData = SimpleStringGetData(strSrc); ATL.CStringData* pNewData = kvj(pSrcData); SimpleStringAttach(pThis, pNewData); return pThis; }
+    public static unsafe void SimpleStringDestruct(ATL.CSimpleString* pThis) { ATL.CStringData* pData = SimpleStringGetData(pThis); kqx(pData); }
     /// <summary>
     /// Stores a pointer to the characters, not the header. Every accessor subtracts 16 to get back
     /// to the header.
     /// </summary>
-    public static unsafe void SimpleStringAttach(ATL.be* pThis, ATL.CStringData* pData) { *(void**)pThis = StringDataGetData(pData); }
+    public static unsafe void SimpleStringAttach(ATL.CSimpleString* pThis, ATL.CStringData* pData) { *(void**)pThis = StringDataGetData(pData); }
     /// <summary>
     /// Inverse of StringDataGetData: it steps back over the 16-byte header.
     /// </summary>
-    public static unsafe ATL.CStringData* SimpleStringGetData(ATL.be* pThis) { return (ATL.CStringData*)(*(nint*)pThis - 16); }
+    public static unsafe ATL.CStringData* SimpleStringGetData(ATL.CSimpleString* pThis) { return (ATL.CStringData*)(*(nint*)pThis - 16); }
     /// <summary>
     /// Node payload starts 8 bytes after the node header.
     /// </summary>
-    public static unsafe void* SafeAllocBufferNodeGetData(ATL._ATL_SAFE_ALLOCA_IMPL.q.CAtlSafeAllocBufferNode* pThis) { return (void*)((nint)pThis + 8); }
+    public static unsafe void* SafeAllocBufferNodeGetData(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager.CAtlSafeAllocBufferNode* pThis) { return (void*)((nint)pThis + 8); }
     /// <summary>
     /// An offset past the end throws. The count is clamped to the characters after _Off. The tail
     /// is shifted left with an overlapping move, then the size is reduced. Example: "abcdef" with
     /// offset 1 and count 2 becomes "adef".
     /// </summary>
-    public static unsafe std.bc* DebugStringErase(std.bc* pThis, uint _Off, uint _Count) { if (DebugStringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (DebugStringSize(pThis) - _Off < _Count) { _Count = DebugStringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = DebugStringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, DebugStringSize(pThis) - _Off - _Count); uint _Newsize = DebugStringSize(pThis) - _Count; kvb(pThis, _Newsize); } return pThis; }
-    public static unsafe uint DebugStringSize(std.bc* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
+    public static unsafe std.DebugString* DebugStringErase(std.DebugString* pThis, uint _Off, uint _Count) { if (DebugStringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (DebugStringSize(pThis) - _Off < _Count) { _Count = DebugStringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = DebugStringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, DebugStringSize(pThis) - _Off - _Count); uint _Newsize = DebugStringSize(pThis) - _Count; kvb(pThis, _Newsize); } return pThis; }
+    public static unsafe uint DebugStringSize(std.DebugString* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
     /// <summary>
     /// A size above the maximum throws a length error before any allocation. If capacity is too
     /// small, kvl reallocates and keeps the current contents.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool DebugStringGrow(std.bc* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (DebugStringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { kvl(pThis, _Newsize, DebugStringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = DebugStringSize(pThis); DebugStringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { kvb(pThis, 0u); } return 0u < _Newsize; }
-    public static unsafe sbyte* DebugStringGetPtr(std.bc* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool DebugStringGrow(std.DebugString* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (DebugStringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { kvl(pThis, _Newsize, DebugStringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = DebugStringSize(pThis); DebugStringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { kvb(pThis, 0u); } return 0u < _Newsize; }
+    public static unsafe sbyte* DebugStringGetPtr(std.DebugString* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
     /// <summary>
     /// The count is ignored. free releases the whole block, and a null pointer is skipped.
     /// </summary>
-    public static unsafe void DebugAllocatorDeallocate(std.bb* pThis, sbyte* _Ptr, uint count) { FreeIfNotNull(_Ptr); }
+    public static unsafe void DebugAllocatorDeallocate(std.DebugHeapAllocator* pThis, sbyte* _Ptr, uint count) { FreeIfNotNull(_Ptr); }
     /// <summary>
     /// The count is ignored. Memory must have come from AllocateChars, which uses new.
     /// </summary>
-    public static unsafe void AllocatorDeallocate(std.bd* pThis, sbyte* _Ptr, uint count) { delete(_Ptr); }
+    public static unsafe void AllocatorDeallocate(std.CharAllocator* pThis, sbyte* _Ptr, uint count) { delete(_Ptr); }
     /// <summary>
     /// Same rules as DebugStringErase: out-of-range offsets throw, the count is clamped, and the
     /// tail moves left before the size shrinks.
     /// </summary>
-    public static unsafe std.c* StringErase(std.c* pThis, uint _Off, uint _Count) { if (StringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (StringSize(pThis) - _Off < _Count) { _Count = StringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = StringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, StringSize(pThis) - _Off - _Count); uint _Newsize = StringSize(pThis) - _Count; kvg(pThis, _Newsize); } return pThis; }
+    public static unsafe std.String* StringErase(std.String* pThis, uint _Off, uint _Count) { if (StringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (StringSize(pThis) - _Off < _Count) { _Count = StringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = StringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, StringSize(pThis) - _Off - _Count); uint _Newsize = StringSize(pThis) - _Count; kvg(pThis, _Newsize); } return pThis; }
     /// <summary>
     /// Same rules as DebugStringGrow: reallocation goes through kvn, and the size is reset through
     /// kvg.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringGrow(std.c* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (StringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { kvn(pThis, _Newsize, StringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = StringSize(pThis); StringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { kvg(pThis, 0u); } return 0u < _Newsize; }
-    public static unsafe sbyte* StringGetPtr(std.c* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringGrow(std.String* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (StringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { kvn(pThis, _Newsize, StringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = StringSize(pThis); StringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { kvg(pThis, 0u); } return 0u < _Newsize; }
+    public static unsafe sbyte* StringGetPtr(std.String* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
     /// <summary>
     /// Throws E_OUTOFMEMORY rather than storing a null buffer, so m_pszBuffer is never left null
     /// after a successful call.
     /// </summary>
-    public static unsafe void TempBufferAllocateHeap(ATL.y* pThis, uint nBytes) { sbyte* buffer = (sbyte*)AllocateBytes(nBytes); if (buffer == null) { kqs(-2147024882); } pThis->m_pszBuffer = buffer; }
+    public static unsafe void TempBufferAllocateHeap(ATL.CTempBuffer* pThis, uint nBytes) { sbyte* buffer = (sbyte*)AllocateBytes(nBytes); if (buffer == null) { kqs(-2147024882); } pThis->m_pszBuffer = buffer; }
     /// <summary>
     /// One slot is reserved for the terminator, and the result is never below 1. With the
     /// allocator's maximum of 0xFFFFFFFF this gives 0xFFFFFFFE.
     /// </summary>
-    public static unsafe uint DebugStringMaxSize(std.bc* pThis) { uint _Num = AllocatorMaxSize((std.bd*)pThis); return _Num <= 1u ? 1u : _Num - 1u; }
-    public static unsafe uint StringMaxSize(std.c* pThis) { uint _Num = AllocatorMaxSize((std.bd*)pThis); return _Num <= 1u ? 1u : _Num - 1u; }
+    public static unsafe uint DebugStringMaxSize(std.DebugString* pThis) { uint _Num = AllocatorMaxSize((std.CharAllocator*)pThis); return _Num <= 1u ? 1u : _Num - 1u; }
+    public static unsafe uint StringMaxSize(std.String* pThis) { uint _Num = AllocatorMaxSize((std.CharAllocator*)pThis); return _Num <= 1u ? 1u : _Num - 1u; }
     /// <summary>
     /// A negative count turns into a huge unsigned size, so nChars must not be negative.
     /// </summary>
@@ -759,12 +759,12 @@ internal partial class Module
     /// 0x8007000E, E_OUTOFMEMORY.
     /// </summary>
     public static void ThrowOutOfMemory() { kqs(-2147024882); }
-    public static unsafe sbyte* AllocatorAllocate(std.bd* pThis, uint _Count) { sbyte* result = AllocateChars(_Count, null); return result; }
+    public static unsafe sbyte* AllocatorAllocate(std.CharAllocator* pThis, uint _Count) { sbyte* result = AllocateChars(_Count, null); return result; }
     /// <summary>
     /// Always uint.MaxValue. The zero check can never pick 1.
     /// </summary>
-    public static unsafe uint AllocatorMaxSize(std.bd* pThis) { uint _Count = uint.MaxValue; return 0u < _Count ? _Count : 1u; }
-    public static unsafe int ArrayGetSize(cb* pThis) { int result = *(int*)((nint)pThis + 12); return result; }
+    public static unsafe uint AllocatorMaxSize(std.CharAllocator* pThis) { uint _Count = uint.MaxValue; return 0u < _Count ? _Count : 1u; }
+    public static unsafe int ArrayGetSize(CArray* pThis) { int result = *(int*)((nint)pThis + 12); return result; }
     /// <summary>
     /// A null pointer is skipped, so callers do not need to check for it.
     /// </summary>
@@ -777,13 +777,13 @@ internal partial class Module
     /// <summary>
     /// kuu sets up the string with the MFC string manager.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.z* CStringConstruct(ATL.z* pThis) { kuu((ATL.be*)pThis, GetStringManager()); return pThis; }
-    public static unsafe void CStringDestruct(ATL.z* pThis) { SimpleStringDestruct((ATL.be*)pThis); }
-    public static unsafe sbyte* SimpleStringGetString(ATL.be* pThis) { sbyte* result = *(sbyte**)pThis; return result; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CStringT* CStringConstruct(ATL.CStringT* pThis) { kuu((ATL.CSimpleString*)pThis, GetStringManager()); return pThis; }
+    public static unsafe void CStringDestruct(ATL.CStringT* pThis) { SimpleStringDestruct((ATL.CSimpleString*)pThis); }
+    public static unsafe sbyte* SimpleStringGetString(ATL.CSimpleString* pThis) { sbyte* result = *(sbyte**)pThis; return result; }
     /// <summary>
     /// The length sits at offset 4 of the data header.
     /// </summary>
-    public static unsafe int SimpleStringGetLength(ATL.be* pThis) { int result = *(int*)((nint)SimpleStringGetData(pThis) + 4); return result; }
+    public static unsafe int SimpleStringGetLength(ATL.CSimpleString* pThis) { int result = *(int*)((nint)SimpleStringGetData(pThis) + 4); return result; }
     public static unsafe ATL.IAtlStringMgr* GetStringManager() { ATL.IAtlStringMgr* result = AfxGetStringManager(); return result; }
     /// <summary>
     /// Fills the caller-supplied id and returns it, so the caller owns and destroys it.
@@ -794,7 +794,7 @@ internal partial class Module
     /// BaseListGetBuffer reads the same slot.
     /// </summary>
     public static unsafe int BaseListHasBuffer(CDALBaseList* pThis) { return *(int*)((nint)pThis + 128) == 0 ? 0 : 1; }
-    public static unsafe CDALEmailAddress* EmailAddressBufferGetAt(ct* pThis, int bufIndex) { CDALEmailAddress* result = kwe(pThis, bufIndex); return result; }
+    public static unsafe CDALEmailAddress* EmailAddressBufferGetAt(CDALEmailAddressBuffer* pThis, int bufIndex) { CDALEmailAddress* result = kwe(pThis, bufIndex); return result; }
     public static unsafe int DriverMgrGetDriverCount(CDALDriverMgr* pThis) { int result = ObArrayGetSize((CObArray*)((nint)pThis + 4)); return result; }
     /// <summary>
     /// Open state at offset 116 and logon state at offset 120. Both must match the native
@@ -809,15 +809,15 @@ internal partial class Module
     /// <summary>
     /// Default formatting and name parsing return 0 and leave every output string untouched.
     /// </summary>
-    public static unsafe int AppCallbackFormatData(CDALAppCallback* pThis, CDALData* data, ATL.z* formattedStr) { return 0; }
-    public static unsafe int AppCallbackParseName(CDALAppCallback* pThis, ATL.z* fullName, ATL.z* pFirstName, ATL.z* pLastName, ATL.z* pFirstNamePrefix, ATL.z* pLastNamePrefix, ATL.z* pLastNameSuffix) { return 0; }
-    public static unsafe CDALContact* ContactBufferGetAt(cg* pThis, int bufIndex) { CDALContact* result = kwq(pThis, bufIndex); return result; }
+    public static unsafe int AppCallbackFormatData(CDALAppCallback* pThis, CDALData* data, ATL.CStringT* formattedStr) { return 0; }
+    public static unsafe int AppCallbackParseName(CDALAppCallback* pThis, ATL.CStringT* fullName, ATL.CStringT* pFirstName, ATL.CStringT* pLastName, ATL.CStringT* pFirstNamePrefix, ATL.CStringT* pLastNamePrefix, ATL.CStringT* pLastNameSuffix) { return 0; }
+    public static unsafe CDALContact* ContactBufferGetAt(CDALContactBuffer* pThis, int bufIndex) { CDALContact* result = kwq(pThis, bufIndex); return result; }
     /// <summary>
     /// Stores the flags as given and always reports success.
     /// </summary>
     public static unsafe int IAppCallbackSetManualLogon(IDALAppCallback* pThis, int flags) { pThis->m_bManualLogon = flags; return 1; }
     public static unsafe CDALBaseBuffer* BaseListGetBuffer(CDALBaseList* pThis) { CDALBaseBuffer* result = *(CDALBaseBuffer**)((nint)pThis + 128); return result; }
-    public static unsafe CDALDirectory* DirectoryBufferGetAt(cz* pThis, int bufIndex) { CDALDirectory* result = kwz(pThis, bufIndex); return result; }
+    public static unsafe CDALDirectory* DirectoryBufferGetAt(CDALDirectoryBuffer* pThis, int bufIndex) { CDALDirectory* result = kwz(pThis, bufIndex); return result; }
     /// <summary>
     /// Returns the stored pointer without checking it, so it may be null before logon.
     /// </summary>

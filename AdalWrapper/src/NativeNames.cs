@@ -8,13 +8,13 @@ namespace std
 	public struct _DebugHeapString { }
 	public struct _Timevec { }
 	public struct locale { }
-	public struct a { }
-	public struct bb { }
-	public struct bc { }
-	public struct bd { }
-	public struct bk { }
-	public struct bl { }
-	public struct c { }
+	public struct Allocator { }
+	public struct DebugHeapAllocator { }
+	public struct DebugString { }
+	public struct CharAllocator { }
+	public struct ReboundDebugHeapAllocator { }
+	public struct ReboundAllocator { }
+	public struct String { }
 }
 
 namespace ATL
@@ -24,13 +24,13 @@ namespace ATL
 	public struct CTrace { public int m_fInit; }
 	public struct CTraceCategory { public uint m_dwMask; }
 	public unsafe struct CTraceFileAndLineInfo { public sbyte* m_pszFileName; public int m_nLineNo; }
-	public struct be { }
-	public unsafe struct x { public sbyte* m_psz; }
-	public unsafe struct y { public sbyte* m_pszBuffer; }
-	public struct z { }
+	public struct CSimpleString { }
+	public unsafe struct CW2A { public sbyte* m_psz; }
+	public unsafe struct CTempBuffer { public sbyte* m_pszBuffer; }
+	public struct CStringT { }
 	public class _ATL_SAFE_ALLOCA_IMPL
 	{
-		public unsafe struct q
+		public unsafe struct CAtlSafeAllocBufferManager
 		{
 			public CAtlSafeAllocBufferNode* m_head;
 			public struct CAtlSafeAllocBufferNode { }
@@ -46,11 +46,11 @@ public struct CObArray { }
 public struct CPtrArray { }
 public struct CDWordArray { }
 public struct CStringArray { }
-public struct cb { }
-public struct bj { }
-public struct cg { }
-public struct ct { }
-public struct cz { }
+public struct CArray { }
+public struct CDALAlarmPtrArray { }
+public struct CDALContactBuffer { }
+public struct CDALEmailAddressBuffer { }
+public struct CDALDirectoryBuffer { }
 public struct CDALAlarm { }
 public struct CDALAlarmArray { }
 public struct CDALQueryData { }
@@ -79,15 +79,15 @@ internal unsafe partial class Module
 	static extern void kqx(ATL.CStringData* data);
 	static extern ATL.CStringData* kvj(ATL.CStringData* data);
 	static extern void krp(CBitArray* bits, CBitArray* initialBits);
-	static extern void ktr(std.bc* left, std.bc* right);
-	static extern sbyte* kur(ATL.y* buffer, uint elements);
-	static extern void kuu(ATL.be* text, ATL.IAtlStringMgr* manager);
-	static extern void kvb(std.bc* text, uint size);
-	static extern void kvg(std.c* text, uint size);
-	static extern void kvl(std.bc* text, uint size, uint oldSize);
-	static extern void kvn(std.c* text, uint size, uint oldSize);
-	static extern CDALEmailAddress* kwe(ct* buffer, int index);
-	static extern CDALContact* kwq(cg* buffer, int index);
-	static extern CDALDirectory* kwz(cz* buffer, int index);
+	static extern void ktr(std.DebugString* left, std.DebugString* right);
+	static extern sbyte* kur(ATL.CTempBuffer* buffer, uint elements);
+	static extern void kuu(ATL.CSimpleString* text, ATL.IAtlStringMgr* manager);
+	static extern void kvb(std.DebugString* text, uint size);
+	static extern void kvg(std.String* text, uint size);
+	static extern void kvl(std.DebugString* text, uint size, uint oldSize);
+	static extern void kvn(std.String* text, uint size, uint oldSize);
+	static extern CDALEmailAddress* kwe(CDALEmailAddressBuffer* buffer, int index);
+	static extern CDALContact* kwq(CDALContactBuffer* buffer, int index);
+	static extern CDALDirectory* kwz(CDALDirectoryBuffer* buffer, int index);
 	static extern void kwv(AdalWrapper.MercuryCallback* callback);
 }
