@@ -437,7 +437,7 @@ internal partial class Module
     /// The allocator has no state, so assignment copies nothing and returns the target.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName] public static unsafe std.Allocator* AllocatorAssign(std.Allocator* _Left, std.Allocator* source) { return _Left; }
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std._DebugHeapString* DebugHeapStringAssign(std._DebugHeapString* _Left, std._DebugHeapString* _Right) { ktr((std.DebugString*)_Left, (std.DebugString*)_Right); return _Left; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std._DebugHeapString* DebugHeapStringAssign(std._DebugHeapString* _Left, std._DebugHeapString* _Right) { DebugStringAssignAll((std.DebugString*)_Left, (std.DebugString*)_Right); return _Left; }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe std._Timevec* TimevecAssign(std._Timevec* _Left, std._Timevec* _Right) { TimevecTransfer(_Left, _Right); return _Left; }
     /// <summary>
     /// Moves the single int handle from _Right to _Left and zeroes the source. Afterwards only
@@ -445,10 +445,10 @@ internal partial class Module
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName] public static unsafe std._Timevec* TimevecTransfer(std._Timevec* _Left, std._Timevec* _Right) { *(int*)_Left = *(int*)_Right; *(int*)_Right = 0; std._Timevec* _RetVal = _Left; return _RetVal; }
     /// <summary>
-    /// Copies the handle first and then passes the copied value to kqg. Keep that order so kqg sees
+    /// Copies the handle first and then passes the copied value to LocaleIncref. Keep that order so LocaleIncref sees
     /// the new value held by _Left.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.locale* LocaleAssign(std.locale* _Left, std.locale* _Right) { *(int*)_Left = *(int*)_Right; kqg(*(int*)_Left); return _Left; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std.locale* LocaleAssign(std.locale* _Left, std.locale* _Right) { *(int*)_Left = *(int*)_Right; LocaleIncref(*(int*)_Left); return _Left; }
     /// <summary>
     /// Thin malloc wrapper. Memory from it must be released with FreeBytes, as TempBufferFreeHeap
     /// does.
@@ -476,7 +476,7 @@ internal partial class Module
     /// or negative, read as an int, is passed through unchanged. Any other value keeps its low 16
     /// bits and gains facility 7 and the failure bit. Example: error 5 becomes 0x80070005.
     /// </summary>
-    public static void ThrowLastWin32() { uint dwErrCode = GetLastError(); kqs((int)((int)dwErrCode <= 0 ? dwErrCode : (dwErrCode & 65535u | 458752u | 2147483648u))); }
+    public static void ThrowLastWin32() { uint dwErrCode = GetLastError(); AtlThrow((int)((int)dwErrCode <= 0 ? dwErrCode : (dwErrCode & 65535u | 458752u | 2147483648u))); }
     /// <summary>
     /// String data carries a 16-byte header, and the characters start right after it.
     /// SimpleStringAttach and SimpleStringGetData depend on this same 16-byte offset in both
@@ -488,11 +488,11 @@ internal partial class Module
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringDataIsLocked(ATL.CStringData* pThis) { return (byte)(*(int*)((nint)pThis + 12) < 0 ? 1 : 0) != 0; }
     /// <summary>
-    /// Bit 0 of aai records that the platform check has been done, so GetVersion runs at most once
+    /// Bit 0 of platformCheckFlags records that the platform check has been done, so GetVersion runs at most once
     /// per process. A set high bit in GetVersion selects pfnWin9x, otherwise pfnNT is used. The
     /// chosen pointer is then published into *ppThunk with an interlocked exchange.
     /// </summary>
-    public static unsafe void InitializeThunk(void** ppThunk, void* pfnWin9x, void* pfnNT) { if ((aai & 1u) == 0u) { aai |= 1u; aah = ((GetVersion() & 2147483648u) == 0u ? 0 : 1) != 0; } void* _Result = aah ? pfnWin9x : pfnNT; InterlockedExchangePointer(ppThunk, _Result); }
+    public static unsafe void InitializeThunk(void** ppThunk, void* pfnWin9x, void* pfnNT) { if ((platformCheckFlags & 1u) == 0u) { platformCheckFlags |= 1u; isWin9x = ((GetVersion() & 2147483648u) == 0u ? 0 : 1) != 0; } void* _Result = isWin9x ? pfnWin9x : pfnNT; InterlockedExchangePointer(ppThunk, _Result); }
     /// <summary>
     /// Frees only the bit storage and leaves numBits as it was.
     /// </summary>
@@ -504,10 +504,10 @@ internal partial class Module
     /// </summary>
     public static unsafe int BitArrayGetWordCount(CBitArray* pThis) { uint result = (uint)(pThis->numBits + 32 - 1) / 32u; return (int)result; }
     /// <summary>
-    /// Clears the count and pointer before calling krp. krp therefore starts from an empty array
+    /// Clears the count and pointer before calling BitArrayAssign. BitArrayAssign therefore starts from an empty array
     /// and never frees an uninitialised pointer.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe CBitArray* BitArrayConstruct(CBitArray* pThis, CBitArray* initialBits) { pThis->numBits = 0; pThis->pvBits = null; krp(pThis, initialBits); return pThis; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe CBitArray* BitArrayConstruct(CBitArray* pThis, CBitArray* initialBits) { pThis->numBits = 0; pThis->pvBits = null; BitArrayAssign(pThis, initialBits); return pThis; }
     /// <summary>
     /// Default host callback: upgrades are always accepted.
     /// </summary>
@@ -597,11 +597,11 @@ internal partial class Module
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName] public static unsafe AdalWrapper.MercuryCallback* MercuryCallbackAssign(AdalWrapper.MercuryCallback* _Left, AdalWrapper.MercuryCallback* _Right) { AppCallbackAssign((CDALAppCallback*)_Left, (CDALAppCallback*)_Right); _Left->pCString = _Right->pCString; _Left->bQuitSignal = _Right->bQuitSignal; AdalWrapper.MercuryCallback* _RetVal = _Left; return _RetVal; }
     /// <summary>
-    /// Deleting-destructor pattern: kwv always runs, and the memory is freed only when bit 0 of
+    /// Deleting-destructor pattern: MercuryCallbackDestruct always runs, and the memory is freed only when bit 0 of
     /// flags is set. The pointer is returned even after it has been freed, so callers must not use
     /// it.
     /// </summary>
-    public static unsafe void* MercuryCallbackDelete(AdalWrapper.MercuryCallback* pThis, uint flags) { kwv(pThis); if ((flags & 1u) != 0u) { delete(pThis); } AdalWrapper.MercuryCallback* result = pThis; return (void*)result; }
+    public static unsafe void* MercuryCallbackDelete(AdalWrapper.MercuryCallback* pThis, uint flags) { MercuryCallbackDestruct(pThis); if ((flags & 1u) != 0u) { delete(pThis); } AdalWrapper.MercuryCallback* result = pThis; return (void*)result; }
     /// <summary>
     /// Copies the interface part first, then the pvData pointer. No ownership is transferred.
     /// </summary>
@@ -630,12 +630,12 @@ internal partial class Module
     /// </summary>
     public static unsafe void TempBufferDestruct(ATL.CTempBuffer* pThis) { if (!(pThis->m_pszBuffer == (sbyte*)((nint)pThis + 4))) { TempBufferFreeHeap(pThis); } }
     public static unsafe sbyte* TempBufferGetBuffer(ATL.CTempBuffer* pThis) { sbyte* result = pThis->m_pszBuffer; return result; }
-    public static unsafe sbyte* TempBufferAllocate(ATL.CTempBuffer* pThis, uint nElements) { sbyte* result = kur(pThis, nElements); return result; }
+    public static unsafe sbyte* TempBufferAllocate(ATL.CTempBuffer* pThis, uint nElements) { sbyte* result = TempBufferAllocateBytes(pThis, nElements); return result; }
     /// <summary>
     /// Points at the inline buffer before conversion. W2AInit replaces it with a heap block when
     /// the text is too long.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CW2A* W2AConstruct(ATL.CW2A* pThis, ushort* psz) { pThis->m_psz = (sbyte*)((nint)pThis + 4); W2AInit(pThis, psz, kqo()); return pThis; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CW2A* W2AConstruct(ATL.CW2A* pThis, ushort* psz) { pThis->m_psz = (sbyte*)((nint)pThis + 4); W2AInit(pThis, psz, AtlGetConversionACP()); return pThis; }
     /// <summary>
     /// Frees only a heap block, with free, matching the malloc in W2AInit.
     /// </summary>
@@ -652,14 +652,14 @@ internal partial class Module
     /// the count is clamped to what remains. Example: size 10, offset 3, count 100 copies 7
     /// characters.
     /// </summary>
-    public static unsafe std.DebugString* DebugStringAssign(std.DebugString* pThis, std.DebugString* _Right, uint _Roff, uint _Count) { uint _Size = DebugStringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { DebugStringErase(pThis, _Roff + _Num, yj); DebugStringErase(pThis, 0u, _Roff); return pThis; } if (DebugStringGrow(pThis, _Num, false)) { CharCopy(DebugStringGetPtr(pThis), (sbyte*)((nint)DebugStringGetConstPtr(_Right) + (int)_Roff), _Num); kvb(pThis, _Num); } return pThis; }
+    public static unsafe std.DebugString* DebugStringAssign(std.DebugString* pThis, std.DebugString* _Right, uint _Roff, uint _Count) { uint _Size = DebugStringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { DebugStringErase(pThis, _Roff + _Num, debugStringNpos); DebugStringErase(pThis, 0u, _Roff); return pThis; } if (DebugStringGrow(pThis, _Num, false)) { CharCopy(DebugStringGetPtr(pThis), (sbyte*)((nint)DebugStringGetConstPtr(_Right) + (int)_Roff), _Num); DebugStringSetSize(pThis, _Num); } return pThis; }
     /// <summary>
     /// When the string uses a heap buffer (capacity 16 or more), the first _Newsize characters are
     /// moved back into the inline buffer before the heap block is freed. Capacity is then reset to
     /// the inline 15 and the size set to _Newsize. _Newsize must be 15 or less when a heap buffer
     /// is in use.
     /// </summary>
-    public static unsafe void DebugStringTidy(std.DebugString* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } DebugAllocatorDeallocate((std.DebugHeapAllocator*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; kvb(pThis, _Newsize); }
+    public static unsafe void DebugStringTidy(std.DebugString* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } DebugAllocatorDeallocate((std.DebugHeapAllocator*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; DebugStringSetSize(pThis, _Newsize); }
     /// <summary>
     /// Capacity 16 or more means heap storage, reached through the pointer at offset 4. Otherwise
     /// the characters sit inline at offset 4.
@@ -674,12 +674,12 @@ internal partial class Module
     /// Same rules as DebugStringAssign: out-of-range offsets throw, the count is clamped,
     /// self-assignment erases the tail then the head, and an empty result skips the copy.
     /// </summary>
-    public static unsafe std.String* StringAssign(std.String* pThis, std.String* _Right, uint _Roff, uint _Count) { uint _Size = StringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { StringErase(pThis, _Roff + _Num, yi); StringErase(pThis, 0u, _Roff); return pThis; } if (StringGrow(pThis, _Num, false)) { CharCopy(StringGetPtr(pThis), (sbyte*)((nint)StringGetConstPtr(_Right) + (int)_Roff), _Num); kvg(pThis, _Num); } return pThis; }
+    public static unsafe std.String* StringAssign(std.String* pThis, std.String* _Right, uint _Roff, uint _Count) { uint _Size = StringSize(_Right); if (_Size < _Roff) { StringThrowOutOfRange((std._String_base*)pThis); } uint _Num = _Size - _Roff; if (_Count < _Num) { _Num = _Count; } if (pThis == _Right) { StringErase(pThis, _Roff + _Num, stringNpos); StringErase(pThis, 0u, _Roff); return pThis; } if (StringGrow(pThis, _Num, false)) { CharCopy(StringGetPtr(pThis), (sbyte*)((nint)StringGetConstPtr(_Right) + (int)_Roff), _Num); StringSetSize(pThis, _Num); } return pThis; }
     /// <summary>
     /// Same shrink-to-inline logic as DebugStringTidy, but the heap block is released with delete,
     /// matching AllocateChars.
     /// </summary>
-    public static unsafe void StringTidy(std.String* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } AllocatorDeallocate((std.CharAllocator*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; kvg(pThis, _Newsize); }
+    public static unsafe void StringTidy(std.String* pThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Built, uint _Newsize) { if (!_Built) { } else if (16u <= (uint)(*(int*)((nint)pThis + 24))) { sbyte* _Ptr = *(sbyte**)((nint)pThis + 4); if (0u < _Newsize) { CharCopy((sbyte*)((nint)pThis + 4), _Ptr, _Newsize); } AllocatorDeallocate((std.CharAllocator*)pThis, _Ptr, (uint)(*(int*)((nint)pThis + 24) + 1)); } *(int*)((nint)pThis + 24) = 15; StringSetSize(pThis, _Newsize); }
     public static unsafe sbyte* StringGetConstPtr(std.String* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe std.ReboundAllocator* AllocatorConvert(std.ReboundAllocator* _Left, std.CharAllocator* _Right) { AllocatorCopy((std.CharAllocator*)_Left, _Right); return _Left; }
     /// <summary>
@@ -689,12 +689,12 @@ internal partial class Module
     /// <summary>
     /// A null input yields a null result, and nothing is converted or allocated.
     /// </summary>
-    public static unsafe void W2AInit(ATL.CW2A* pThis, ushort* psz, uint nCodePage) { if (psz == null) { pThis->m_psz = null; } else { int _nBytes; int nLength = lstrlenW(psz) + 1; _nBytes = (nLength * 2); if (_nBytes > 128) { pThis->m_psz = (sbyte*)malloc((uint)_nBytes); if (pThis->m_psz == null) { kqs(-2147024882); } } if (WideCharToMultiByte(nCodePage, 0u, psz, nLength, pThis->m_psz, _nBytes, null, null) == 0) { ThrowLastWin32(); } } }
+    public static unsafe void W2AInit(ATL.CW2A* pThis, ushort* psz, uint nCodePage) { if (psz == null) { pThis->m_psz = null; } else { int _nBytes; int nLength = lstrlenW(psz) + 1; _nBytes = (nLength * 2); if (_nBytes > 128) { pThis->m_psz = (sbyte*)malloc((uint)_nBytes); if (pThis->m_psz == null) { AtlThrow(-2147024882); } } if (WideCharToMultiByte(nCodePage, 0u, psz, nLength, pThis->m_psz, _nBytes, null, null) == 0) { ThrowLastWin32(); } } }
     /// <summary>
-    /// The new string attaches to whatever data block kvj returns for the source's data.
+    /// The new string attaches to whatever data block SimpleStringCloneData returns for the source's data.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CSimpleString* SimpleStringCopyConstruct(ATL.CSimpleString* pThis, ATL.CSimpleString* strSrc) { ATL.CStringData* pSrcData = SimpleStringGetData(strSrc); ATL.CStringData* pNewData = kvj(pSrcData); SimpleStringAttach(pThis, pNewData); return pThis; }
-    public static unsafe void SimpleStringDestruct(ATL.CSimpleString* pThis) { ATL.CStringData* pData = SimpleStringGetData(pThis); kqx(pData); }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CSimpleString* SimpleStringCopyConstruct(ATL.CSimpleString* pThis, ATL.CSimpleString* strSrc) { ATL.CStringData* pSrcData = SimpleStringGetData(strSrc); ATL.CStringData* pNewData = SimpleStringCloneData(pSrcData); SimpleStringAttach(pThis, pNewData); return pThis; }
+    public static unsafe void SimpleStringDestruct(ATL.CSimpleString* pThis) { ATL.CStringData* pData = SimpleStringGetData(pThis); StringDataRelease(pData); }
     /// <summary>
     /// Stores a pointer to the characters, not the header. Every accessor subtracts 16 to get back
     /// to the header.
@@ -713,13 +713,13 @@ internal partial class Module
     /// is shifted left with an overlapping move, then the size is reduced. Example: "abcdef" with
     /// offset 1 and count 2 becomes "adef".
     /// </summary>
-    public static unsafe std.DebugString* DebugStringErase(std.DebugString* pThis, uint _Off, uint _Count) { if (DebugStringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (DebugStringSize(pThis) - _Off < _Count) { _Count = DebugStringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = DebugStringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, DebugStringSize(pThis) - _Off - _Count); uint _Newsize = DebugStringSize(pThis) - _Count; kvb(pThis, _Newsize); } return pThis; }
+    public static unsafe std.DebugString* DebugStringErase(std.DebugString* pThis, uint _Off, uint _Count) { if (DebugStringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (DebugStringSize(pThis) - _Off < _Count) { _Count = DebugStringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = DebugStringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, DebugStringSize(pThis) - _Off - _Count); uint _Newsize = DebugStringSize(pThis) - _Count; DebugStringSetSize(pThis, _Newsize); } return pThis; }
     public static unsafe uint DebugStringSize(std.DebugString* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
     /// <summary>
     /// A size above the maximum throws a length error before any allocation. If capacity is too
-    /// small, kvl reallocates and keeps the current contents.
+    /// small, DebugStringReallocate reallocates and keeps the current contents.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool DebugStringGrow(std.DebugString* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (DebugStringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { kvl(pThis, _Newsize, DebugStringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = DebugStringSize(pThis); DebugStringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { kvb(pThis, 0u); } return 0u < _Newsize; }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool DebugStringGrow(std.DebugString* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (DebugStringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { DebugStringReallocate(pThis, _Newsize, DebugStringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = DebugStringSize(pThis); DebugStringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { DebugStringSetSize(pThis, 0u); } return 0u < _Newsize; }
     public static unsafe sbyte* DebugStringGetPtr(std.DebugString* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
     /// <summary>
     /// The count is ignored. free releases the whole block, and a null pointer is skipped.
@@ -733,18 +733,18 @@ internal partial class Module
     /// Same rules as DebugStringErase: out-of-range offsets throw, the count is clamped, and the
     /// tail moves left before the size shrinks.
     /// </summary>
-    public static unsafe std.String* StringErase(std.String* pThis, uint _Off, uint _Count) { if (StringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (StringSize(pThis) - _Off < _Count) { _Count = StringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = StringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, StringSize(pThis) - _Off - _Count); uint _Newsize = StringSize(pThis) - _Count; kvg(pThis, _Newsize); } return pThis; }
+    public static unsafe std.String* StringErase(std.String* pThis, uint _Off, uint _Count) { if (StringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (StringSize(pThis) - _Off < _Count) { _Count = StringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = StringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, StringSize(pThis) - _Off - _Count); uint _Newsize = StringSize(pThis) - _Count; StringSetSize(pThis, _Newsize); } return pThis; }
     /// <summary>
-    /// Same rules as DebugStringGrow: reallocation goes through kvn, and the size is reset through
-    /// kvg.
+    /// Same rules as DebugStringGrow: reallocation goes through StringReallocate, and the size is reset through
+    /// StringSetSize.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringGrow(std.String* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (StringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { kvn(pThis, _Newsize, StringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = StringSize(pThis); StringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { kvg(pThis, 0u); } return 0u < _Newsize; }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringGrow(std.String* pThis, uint _Newsize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Trim) { if (StringMaxSize(pThis) < _Newsize) { StringThrowLength((std._String_base*)pThis); } uint _Capacity = (uint)(*(int*)((nint)pThis + 24)); if (_Capacity < _Newsize) { StringReallocate(pThis, _Newsize, StringSize(pThis)); } else if (_Trim && _Newsize < 16u) { uint _Size = StringSize(pThis); StringTidy(pThis, true, _Newsize < _Size ? _Newsize : _Size); } else if (_Newsize == 0u) { StringSetSize(pThis, 0u); } return 0u < _Newsize; }
     public static unsafe sbyte* StringGetPtr(std.String* pThis) { nint result; if (16u <= (uint)(*(int*)((nint)pThis + 24))) result = *(nint*)((nint)pThis + 4); else result = (nint)pThis + 4; return (sbyte*)result; }
     /// <summary>
     /// Throws E_OUTOFMEMORY rather than storing a null buffer, so m_pszBuffer is never left null
     /// after a successful call.
     /// </summary>
-    public static unsafe void TempBufferAllocateHeap(ATL.CTempBuffer* pThis, uint nBytes) { sbyte* buffer = (sbyte*)AllocateBytes(nBytes); if (buffer == null) { kqs(-2147024882); } pThis->m_pszBuffer = buffer; }
+    public static unsafe void TempBufferAllocateHeap(ATL.CTempBuffer* pThis, uint nBytes) { sbyte* buffer = (sbyte*)AllocateBytes(nBytes); if (buffer == null) { AtlThrow(-2147024882); } pThis->m_pszBuffer = buffer; }
     /// <summary>
     /// One slot is reserved for the terminator, and the result is never below 1. With the
     /// allocator's maximum of 0xFFFFFFFF this gives 0xFFFFFFFE.
@@ -758,7 +758,7 @@ internal partial class Module
     /// <summary>
     /// 0x8007000E, E_OUTOFMEMORY.
     /// </summary>
-    public static void ThrowOutOfMemory() { kqs(-2147024882); }
+    public static void ThrowOutOfMemory() { AtlThrow(-2147024882); }
     public static unsafe sbyte* AllocatorAllocate(std.CharAllocator* pThis, uint _Count) { sbyte* result = AllocateChars(_Count, null); return result; }
     /// <summary>
     /// Always uint.MaxValue. The zero check can never pick 1.
@@ -775,9 +775,9 @@ internal partial class Module
     /// </summary>
     public static unsafe sbyte* AllocateChars(uint _Count, sbyte* hint) { void* result = @new(_Count); return (sbyte*)result; }
     /// <summary>
-    /// kuu sets up the string with the MFC string manager.
+    /// SimpleStringConstruct sets up the string with the MFC string manager.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CStringT* CStringConstruct(ATL.CStringT* pThis) { kuu((ATL.CSimpleString*)pThis, GetStringManager()); return pThis; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CStringT* CStringConstruct(ATL.CStringT* pThis) { SimpleStringConstruct((ATL.CSimpleString*)pThis, GetStringManager()); return pThis; }
     public static unsafe void CStringDestruct(ATL.CStringT* pThis) { SimpleStringDestruct((ATL.CSimpleString*)pThis); }
     public static unsafe sbyte* SimpleStringGetString(ATL.CSimpleString* pThis) { sbyte* result = *(sbyte**)pThis; return result; }
     /// <summary>
@@ -794,7 +794,7 @@ internal partial class Module
     /// BaseListGetBuffer reads the same slot.
     /// </summary>
     public static unsafe int BaseListHasBuffer(CDALBaseList* pThis) { return *(int*)((nint)pThis + 128) == 0 ? 0 : 1; }
-    public static unsafe CDALEmailAddress* EmailAddressBufferGetAt(CDALEmailAddressBuffer* pThis, int bufIndex) { CDALEmailAddress* result = kwe(pThis, bufIndex); return result; }
+    public static unsafe CDALEmailAddress* EmailAddressBufferGetAt(CDALEmailAddressBuffer* pThis, int bufIndex) { CDALEmailAddress* result = EmailAddressBufferElementAt(pThis, bufIndex); return result; }
     public static unsafe int DriverMgrGetDriverCount(CDALDriverMgr* pThis) { int result = ObArrayGetSize((CObArray*)((nint)pThis + 4)); return result; }
     /// <summary>
     /// Open state at offset 116 and logon state at offset 120. Both must match the native
@@ -811,13 +811,13 @@ internal partial class Module
     /// </summary>
     public static unsafe int AppCallbackFormatData(CDALAppCallback* pThis, CDALData* data, ATL.CStringT* formattedStr) { return 0; }
     public static unsafe int AppCallbackParseName(CDALAppCallback* pThis, ATL.CStringT* fullName, ATL.CStringT* pFirstName, ATL.CStringT* pLastName, ATL.CStringT* pFirstNamePrefix, ATL.CStringT* pLastNamePrefix, ATL.CStringT* pLastNameSuffix) { return 0; }
-    public static unsafe CDALContact* ContactBufferGetAt(CDALContactBuffer* pThis, int bufIndex) { CDALContact* result = kwq(pThis, bufIndex); return result; }
+    public static unsafe CDALContact* ContactBufferGetAt(CDALContactBuffer* pThis, int bufIndex) { CDALContact* result = ContactBufferElementAt(pThis, bufIndex); return result; }
     /// <summary>
     /// Stores the flags as given and always reports success.
     /// </summary>
     public static unsafe int IAppCallbackSetManualLogon(IDALAppCallback* pThis, int flags) { pThis->m_bManualLogon = flags; return 1; }
     public static unsafe CDALBaseBuffer* BaseListGetBuffer(CDALBaseList* pThis) { CDALBaseBuffer* result = *(CDALBaseBuffer**)((nint)pThis + 128); return result; }
-    public static unsafe CDALDirectory* DirectoryBufferGetAt(CDALDirectoryBuffer* pThis, int bufIndex) { CDALDirectory* result = kwz(pThis, bufIndex); return result; }
+    public static unsafe CDALDirectory* DirectoryBufferGetAt(CDALDirectoryBuffer* pThis, int bufIndex) { CDALDirectory* result = DirectoryBufferElementAt(pThis, bufIndex); return result; }
     /// <summary>
     /// Returns the stored pointer without checking it, so it may be null before logon.
     /// </summary>

@@ -69,25 +69,25 @@ public unsafe struct CDALAppCallback { public void* pvData; }
 // Helpers of the C++ library, ATL and MFC that Module.cs names; nothing calls them.
 internal unsafe partial class Module
 {
-	static bool aah;
-	static uint aai;
-	static uint yi;
-	static uint yj;
-	static extern void kqs(int hr);
-	static extern void kqg(int id);
-	static extern uint kqo();
-	static extern void kqx(ATL.CStringData* data);
-	static extern ATL.CStringData* kvj(ATL.CStringData* data);
-	static extern void krp(CBitArray* bits, CBitArray* initialBits);
-	static extern void ktr(std.DebugString* left, std.DebugString* right);
-	static extern sbyte* kur(ATL.CTempBuffer* buffer, uint elements);
-	static extern void kuu(ATL.CSimpleString* text, ATL.IAtlStringMgr* manager);
-	static extern void kvb(std.DebugString* text, uint size);
-	static extern void kvg(std.String* text, uint size);
-	static extern void kvl(std.DebugString* text, uint size, uint oldSize);
-	static extern void kvn(std.String* text, uint size, uint oldSize);
-	static extern CDALEmailAddress* kwe(CDALEmailAddressBuffer* buffer, int index);
-	static extern CDALContact* kwq(CDALContactBuffer* buffer, int index);
-	static extern CDALDirectory* kwz(CDALDirectoryBuffer* buffer, int index);
-	static extern void kwv(AdalWrapper.MercuryCallback* callback);
+	static bool isWin9x;
+	static uint platformCheckFlags;
+	static uint stringNpos;
+	static uint debugStringNpos;
+	static extern void AtlThrow(int hr);
+	static extern void LocaleIncref(int id);
+	static extern uint AtlGetConversionACP();
+	static extern void StringDataRelease(ATL.CStringData* data);
+	static extern ATL.CStringData* SimpleStringCloneData(ATL.CStringData* data);
+	static extern void BitArrayAssign(CBitArray* bits, CBitArray* initialBits);
+	static extern void DebugStringAssignAll(std.DebugString* left, std.DebugString* right);
+	static extern sbyte* TempBufferAllocateBytes(ATL.CTempBuffer* buffer, uint elements);
+	static extern void SimpleStringConstruct(ATL.CSimpleString* text, ATL.IAtlStringMgr* manager);
+	static extern void DebugStringSetSize(std.DebugString* text, uint size);
+	static extern void StringSetSize(std.String* text, uint size);
+	static extern void DebugStringReallocate(std.DebugString* text, uint size, uint oldSize);
+	static extern void StringReallocate(std.String* text, uint size, uint oldSize);
+	static extern CDALEmailAddress* EmailAddressBufferElementAt(CDALEmailAddressBuffer* buffer, int index);
+	static extern CDALContact* ContactBufferElementAt(CDALContactBuffer* buffer, int index);
+	static extern CDALDirectory* DirectoryBufferElementAt(CDALDirectoryBuffer* buffer, int index);
+	static extern void MercuryCallbackDestruct(AdalWrapper.MercuryCallback* callback);
 }
