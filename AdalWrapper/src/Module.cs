@@ -427,12 +427,12 @@ internal partial class Module
     /// <summary>
     /// Uses memcpy, so the ranges must not overlap. Use CharMove when they can.
     /// </summary>
-    public static unsafe sbyte* CharCopy(sbyte* _First1, sbyte* _First2, uint _Count) { void* _Result = memcpy(_First1, _First2, _Count); return (sbyte*)_Result; }
+    public static unsafe sbyte* CharCopy(sbyte* _First1, sbyte* _First2, uint _Count) { return (sbyte*)memcpy(_First1, _First2, _Count); }
     /// <summary>
     /// Uses memmove, so it is correct for overlapping ranges. The erase routines depend on this
     /// because they shift a string's tail left inside its own buffer.
     /// </summary>
-    public static unsafe sbyte* CharMove(sbyte* _First1, sbyte* _First2, uint _Count) { void* _Result = memmove(_First1, _First2, _Count); return (sbyte*)_Result; }
+    public static unsafe sbyte* CharMove(sbyte* _First1, sbyte* _First2, uint _Count) { return (sbyte*)memmove(_First1, _First2, _Count); }
     /// <summary>
     /// The allocator has no state, so assignment copies nothing and returns the target.
     /// </summary>
@@ -443,7 +443,7 @@ internal partial class Module
     /// Moves the single int handle from _Right to _Left and zeroes the source. Afterwards only
     /// _Left owns the handle, so it is not released twice.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe std._Timevec* TimevecTransfer(std._Timevec* _Left, std._Timevec* _Right) { *(int*)_Left = *(int*)_Right; *(int*)_Right = 0; std._Timevec* _RetVal = _Left; return _RetVal; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe std._Timevec* TimevecTransfer(std._Timevec* _Left, std._Timevec* _Right) { *(int*)_Left = *(int*)_Right; *(int*)_Right = 0; return _Left; }
     /// <summary>
     /// Copies the handle first and then passes the copied value to LocaleIncref. Keep that order so LocaleIncref sees
     /// the new value held by _Left.
@@ -453,24 +453,24 @@ internal partial class Module
     /// Thin malloc wrapper. Memory from it must be released with FreeBytes, as TempBufferFreeHeap
     /// does.
     /// </summary>
-    public static unsafe void* AllocateBytes(uint nBytes) { void* _Result = malloc(nBytes); return _Result; }
+    public static unsafe void* AllocateBytes(uint nBytes) { return malloc(nBytes); }
     public static unsafe void FreeBytes(void* p) { free(p); }
     /// <summary>
     /// Narrows both pointers to int for the 32-bit exchange. This is only correct where pointers
     /// are 32 bits wide. The previous pointer is returned.
     /// </summary>
-    public static unsafe void* InterlockedExchangePointer(void** pp, void* pNew) { int _Result = InterlockedExchange((int*)pp, unchecked((int)pNew)); return (void*)_Result; }
+    public static unsafe void* InterlockedExchangePointer(void** pp, void* pNew) { return (void*)InterlockedExchange((int*)pp, unchecked((int)pNew)); }
     /// <summary>
     /// Always returns code page 3, the thread's ANSI code page (CP_THREAD_ACP). Conversions
     /// therefore follow the calling thread's locale rather than the system default.
     /// </summary>
-    public static uint GetConversionCodePage() { int result = 3; return (uint)result; }
+    public static uint GetConversionCodePage() { return 3; }
     /// <summary>
     /// The trace object's m_fInit field is passed through as the module argument.
     /// </summary>
     public static unsafe void TraceVA(ATL.CTrace* pThis, sbyte* pszFileName, int nLine, uint dwCategory, uint nLevel, sbyte* pszFmt, sbyte* args) { AtlTraceVA((uint)pThis->m_fInit, pszFileName, nLine, dwCategory, nLevel, pszFmt, args); }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CTraceFileAndLineInfo* TraceFileAndLineInfoConstruct(ATL.CTraceFileAndLineInfo* pThis, sbyte* pszFileName, int nLineNo) { pThis->m_pszFileName = pszFileName; pThis->m_nLineNo = nLineNo; return pThis; }
-    public static unsafe uint TraceCategoryGetMask(ATL.CTraceCategory* pThis) { uint result = (uint)pThis->m_dwMask; return result; }
+    public static unsafe uint TraceCategoryGetMask(ATL.CTraceCategory* pThis) { return pThis->m_dwMask; }
     /// <summary>
     /// Converts the last Win32 error into an HRESULT before throwing. A value that is already zero
     /// or negative, read as an int, is passed through unchanged. Any other value keeps its low 16
@@ -486,18 +486,18 @@ internal partial class Module
     /// <summary>
     /// A negative count at header offset 12 marks the buffer as locked.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringDataIsLocked(ATL.CStringData* pThis) { return (byte)(*(int*)((nint)pThis + 12) < 0 ? 1 : 0) != 0; }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool StringDataIsLocked(ATL.CStringData* pThis) { return *(int*)((nint)pThis + 12) < 0; }
     /// <summary>
     /// Bit 0 of platformCheckFlags records that the platform check has been done, so GetVersion runs at most once
     /// per process. A set high bit in GetVersion selects pfnWin9x, otherwise pfnNT is used. The
     /// chosen pointer is then published into *ppThunk with an interlocked exchange.
     /// </summary>
-    public static unsafe void InitializeThunk(void** ppThunk, void* pfnWin9x, void* pfnNT) { if ((platformCheckFlags & 1u) == 0u) { platformCheckFlags |= 1u; isWin9x = ((GetVersion() & 2147483648u) == 0u ? 0 : 1) != 0; } void* _Result = isWin9x ? pfnWin9x : pfnNT; InterlockedExchangePointer(ppThunk, _Result); }
+    public static unsafe void InitializeThunk(void** ppThunk, void* pfnWin9x, void* pfnNT) { if ((platformCheckFlags & 1u) == 0u) { platformCheckFlags |= 1u; isWin9x = (GetVersion() & 2147483648u) != 0u; } InterlockedExchangePointer(ppThunk, isWin9x ? pfnWin9x : pfnNT); }
     /// <summary>
     /// Frees only the bit storage and leaves numBits as it was.
     /// </summary>
     public static unsafe void BitArrayDestruct(CBitArray* pThis) { delete(pThis->pvBits); }
-    public static unsafe int BitArrayGetNumBits(CBitArray* pThis) { int result = pThis->numBits; return result; }
+    public static unsafe int BitArrayGetNumBits(CBitArray* pThis) { return pThis->numBits; }
     /// <summary>
     /// Rounds up to whole 32-bit words. Examples: 33 bits need 2 words, 32 bits need 1, and 0 bits
     /// need 0.
@@ -554,7 +554,7 @@ internal partial class Module
     /// Reads the field count from the array embedded at offset 12 of the schema. ArrayGetSize in
     /// turn reads that array's count at its own offset 12.
     /// </summary>
-    public static unsafe int SchemaGetFieldCount(CDALSchema* pThis) { int result = ArrayGetSize((CArray*)((nint)pThis + 12)); return result; }
+    public static unsafe int SchemaGetFieldCount(CDALSchema* pThis) { return ArrayGetSize((CArray*)((nint)pThis + 12)); }
     /// <summary>
     /// The Mercury callback defaults differ from the CDALAppCallback ones. Here ChangePassword,
     /// SelectDatabase and SelectContact return 1 rather than 2.
@@ -590,26 +590,26 @@ internal partial class Module
     /// <summary>
     /// Any nonzero value in bQuitSignal counts as set.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool MercuryIsQuitSignaled(AdalWrapper.MercuryCallback* pThis) { return (byte)(pThis->bQuitSignal != 0 ? 1 : 0) != 0; }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] public static unsafe bool MercuryIsQuitSignaled(AdalWrapper.MercuryCallback* pThis) { return pThis->bQuitSignal != 0; }
     /// <summary>
     /// Assigns the base part first, then the two Mercury fields. pCString is copied as a pointer,
     /// so both objects refer to the same string afterwards.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe AdalWrapper.MercuryCallback* MercuryCallbackAssign(AdalWrapper.MercuryCallback* _Left, AdalWrapper.MercuryCallback* _Right) { AppCallbackAssign((CDALAppCallback*)_Left, (CDALAppCallback*)_Right); _Left->pCString = _Right->pCString; _Left->bQuitSignal = _Right->bQuitSignal; AdalWrapper.MercuryCallback* _RetVal = _Left; return _RetVal; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe AdalWrapper.MercuryCallback* MercuryCallbackAssign(AdalWrapper.MercuryCallback* _Left, AdalWrapper.MercuryCallback* _Right) { AppCallbackAssign((CDALAppCallback*)_Left, (CDALAppCallback*)_Right); _Left->pCString = _Right->pCString; _Left->bQuitSignal = _Right->bQuitSignal; return _Left; }
     /// <summary>
     /// Deleting-destructor pattern: MercuryCallbackDestruct always runs, and the memory is freed only when bit 0 of
     /// flags is set. The pointer is returned even after it has been freed, so callers must not use
     /// it.
     /// </summary>
-    public static unsafe void* MercuryCallbackDelete(AdalWrapper.MercuryCallback* pThis, uint flags) { MercuryCallbackDestruct(pThis); if ((flags & 1u) != 0u) { delete(pThis); } AdalWrapper.MercuryCallback* result = pThis; return (void*)result; }
+    public static unsafe void* MercuryCallbackDelete(AdalWrapper.MercuryCallback* pThis, uint flags) { MercuryCallbackDestruct(pThis); if ((flags & 1u) != 0u) { delete(pThis); } return pThis; }
     /// <summary>
     /// Copies the interface part first, then the pvData pointer. No ownership is transferred.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe CDALAppCallback* AppCallbackAssign(CDALAppCallback* _Left, CDALAppCallback* _Right) { IAppCallbackAssign((IDALAppCallback*)_Left, (IDALAppCallback*)_Right); _Left->pvData = _Right->pvData; CDALAppCallback* _RetVal = _Left; return _RetVal; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe CDALAppCallback* AppCallbackAssign(CDALAppCallback* _Left, CDALAppCallback* _Right) { IAppCallbackAssign((IDALAppCallback*)_Left, (IDALAppCallback*)_Right); _Left->pvData = _Right->pvData; return _Left; }
     /// <summary>
     /// m_bManualLogon is the only interface field copied.
     /// </summary>
-    [System.Runtime.CompilerServices.SpecialName] public static unsafe IDALAppCallback* IAppCallbackAssign(IDALAppCallback* _Left, IDALAppCallback* _Right) { _Left->m_bManualLogon = _Right->m_bManualLogon; IDALAppCallback* _RetVal = _Left; return _RetVal; }
+    [System.Runtime.CompilerServices.SpecialName] public static unsafe IDALAppCallback* IAppCallbackAssign(IDALAppCallback* _Left, IDALAppCallback* _Right) { _Left->m_bManualLogon = _Right->m_bManualLogon; return _Left; }
     /// <summary>
     /// Frees any heap buffer and leaves the string empty, with the inline capacity of 15.
     /// </summary>
@@ -618,7 +618,7 @@ internal partial class Module
     /// Size is at offset 20 and capacity at offset 24. For capacity 16 and above, offset 4 holds a
     /// heap pointer. Below that, offset 4 is the start of a 16-byte inline buffer.
     /// </summary>
-    public static unsafe uint StringSize(std.String* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
+    public static unsafe uint StringSize(std.String* pThis) { return (uint)*(int*)((nint)pThis + 20); }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* SafeAllocaConstruct(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* pThis) { pThis->m_head = null; return pThis; }
     /// <summary>
     /// A null buffer here means nothing is allocated yet.
@@ -629,8 +629,8 @@ internal partial class Module
     /// that one is released.
     /// </summary>
     public static unsafe void TempBufferDestruct(ATL.CTempBuffer* pThis) { if (!(pThis->m_pszBuffer == (sbyte*)((nint)pThis + 4))) { TempBufferFreeHeap(pThis); } }
-    public static unsafe sbyte* TempBufferGetBuffer(ATL.CTempBuffer* pThis) { sbyte* result = pThis->m_pszBuffer; return result; }
-    public static unsafe sbyte* TempBufferAllocate(ATL.CTempBuffer* pThis, uint nElements) { sbyte* result = TempBufferAllocateBytes(pThis, nElements); return result; }
+    public static unsafe sbyte* TempBufferGetBuffer(ATL.CTempBuffer* pThis) { return pThis->m_pszBuffer; }
+    public static unsafe sbyte* TempBufferAllocate(ATL.CTempBuffer* pThis, uint nElements) { return TempBufferAllocateBytes(pThis, nElements); }
     /// <summary>
     /// Points at the inline buffer before conversion. W2AInit replaces it with a heap block when
     /// the text is too long.
@@ -640,12 +640,12 @@ internal partial class Module
     /// Frees only a heap block, with free, matching the malloc in W2AInit.
     /// </summary>
     public static unsafe void W2ADestruct(ATL.CW2A* pThis) { if (!(pThis->m_psz == (sbyte*)((nint)pThis + 4))) { free(pThis->m_psz); } }
-    public static unsafe sbyte* W2AGetString(ATL.CW2A* pThis) { sbyte* result = pThis->m_psz; return result; }
+    public static unsafe sbyte* W2AGetString(ATL.CW2A* pThis) { return pThis->m_psz; }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CStringT* CStringCopyConstruct(ATL.CStringT* pThis, ATL.CStringT* strSrc) { SimpleStringCopyConstruct((ATL.CSimpleString*)pThis, (ATL.CSimpleString*)strSrc); return pThis; }
     /// <summary>
     /// The alarm array is treated as a pointer array, so each element is a CDALAlarm pointer.
     /// </summary>
-    public static unsafe CDALAlarm** AlarmArrayElementAt(CDALAlarmPtrArray* pThis, int nIndex) { void** result = PtrArrayElementAt((CPtrArray*)pThis, nIndex); return (CDALAlarm**)result; }
+    public static unsafe CDALAlarm** AlarmArrayElementAt(CDALAlarmPtrArray* pThis, int nIndex) { return (CDALAlarm**)PtrArrayElementAt((CPtrArray*)pThis, nIndex); }
     [System.Runtime.CompilerServices.SpecialName] public static unsafe std.DebugHeapAllocator* DebugHeapAllocatorCopy(std.DebugHeapAllocator* _Left, std.DebugHeapAllocator* _Right) { AllocatorCopy((std.CharAllocator*)_Left, (std.CharAllocator*)_Right); return _Left; }
     /// <summary>
     /// Assigns _Count characters of _Right starting at _Roff. An offset past the end throws, and
@@ -714,7 +714,7 @@ internal partial class Module
     /// offset 1 and count 2 becomes "adef".
     /// </summary>
     public static unsafe std.DebugString* DebugStringErase(std.DebugString* pThis, uint _Off, uint _Count) { if (DebugStringSize(pThis) < _Off) { StringThrowOutOfRange((std._String_base*)pThis); } if (DebugStringSize(pThis) - _Off < _Count) { _Count = DebugStringSize(pThis) - _Off; } if (0u < _Count) { sbyte* _Ptr = DebugStringGetPtr(pThis); CharMove(_Ptr + _Off, _Ptr + _Off + _Count, DebugStringSize(pThis) - _Off - _Count); uint _Newsize = DebugStringSize(pThis) - _Count; DebugStringSetSize(pThis, _Newsize); } return pThis; }
-    public static unsafe uint DebugStringSize(std.DebugString* pThis) { int result = *(int*)((nint)pThis + 20); return (uint)result; }
+    public static unsafe uint DebugStringSize(std.DebugString* pThis) { return (uint)*(int*)((nint)pThis + 20); }
     /// <summary>
     /// A size above the maximum throws a length error before any allocation. If capacity is too
     /// small, DebugStringReallocate reallocates and keeps the current contents.
@@ -759,12 +759,12 @@ internal partial class Module
     /// 0x8007000E, E_OUTOFMEMORY.
     /// </summary>
     public static void ThrowOutOfMemory() { AtlThrow(-2147024882); }
-    public static unsafe sbyte* AllocatorAllocate(std.CharAllocator* pThis, uint _Count) { sbyte* result = AllocateChars(_Count, null); return result; }
+    public static unsafe sbyte* AllocatorAllocate(std.CharAllocator* pThis, uint _Count) { return AllocateChars(_Count, null); }
     /// <summary>
     /// Always uint.MaxValue. The zero check can never pick 1.
     /// </summary>
     public static unsafe uint AllocatorMaxSize(std.CharAllocator* pThis) { uint _Count = uint.MaxValue; return 0u < _Count ? _Count : 1u; }
-    public static unsafe int ArrayGetSize(CArray* pThis) { int result = *(int*)((nint)pThis + 12); return result; }
+    public static unsafe int ArrayGetSize(CArray* pThis) { return *(int*)((nint)pThis + 12); }
     /// <summary>
     /// A null pointer is skipped, so callers do not need to check for it.
     /// </summary>
@@ -773,18 +773,18 @@ internal partial class Module
     /// The hint is ignored. Memory from this must be released with delete, as AllocatorDeallocate
     /// does.
     /// </summary>
-    public static unsafe sbyte* AllocateChars(uint _Count, sbyte* hint) { void* result = @new(_Count); return (sbyte*)result; }
+    public static unsafe sbyte* AllocateChars(uint _Count, sbyte* hint) { return (sbyte*)@new(_Count); }
     /// <summary>
     /// SimpleStringConstruct sets up the string with the MFC string manager.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName] public static unsafe ATL.CStringT* CStringConstruct(ATL.CStringT* pThis) { SimpleStringConstruct((ATL.CSimpleString*)pThis, GetStringManager()); return pThis; }
     public static unsafe void CStringDestruct(ATL.CStringT* pThis) { SimpleStringDestruct((ATL.CSimpleString*)pThis); }
-    public static unsafe sbyte* SimpleStringGetString(ATL.CSimpleString* pThis) { sbyte* result = *(sbyte**)pThis; return result; }
+    public static unsafe sbyte* SimpleStringGetString(ATL.CSimpleString* pThis) { return *(sbyte**)pThis; }
     /// <summary>
     /// The length sits at offset 4 of the data header.
     /// </summary>
-    public static unsafe int SimpleStringGetLength(ATL.CSimpleString* pThis) { int result = *(int*)((nint)SimpleStringGetData(pThis) + 4); return result; }
-    public static unsafe ATL.IAtlStringMgr* GetStringManager() { ATL.IAtlStringMgr* result = AfxGetStringManager(); return result; }
+    public static unsafe int SimpleStringGetLength(ATL.CSimpleString* pThis) { return *(int*)((nint)SimpleStringGetData(pThis) + 4); }
+    public static unsafe ATL.IAtlStringMgr* GetStringManager() { return AfxGetStringManager(); }
     /// <summary>
     /// Fills the caller-supplied id and returns it, so the caller owns and destroys it.
     /// </summary>
@@ -794,14 +794,14 @@ internal partial class Module
     /// BaseListGetBuffer reads the same slot.
     /// </summary>
     public static unsafe int BaseListHasBuffer(CDALBaseList* pThis) { return *(int*)((nint)pThis + 128) == 0 ? 0 : 1; }
-    public static unsafe CDALEmailAddress* EmailAddressBufferGetAt(CDALEmailAddressBuffer* pThis, int bufIndex) { CDALEmailAddress* result = EmailAddressBufferElementAt(pThis, bufIndex); return result; }
-    public static unsafe int DriverMgrGetDriverCount(CDALDriverMgr* pThis) { int result = ObArrayGetSize((CObArray*)((nint)pThis + 4)); return result; }
+    public static unsafe CDALEmailAddress* EmailAddressBufferGetAt(CDALEmailAddressBuffer* pThis, int bufIndex) { return EmailAddressBufferElementAt(pThis, bufIndex); }
+    public static unsafe int DriverMgrGetDriverCount(CDALDriverMgr* pThis) { return ObArrayGetSize((CObArray*)((nint)pThis + 4)); }
     /// <summary>
     /// Open state at offset 116 and logon state at offset 120. Both must match the native
     /// CDALContactDB layout.
     /// </summary>
-    public static unsafe int ContactDbGetOpenState(CDALContactDB* pThis) { int result = *(int*)((nint)pThis + 116); return result; }
-    public static unsafe int ContactDbGetLogonState(CDALContactDB* pThis) { int result = *(int*)((nint)pThis + 120); return result; }
+    public static unsafe int ContactDbGetOpenState(CDALContactDB* pThis) { return *(int*)((nint)pThis + 116); }
+    public static unsafe int ContactDbGetLogonState(CDALContactDB* pThis) { return *(int*)((nint)pThis + 120); }
     /// <summary>
     /// Builds a new id from the text stored inline at offset 100. The caller must destroy result.
     /// </summary>
@@ -811,15 +811,15 @@ internal partial class Module
     /// </summary>
     public static unsafe int AppCallbackFormatData(CDALAppCallback* pThis, CDALData* data, ATL.CStringT* formattedStr) { return 0; }
     public static unsafe int AppCallbackParseName(CDALAppCallback* pThis, ATL.CStringT* fullName, ATL.CStringT* pFirstName, ATL.CStringT* pLastName, ATL.CStringT* pFirstNamePrefix, ATL.CStringT* pLastNamePrefix, ATL.CStringT* pLastNameSuffix) { return 0; }
-    public static unsafe CDALContact* ContactBufferGetAt(CDALContactBuffer* pThis, int bufIndex) { CDALContact* result = ContactBufferElementAt(pThis, bufIndex); return result; }
+    public static unsafe CDALContact* ContactBufferGetAt(CDALContactBuffer* pThis, int bufIndex) { return ContactBufferElementAt(pThis, bufIndex); }
     /// <summary>
     /// Stores the flags as given and always reports success.
     /// </summary>
     public static unsafe int IAppCallbackSetManualLogon(IDALAppCallback* pThis, int flags) { pThis->m_bManualLogon = flags; return 1; }
-    public static unsafe CDALBaseBuffer* BaseListGetBuffer(CDALBaseList* pThis) { CDALBaseBuffer* result = *(CDALBaseBuffer**)((nint)pThis + 128); return result; }
-    public static unsafe CDALDirectory* DirectoryBufferGetAt(CDALDirectoryBuffer* pThis, int bufIndex) { CDALDirectory* result = DirectoryBufferElementAt(pThis, bufIndex); return result; }
+    public static unsafe CDALBaseBuffer* BaseListGetBuffer(CDALBaseList* pThis) { return *(CDALBaseBuffer**)((nint)pThis + 128); }
+    public static unsafe CDALDirectory* DirectoryBufferGetAt(CDALDirectoryBuffer* pThis, int bufIndex) { return DirectoryBufferElementAt(pThis, bufIndex); }
     /// <summary>
     /// Returns the stored pointer without checking it, so it may be null before logon.
     /// </summary>
-    public static unsafe CDALSecurity* ContactDbGetSecurity(CDALContactDB* pThis) { CDALSecurity* result = *(CDALSecurity**)((nint)pThis + 156); return result; }
+    public static unsafe CDALSecurity* ContactDbGetSecurity(CDALContactDB* pThis) { return *(CDALSecurity**)((nint)pThis + 156); }
 }
