@@ -12,10 +12,7 @@ namespace AdalWrapper
         // functions to access fields in activities
         public Object GetCreateTime()
         {
-            Object obj;		
-
-			obj = GetData(500);
-			return obj;
+			return GetData(500);
         }
         
         public unsafe Activity.Type GetActivityType()

@@ -39,8 +39,7 @@ namespace AdalWrapper
 
 		public override string  ToString()
         {
-		    string strRet = this.GetName();
-			return strRet;
+		    return this.GetName();
 		}
 	
 		/// <summary>

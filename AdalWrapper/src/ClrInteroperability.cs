@@ -117,11 +117,7 @@ public partial class MCPhoneNumber {
 	}
 
  	public override unsafe string ToString() {
-	 string   strText =null;
-		unsafe {
-		  strText = Marshal.PtrToStringAnsi((IntPtr)m_pszNumber);
-		}
-		return strText;
+		return Marshal.PtrToStringAnsi((IntPtr)m_pszNumber);
 	} // ToString
 
   protected unsafe void ValidateAlphaNumeric(sbyte* bufferToValidate, int nMaxLen)
@@ -180,17 +176,14 @@ public partial class MCDALUniqueId {
 	cptr = ptr->GetId();
 	  if (cptr!=null)
 	  {
-		memcpy ((void*)m_pszId, (void *)cptr, 12);
+		memcpy (m_pszId, cptr, 12);
 		m_pszId[12] = (sbyte)'\0';
 	  }
   }
   public override unsafe string ToString() {
-		string   strText =null;
 		if (m_pszId!=null)
 		{
-		  strText = Marshal.PtrToStringAnsi((IntPtr)m_pszId, 12);
-
-		  return strText;
+		  return Marshal.PtrToStringAnsi((IntPtr)m_pszId, 12);
 		}
 		return null;
   } // ToString
@@ -282,27 +275,24 @@ public partial class MCBlob {
 			m_pszData = null;
 			m_nLen = 0;
 		}
-	  pBin = (byte*)ptr->GetBaseBuffer();
-	  int sizeofData = (int)ptr->GetLength();
+	  pBin = ptr->GetBaseBuffer();
+	  int sizeofData = ptr->GetLength();
 
 		if (pBin != null)
 		{
-		  sbyte *tmp = (sbyte*)MemAlloc((uint)sizeofData);
-		  m_pszData = tmp;
+		  m_pszData = (sbyte*)MemAlloc((uint)sizeofData);
 		  if (m_pszData != null)
 		  {
 			m_nLen = sizeofData;
-			memcpy ((void*)m_pszData, (void*)pBin, (uint)sizeofData);
+			memcpy (m_pszData, pBin, (uint)sizeofData);
 		  }
 		}
 	}
 
  	public override unsafe string ToString() {
-		string   strText =null;
 		if (m_pszData!=null)
 		{
-		  strText = Marshal.PtrToStringAnsi((IntPtr)m_pszData, m_nLen);
-		  return strText;
+		  return Marshal.PtrToStringAnsi((IntPtr)m_pszData, m_nLen);
 		}
 		return null;
 	} // ToString
@@ -325,15 +315,15 @@ public partial class MCPopupInfo {
   } //	MCPopupInfo
 
   public unsafe void CopyFrom(SPopupInfo* ptr) {
-	if (IsBadReadPtr((void*)ptr, 304) != 0)
+	if (IsBadReadPtr(ptr, 304) != 0)
 	  return;
 
-	m_nOrd =  (int)*(int*)ptr;
+	m_nOrd =  *(int*)ptr;
 
 	IntPtr ptrTemp;
-	ptrTemp = (IntPtr)(void*)((byte*)ptr + 4);
+	ptrTemp = (IntPtr)((byte*)ptr + 4);
 	m_psName = Marshal.PtrToStringAnsi(ptrTemp);
-	ptrTemp = (IntPtr)(void*)((byte*)ptr + 45);
+	ptrTemp = (IntPtr)((byte*)ptr + 45);
 	m_psDesc = Marshal.PtrToStringAnsi(ptrTemp);
   }
 
@@ -583,7 +573,7 @@ public abstract partial class MTable {
 	  m_pdb		= null;
 	  m_pList		= null;
 	  m_pSchema	= null;
-	  m_nIndex	= (int)0;
+	  m_nIndex	= 0;
 	  m_bof		= false;
 	  m_eof		= false;
 	  m_bModeAdd		= false;
@@ -686,7 +676,7 @@ public abstract partial class MTable {
 	  if (M_DALBaseList_HitBottom(m_pList) < 0)
 		return;
 
-	  count = (int)M_DALBaseList_GetCount(m_pList);
+	  count = M_DALBaseList_GetCount(m_pList);
 	  if (count >  1)
 		M_DALBaseList_SetPos(m_pList, count-1); 
 	}
@@ -765,25 +755,25 @@ public abstract partial class MTable {
 	  n = localDateTime->Day - 1;
 	  if (n > 0)
 	  {
-		dt = dt.AddDays((double)n);
+		dt = dt.AddDays(n);
 		*bEmpty = false;
 	  } 
 	  n = localDateTime->Hours;
 	  if (n > 0)
 	  {
-		dt = dt.AddHours((double)localDateTime->Hours);
+		dt = dt.AddHours(localDateTime->Hours);
 		*bEmpty = false;
 	  } 
 	  n = localDateTime->Minutes;
 	  if (n > 0)
 	  {
-		dt = dt.AddMinutes((double)(localDateTime->Minutes));
+		dt = dt.AddMinutes(localDateTime->Minutes);
 		*bEmpty = false;
 	  }    
 	  n = localDateTime->Seconds;
 	  if (n > 0)
 	  {
-		dt = dt.AddSeconds((double)localDateTime->Seconds);    
+		dt = dt.AddSeconds(localDateTime->Seconds);    
 		*bEmpty = false;
 	  }
 	return dt;
@@ -795,15 +785,15 @@ public abstract partial class MTable {
 
 		n = localTime->Hours;
 		if (n > 0) {
-			t = t.Add(TimeSpan.FromHours ((double)localTime->Hours));
+			t = t.Add(TimeSpan.FromHours (localTime->Hours));
 		}
 		n = localTime->Minutes;
 		if (n > 0) {
-			t = t.Add(TimeSpan.FromMinutes ((double)localTime->Minutes));
+			t = t.Add(TimeSpan.FromMinutes (localTime->Minutes));
 		}
 		n = localTime->Seconds;
 		if (n > 0) {
-			t = t.Add(TimeSpan.FromSeconds ((double)localTime->Seconds));
+			t = t.Add(TimeSpan.FromSeconds (localTime->Seconds));
 		}
 
 		return t;

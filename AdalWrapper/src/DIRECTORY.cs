@@ -16,10 +16,7 @@ namespace AdalWrapper
 		// functions to access fields in directory
         public Object GetCreateTime()
         {
-            Object obj;
-         		
-			obj = GetData(500);
-			return obj;
+			return GetData(500);
         }
           
         public String GetName()
@@ -34,10 +31,7 @@ namespace AdalWrapper
         
         public Object GetUserId()
         {
-           Object obj;
-			
-			obj = GetData(6);
-            return obj;
+            return GetData(6);
         }
          /// <summary>
          /// Directory kinds used for popup-style lists; None is 0.

@@ -35,7 +35,7 @@ namespace AdalWrapper
 
 			m_pTable = table;
 			if (table.DB != null)
-				m_pSchema = table.DB->GetSchema((int) m_pTable.SchemaType);
+				m_pSchema = table.DB->GetSchema(m_pTable.SchemaType);
 		}
         public int Count
         {

@@ -33,7 +33,7 @@ namespace AdalWrapper
 				rectype = (int) AdalWrapper.Activity.RecurType.Custom;
 	
 			// Only the low 16 bits are kept as the type.
-			this.eoRecType = (Activity.RecurType) (rectype & (int) 0xFFFF);
+			this.eoRecType = (Activity.RecurType) (rectype & 0xFFFF);
 	
 			// Frequency and days are read after the type is set, so they always come from the same
 			// native record.

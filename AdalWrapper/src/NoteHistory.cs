@@ -49,10 +49,7 @@ namespace AdalWrapper
 
         public Object GetCreateTime()
         {
-            Object obj;	
-
-			obj = GetData(500);
-			return obj;
+			return GetData(500);
         }
          
 		public String GetAttachment()

@@ -13,10 +13,7 @@ namespace AdalWrapper
 		       
         public Object GetCreateTime()
         {
-            Object obj;
-         		
-			obj = GetData(500);
-			return obj;
+			return GetData(500);
         }     
          
 		public unsafe short GetStatusNum()
@@ -42,8 +39,7 @@ namespace AdalWrapper
             get
             {
 				// return array of string Reason names
-                Array popList = GetPopupList((short)38);
-                return popList;
+                return GetPopupList(38);
             }
         }
         
@@ -52,8 +48,7 @@ namespace AdalWrapper
             get
             {
 				// return array of string stage names
-                Array popList = GetPopupList((short)39);
-                return popList;
+                return GetPopupList(39);
             }
         }
        

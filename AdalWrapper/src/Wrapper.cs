@@ -11,7 +11,7 @@ public partial class MCDALUserInfo {
 
 		m_psName = Marshal.PtrToStringAnsi((IntPtr)ptr->m_pszName);
 		m_psPass = Marshal.PtrToStringAnsi((IntPtr)ptr->m_pszPassword);
-		memcpy((void*)m_pszId, (void*)ptr->m_id.GetId(), 12);
+		memcpy(m_pszId, ptr->m_id.GetId(), 12);
 		m_nPriv = ptr->m_nPrivilege;
 		m_bLocalAccess = (ptr->m_bLogonEnabled != 0) ? true : false;
 	}
