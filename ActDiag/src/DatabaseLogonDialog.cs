@@ -7,18 +7,18 @@ namespace ActDiag
 	/// <summary>
 	/// The database logon: asks for a user of the database and checks the password against the database's
 	/// TBL_USER row (password enciphered with the program's cipher). On success the connection stays in that
-	/// database; ל is the user who logged on (null until one did), le whether the user is a database administrator.
+	/// database; LoggedOnUser is the user who logged on (null until one did), IsAdministrator whether the user is a database administrator.
 	/// </summary>
-	internal class ԓ : Form
+	internal class DatabaseLogonDialog : Form
 	{
-		internal string ל;
-		internal bool le;
+		internal string LoggedOnUser;
+		internal bool IsAdministrator;
 		private SqlConnection connection;
 		private string databaseName;
 		private TextBox userTextBox = new TextBox();
 		private TextBox passwordTextBox = new TextBox();
 
-		internal ԓ(SqlConnection connection, string databaseName, DatabasesControl owner)
+		internal DatabaseLogonDialog(SqlConnection connection, string databaseName, DatabasesControl owner)
 		{
 			this.connection = connection;
 			this.databaseName = databaseName;
@@ -58,8 +58,8 @@ namespace ActDiag
 				{
 					if (reader.Read() && new Act.Framework.Crypto.Security().Decrypt(reader.GetString(0)) == passwordTextBox.Text)
 					{
-						ל = userTextBox.Text;
-						le = Convert.ToBoolean(reader.GetValue(1));
+						LoggedOnUser = userTextBox.Text;
+						IsAdministrator = Convert.ToBoolean(reader.GetValue(1));
 					}
 				}
 			}
@@ -68,7 +68,7 @@ namespace ActDiag
 				MessageBox.Show(ex.Message, Text);
 				return;
 			}
-			if (ל == null)
+			if (LoggedOnUser == null)
 			{
 				MessageBox.Show("The user name or password is wrong.", Text);
 				return;

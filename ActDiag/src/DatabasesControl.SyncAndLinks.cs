@@ -171,7 +171,7 @@ namespace ActDiag
             {
                 this.connection.Open();
             }
-            ԓ logonDialog = new ԓ(this.connection, name, this);
+            DatabaseLogonDialog logonDialog = new DatabaseLogonDialog(this.connection, name, this);
             try
             {
                 logonDialog.ShowDialog(this);
@@ -184,13 +184,13 @@ namespace ActDiag
             {
                 logonDialog.Dispose();
             }
-            string logonResult = logonDialog.ל;
+            string logonResult = logonDialog.LoggedOnUser;
             if (logonResult == null)
             {
                 this.connection.Close();
                 return;
             }
-            if (!logonDialog.le)
+            if (!logonDialog.IsAdministrator)
             {
                 System.Windows.Forms.MessageBox.Show(ActDiagForm.Strings.GetString("UserNotDBAdmin") + " " + name, ActDiagForm.Strings.GetString("RunUserDBLogon"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.connection.Close();
