@@ -124,23 +124,23 @@ namespace ActDiag
 		/// <summary>Takes the database for this connection alone, rolling back and keeping out the others.</summary>
 		private void PrepareForDetach(string name)
 		{
-			פ(name);
+			SetSingleUser(name);
 		}
 
 		/// <summary>Takes the database for this connection alone, rolling back and keeping out the others.</summary>
-		private void פ(string name)
+		private void SetSingleUser(string name)
 		{
 			Execute("ALTER DATABASE " + QuoteIdentifier(name) + " SET SINGLE_USER WITH ROLLBACK IMMEDIATE;");
 		}
 
 		/// <summary>Makes the database the connection's current one.</summary>
-		private void צ(string name)
+		private void UseDatabase(string name)
 		{
 			Execute("USE " + QuoteIdentifier(name) + ";");
 		}
 
 		/// <summary>Gives the database back to all users and the connection back to master.</summary>
-		private void ק(string name)
+		private void SetMultiUser(string name)
 		{
 			try
 			{

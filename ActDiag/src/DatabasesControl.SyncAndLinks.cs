@@ -44,8 +44,8 @@ namespace ActDiag
             try
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                פ(name);
-                צ(name);
+                SetSingleUser(name);
+                UseDatabase(name);
                 string sText = string.Intern(Ӻ.Ӹ("", 703654660)) + quotedName + ".dbo.PRC_SYNC_UPDLUIDS @nPOPULATE = 1;";
                 SqlCommand sqlCommand = this.connection.CreateCommand();
                 sqlCommand.CommandType = System.Data.CommandType.Text;
@@ -143,7 +143,7 @@ namespace ActDiag
             }
             finally
             {
-                ק(name);
+                SetMultiUser(name);
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 this.connection.Close();
             }
@@ -258,7 +258,7 @@ namespace ActDiag
             }
             finally
             {
-                ק(name);
+                SetMultiUser(name);
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 this.connection.Close();
             }
