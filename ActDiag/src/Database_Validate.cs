@@ -245,7 +245,7 @@ using System.Data.SqlClient;
 					connection.Open();
 				int action = 13;
 				int logId = StartEventLog(databaseName, action, DataFolderPath, null);
-				string sql = string.Intern(Ӻ.Ӹ("",1354108234))+ EscapeIdentifier(databaseName) + "].dbo.PRC_DBFIX_RECOVER_GROUP @bDEBUG=0 ;";
+				string sql = string.Intern(StringDecoder.Decode("",1354108234))+ EscapeIdentifier(databaseName) + "].dbo.PRC_DBFIX_RECOVER_GROUP @bDEBUG=0 ;";
 				var created = connection.CreateCommand() as SqlCommand;
 				var command = created;
 				command.CommandType = CommandType.Text;

@@ -46,19 +46,19 @@ namespace ActDiag
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 SetSingleUser(name);
                 UseDatabase(name);
-                string sText = string.Intern(Ӻ.Ӹ("", 703654660)) + quotedName + ".dbo.PRC_SYNC_UPDLUIDS @nPOPULATE = 1;";
+                string sText = string.Intern(StringDecoder.Decode("", 703654660)) + quotedName + ".dbo.PRC_SYNC_UPDLUIDS @nPOPULATE = 1;";
                 SqlCommand sqlCommand = this.connection.CreateCommand();
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 sqlCommand.CommandText = sText;
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;
                 sqlCommand.ExecuteNonQuery();
-                sText = string.Intern(Ӻ.Ӹ("", 2138698919)) + quotedName + ".dbo.PRC_SYNC_MAKETRIGGERS NULL, 0;";
+                sText = string.Intern(StringDecoder.Decode("", 2138698919)) + quotedName + ".dbo.PRC_SYNC_MAKETRIGGERS NULL, 0;";
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 sqlCommand.CommandText = sText;
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;
                 sqlCommand.ExecuteNonQuery();
-                sText = string.Intern(Ӻ.Ӹ("", 269299936)) + quotedName + ".dbo.PRC_SYNC_ENABLETRIGGERS NULL, 'CONFIG', 0;";
+                sText = string.Intern(StringDecoder.Decode("", 269299936)) + quotedName + ".dbo.PRC_SYNC_ENABLETRIGGERS NULL, 'CONFIG', 0;";
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 sqlCommand.CommandText = sText;
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;
@@ -71,7 +71,7 @@ namespace ActDiag
                 }
                 System.DateTime now = System.DateTime.Now;
                 now = now.ToUniversalTime();
-                sText = string.Intern(Ӻ.Ӹ("", 1874286527)) + quotedName + ".dbo.PRC_SYNC_PURGELOGS @uEDITUSERID='11111111-1111-1111-1111-111111111111', @dEDITDATE=@editDate, @bDEBUG=0;";
+                sText = string.Intern(StringDecoder.Decode("", 1874286527)) + quotedName + ".dbo.PRC_SYNC_PURGELOGS @uEDITUSERID='11111111-1111-1111-1111-111111111111', @dEDITDATE=@editDate, @bDEBUG=0;";
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 sqlCommand.CommandText = sText;
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;

@@ -37,17 +37,6 @@ namespace ActDiag
 			return text;
 		}
 	}
-
-	/// <summary>
-	/// Fetches a hidden string: hidden strings are not decoded, the argument comes back unchanged.
-	/// </summary>
-	internal static class Ӻ
-	{
-		internal static string Ӹ(string text, int key)
-		{
-			return text;
-		}
-	}
 }
 
 namespace DevComponents.DotNetBar
