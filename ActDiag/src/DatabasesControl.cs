@@ -15,9 +15,9 @@ namespace ActDiag
 				return;
 			}
 
-			var lx = this[this.databaseGrid.CurrentRowIndex];
-			var str1 = lx.Name;
-			switch (str1)
+			var database = this[this.databaseGrid.CurrentRowIndex];
+			var name = database.Name;
+			switch (name)
 			{
 				case "master":
 				case "model":
@@ -33,11 +33,11 @@ namespace ActDiag
 				case "tempdb":
 				case "ActEmailMessageStore":
 				{
-					string message2 = Strings.GetString("CannotUnlockDatabase");
-					string caption2 = Strings.GetString("UnlockDatabase");
-					MessageBoxButtons buttons2 = MessageBoxButtons.OK;
-					MessageBoxIcon icon2 = MessageBoxIcon.Information;
-					MessageBox.Show(message2, caption2, buttons2, icon2);
+					string message = Strings.GetString("CannotUnlockDatabase");
+					string caption = Strings.GetString("UnlockDatabase");
+					MessageBoxButtons buttons = MessageBoxButtons.OK;
+					MessageBoxIcon icon = MessageBoxIcon.Information;
+					MessageBox.Show(message, caption, buttons, icon);
 					return;
 				}
 			}
@@ -46,22 +46,22 @@ namespace ActDiag
 			string comments = Strings.GetString("UnlockComments");
 			string[] array = new string[5];
 			array[0] = string.Intern(StringDecoder.Decode("Lw\u007f{zp????sφp{}ut~\u007f…prپyz…p~|ṿps????Lw\u007f{zp????s\u0382|p~{rw~o????uyخyq~pz\u007fwy+ढ़", 2071973697));
-			array[1] = str1;
+			array[1] = name;
 			array[2] = string.Intern(StringDecoder.Decode("LZ{+n|y+w~}+LM\u007fy+วhw~…y|€|p~{Ṁrht", 1345004635));
 			array[3] = comments;
 			array[4] = "\";";
-			string text = string.Concat(array);
+			string sql = string.Concat(array);
 			SqlCommand command = this.connection.CreateCommand();
 			command.CommandType = CommandType.Text;
-			command.CommandText = text;
+			command.CommandText = sql;
 			command.CommandTimeout = CommandTimeout;
 			try
 			{
 				this.connection.Open();
 				command.ExecuteNonQuery();
 				this.connection.Close();
-				string text2 = Strings.GetString("UnlockedDatabase") + " " + str1;
-				MessageBox.Show(text2, Strings.GetString("UnlockDatabaseText"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				string message = Strings.GetString("UnlockedDatabase") + " " + name;
+				MessageBox.Show(message, Strings.GetString("UnlockDatabaseText"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			catch (Exception ex)
 			{
@@ -89,66 +89,61 @@ namespace ActDiag
 				return;
 			}
 			Database database = this[this.databaseGrid.CurrentRowIndex];
-			string @as = database.Name;
-			string by = Strings.GetString("Act7DemoString");
+			string name = database.Name;
+			string demoName = Strings.GetString("Act7DemoString");
 
-			switch (@as)
+			switch (name)
 			{
 				case "master":
 				case "model":
 				{
-					string text5 = Strings.GetString("CannotDeleteSystemDatabase");
-					string name4 = "DeleteDatabaseText";
+					string message = Strings.GetString("CannotDeleteSystemDatabase");
 					MessageBoxButtons buttons = MessageBoxButtons.OK;
 					MessageBoxIcon icon = MessageBoxIcon.Error;
-					MessageBox.Show(text5, Strings.GetString(name4), buttons, icon);
+					MessageBox.Show(message, Strings.GetString("DeleteDatabaseText"), buttons, icon);
 					return;
 				}
 				case "msdb":
 				case "tempdb":
 				{
-					string text6 = Strings.GetString("CannotDeleteSystemDatabase");
-					string name5 = "DeleteDatabaseText";
+					string message = Strings.GetString("CannotDeleteSystemDatabase");
 					MessageBoxButtons buttons = MessageBoxButtons.OK;
 					MessageBoxIcon icon = MessageBoxIcon.Error;
-					MessageBox.Show(text6, Strings.GetString(name5), buttons, icon);
+					MessageBox.Show(message, Strings.GetString("DeleteDatabaseText"), buttons, icon);
 					return;
 				}
 			}
 
-			if (@as == by)
+			if (name == demoName)
 			{
-				string str3 = Strings.GetString("ConfirmDeleteDemoDatabase");
-				string name2 = "DeleteDatabaseText";
-				if (MessageBox.Show(str3, Strings.GetString(name2), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+				string question = Strings.GetString("ConfirmDeleteDemoDatabase");
+				if (MessageBox.Show(question, Strings.GetString("DeleteDatabaseText"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 				{
 					return;
 				}
 			}
 
-			string text = @as;
-			if (text == "ActEmailMessageStore")
+			if (name == "ActEmailMessageStore")
 			{
-				string str4 = Strings.GetString("ConfirmDeleteEmailDatabase");
-				string name3 = "DeleteDatabaseText";
-				if (MessageBox.Show(str4, Strings.GetString(name3), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+				string question = Strings.GetString("ConfirmDeleteEmailDatabase");
+				if (MessageBox.Show(question, Strings.GetString("DeleteDatabaseText"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 				{
 					return;
 				}
 			}
 
-			string text2 = Strings.GetString("ConfirmDeleteDatabase") + " " + @as + Strings.GetString("QuestionMarkText");
-			string str5 = Strings.GetString("DeleteDatabaseText");
-			if (MessageBox.Show(text2, str5, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+			string confirmText = Strings.GetString("ConfirmDeleteDatabase") + " " + name + Strings.GetString("QuestionMarkText");
+			string caption = Strings.GetString("DeleteDatabaseText");
+			if (MessageBox.Show(confirmText, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 			{
 				return;
 			}
 
 			Cursor.Current = Cursors.WaitCursor;
-			string text3 = "DROP DATABASE " + QuoteIdentifier(@as) + ";";
+			string sql = "DROP DATABASE " + QuoteIdentifier(name) + ";";
 			SqlCommand sqlCommand = this.connection.CreateCommand();
 			sqlCommand.CommandType = CommandType.Text;
-			sqlCommand.CommandText = text3;
+			sqlCommand.CommandText = sql;
 			sqlCommand.CommandTimeout = CommandTimeout;
 			try
 			{
@@ -158,12 +153,12 @@ namespace ActDiag
 				string[] array = new string[5];
 				array[0] = Strings.GetString("DatabaseText");
 				array[1] = " ";
-				array[2] = @as;
+				array[2] = name;
 				array[3] = " ";
 				array[4] = Strings.GetString("HasBeenDeleted");
 				MessageBox.Show(string.Concat(array), Strings.GetString("DeleteDatabaseText"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				Database deleted = default(Database);
-				deleted.Name = @as;
+				deleted.Name = name;
 				int index = Array.IndexOf(this.databases, deleted);
 				Array.Clear(this.databases, index, 1);
 				this.OnRefreshRequested(null);
