@@ -36,7 +36,7 @@ namespace ActDiag
 				new MenuItem("De&tach", delegate { databasesControl.InvokeDetachDatabase(); }),
 				new MenuItem("&Delete", delegate { databasesControl.RequestDeleteDatabase(); }),
 				new MenuItem("-"),
-				new MenuItem("Rebuild &Sync Objects", delegate { databasesControl.RebuildSecurityClick(); }),
+				new MenuItem("Rebuild &Sync Objects", delegate { databasesControl.RebuildSyncObjectsClick(); }),
 				new MenuItem("Remove Accounting &Links", delegate { databasesControl.RemoveAcctLinksClick(); }),
 				new MenuItem("Fix &Multi-Linked Secondary Contacts", delegate { databasesControl.RunFixMultiLinked(); }),
 				new MenuItem("Recover &Groups", delegate { databasesControl.RecoverGroups(); }),

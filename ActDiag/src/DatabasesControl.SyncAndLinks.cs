@@ -112,10 +112,10 @@ namespace ActDiag
                 string sCaption = ActDiagForm.Strings.GetString("RunRebuildSyncObjectsText");
                 System.Windows.Forms.MessageBox.Show(sCompleted, sCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
-            catch (System.Data.SqlClient.SqlException ex2)
+            catch (System.Data.SqlClient.SqlException sqlException)
             {
-                int iError = ex2.Number;
-                string message = ((System.Exception)ex2).Message.ToString();
+                int iError = sqlException.Number;
+                string message = sqlException.Message.ToString();
                 if (iError == -2)
                 {
                     message = string.Concat(message, ActDiagForm.Strings.GetString("IncreaseCommandTimeoutMessage"));
@@ -201,18 +201,18 @@ namespace ActDiag
             try
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                string text2 = "DELETE dbo.TBL_AL_LINK;";
+                string deleteSql = "DELETE dbo.TBL_AL_LINK;";
                 SqlCommand deleteCommand = connection.CreateCommand();
                 deleteCommand.CommandTimeout = DatabasesControl.CommandTimeout;
                 deleteCommand.CommandType = CommandType.Text;
-                deleteCommand.CommandText = text2;
+                deleteCommand.CommandText = deleteSql;
                 deleteCommand.ExecuteNonQuery();
-                string text3 = "DBCC DBREINDEX(TBL_AL_LINK); DBCC DBREINDEX(TBL_AL_SYNCDATA);";
+                string reindexSql = "DBCC DBREINDEX(TBL_AL_LINK); DBCC DBREINDEX(TBL_AL_SYNCDATA);";
                 SqlCommand sqlCommand = connection.CreateCommand();
                 sqlCommand.CommandTimeout = DatabasesControl.CommandTimeout;
                 sqlCommand.CommandType = CommandType.Text;
-                sqlCommand.CommandText = text3;
-                int num = sqlCommand.ExecuteNonQuery();
+                sqlCommand.CommandText = reindexSql;
+                sqlCommand.ExecuteNonQuery();
                 string alertMessage = ActDiagForm.Strings.GetString("CompletedRemoveAcctLinks") + " " + name;
                 if (cTimeout > 0)
                 {
@@ -224,10 +224,10 @@ namespace ActDiag
                 MessageBoxIcon completedIcon = MessageBoxIcon.Information;
                 System.Windows.Forms.MessageBox.Show(completedText, completedCaption, completedButtons, completedIcon);
             }
-            catch (System.Data.SqlClient.SqlException ex2)
+            catch (System.Data.SqlClient.SqlException sqlException)
             {
-                int iError = ex2.Number;
-                string message = ((System.Exception)ex2).Message.ToString();
+                int iError = sqlException.Number;
+                string message = sqlException.Message.ToString();
                 if (iError == -2)
                 {
                     message = string.Concat(message, ActDiagForm.Strings.GetString("IncreaseCommandTimeoutMessage"));
@@ -264,7 +264,7 @@ namespace ActDiag
             }
         }
 
-        internal void RebuildSecurityClick()
+        internal void RebuildSyncObjectsClick()
         {
             this.OnRebuildSyncObjectsClick(null, null);
 		}
