@@ -122,11 +122,10 @@ namespace ActDiag
 
         private void ResetPassword_Click(object sender, EventArgs e)
         {
-            DialogResult result;
             string message = ActDiagForm.Strings.GetString("ResetSQLPassword");
             string text = ActDiagForm.Strings.GetString("ResetSQLPasswordText");
             // Answering No leaves the password untouched and shows nothing more.
-            if ((result = MessageBox.Show(message, text, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation)) == DialogResult.No)
+            if (MessageBox.Show(message, text, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
             {
                 return;
             }
@@ -154,26 +153,26 @@ namespace ActDiag
                 // is shown with its own message.
                 if (exception.NativeErrorCode == 2)
                 {
-                    string text3 = exception.Message + ActDiagForm.Strings.GetString("SecurityCmdLnAppFileNotFound");
-                    MessageBox.Show(text3);
+                    string notFoundMessage = exception.Message + ActDiagForm.Strings.GetString("SecurityCmdLnAppFileNotFound");
+                    MessageBox.Show(notFoundMessage);
                 }
                 else if (exception.NativeErrorCode == 5)
                 {
-                    string text4 = exception.Message + ActDiagForm.Strings.GetString("SecurityCmdLnAppFilePermissionDenied");
-                    string text5 = ActDiagForm.Strings.GetString("ResetSQLPasswordText");
-                    MessageBox.Show(text4, text5, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    string deniedMessage = exception.Message + ActDiagForm.Strings.GetString("SecurityCmdLnAppFilePermissionDenied");
+                    string caption = ActDiagForm.Strings.GetString("ResetSQLPasswordText");
+                    MessageBox.Show(deniedMessage, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 else
                 {
                     MessageBox.Show(exception.Message, ActDiagForm.Strings.GetString("ResetSQLPasswordText"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                Console.WriteLine(exception2.Message);
-                string text6 = exception2.Message + ActDiagForm.Strings.GetString("ResetSQLPasswordError");
-                string text7 = ActDiagForm.Strings.GetString("ResetSQLPasswordText");
-                MessageBox.Show(text6, text7, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                Console.WriteLine(exception.Message);
+                string errorMessage = exception.Message + ActDiagForm.Strings.GetString("ResetSQLPasswordError");
+                string caption = ActDiagForm.Strings.GetString("ResetSQLPasswordText");
+                MessageBox.Show(errorMessage, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
@@ -227,20 +226,19 @@ namespace ActDiag
             using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpDynamicPortsKey))
             {
                 object value = (subKey == null) ? null : subKey.GetValue(tcpDynamicPortsValue);
-                string str = (value == null) ? null : value.ToString();
-                return str;
+                return (value == null) ? null : value.ToString();
             }
         }
 
         private bool IsServerHidden()
         {
             RegistryKey subKey = Registry.LocalMachine.OpenSubKey(tcpHideFlagKey);
-            int num = 0;
+            int hideFlag = 0;
             // A missing value, a missing key or non-numeric text all fall back to 0, so the server
             // reads as not hidden.
             try
             {
-                num = int.Parse(subKey.GetValue(tcpHideFlagValue).ToString());
+                hideFlag = int.Parse(subKey.GetValue(tcpHideFlagValue).ToString());
             }
             catch (Exception)
             {
@@ -248,15 +246,12 @@ namespace ActDiag
             if (subKey != null)
                 subKey.Close();
             // Any nonzero number, negative ones included, means hidden.
-            bool flag = num != 0;
-            return flag;
+            return hideFlag != 0;
         }
 
         private bool HasProtocolList()
         {
-            RegistryKey localMachine = Registry.LocalMachine;
-            RegistryKey key = localMachine;
-            RegistryKey subKey = key.OpenSubKey(superSocketNetLibKey);
+            RegistryKey subKey = Registry.LocalMachine.OpenSubKey(superSocketNetLibKey);
             ArrayList protocols = null;
             try
             {
@@ -308,16 +303,14 @@ namespace ActDiag
                     }
                     else
                     {
-                        string text2;
                         if (exception.NativeErrorCode == 5)
                         {
-                            string text1 = exception.Message + ActDiagForm.Strings.GetString("SQLClientConfigCmdPermission");
-                            MessageBox.Show(text1);
+                            string deniedMessage = exception.Message + ActDiagForm.Strings.GetString("SQLClientConfigCmdPermission");
+                            MessageBox.Show(deniedMessage);
                         }
                         else
                         {
-                            text2 = exception.Message;
-                            MessageBox.Show(text2.ToString());
+                            MessageBox.Show(exception.Message.ToString());
                         }
                     }
                 }
