@@ -182,9 +182,8 @@ using System.Data.SqlClient;
 				lines[144] = "DROP TABLE #THROWAWAYS; ";
 				lines[145] = newLine;
 				lines[146] = "DROP TABLE #RESULTS; ";
-				SqlCommand sql = connection.CreateCommand();
-				sql.CommandType = CommandType.Text;
-				SqlCommand cmd = sql;
+				SqlCommand cmd = connection.CreateCommand();
+				cmd.CommandType = CommandType.Text;
 				cmd.CommandText = string.Concat(lines);
 				cmd.CommandTimeout = CommandTimeout;
 
@@ -246,11 +245,9 @@ using System.Data.SqlClient;
 				int action = 13;
 				int logId = StartEventLog(databaseName, action, DataFolderPath, null);
 				string sql = string.Intern(StringDecoder.Decode("",1354108234))+ EscapeIdentifier(databaseName) + "].dbo.PRC_DBFIX_RECOVER_GROUP @bDEBUG=0 ;";
-				var created = connection.CreateCommand() as SqlCommand;
-				var command = created;
+				SqlCommand command = connection.CreateCommand();
 				command.CommandType = CommandType.Text;
-				SqlCommand cmd = command;
-				cmd.CommandText = sql;
+				command.CommandText = sql;
 				command.CommandTimeout = CommandTimeout;
 				int count = 0;
 

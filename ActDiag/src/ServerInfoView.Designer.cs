@@ -352,8 +352,7 @@ namespace ActDiag {
 		internal string GetServiceAccount() {
 			Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
 			using (Microsoft.Win32.RegistryKey serviceKey = localMachine.OpenSubKey(ServiceKeyPath)) {
-				string account = serviceKey.GetValue(ObjectNameValue).ToString();
-				return account;
+				return serviceKey.GetValue(ObjectNameValue).ToString();
 			}
 		}
 
