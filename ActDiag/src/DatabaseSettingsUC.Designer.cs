@@ -196,7 +196,7 @@ namespace ActDiag
 			this.btnApplyProperties.Name = "btnApplyProperties";
 			this.btnApplyProperties.TabIndex = 2;
 			this.btnApplyProperties.Text = "Apply";
-			this.btnApplyProperties.Click += new System.EventHandler(this.btnUpdateSetting_Click);
+			this.btnApplyProperties.Click += new System.EventHandler(this.btnApplyProperties_Click);
 			// 
 			// btnResetProperties
 			// 
@@ -205,7 +205,7 @@ namespace ActDiag
 			this.btnResetProperties.Name = "btnResetProperties";
 			this.btnResetProperties.TabIndex = 3;
 			this.btnResetProperties.Text = "Reset";
-			this.btnResetProperties.Click += new System.EventHandler(this.btnApplyProperty_Click);
+			this.btnResetProperties.Click += new System.EventHandler(this.btnResetProperties_Click);
 			// 
 			// lblOLEDBViewInfo
 			// 

@@ -134,9 +134,9 @@ namespace ActDiag
 					Console.WriteLine(err);
 				}
 			}
-			catch(Exception e1)
+			catch(Exception ex)
 			{
-				Console.WriteLine(e1);
+				Console.WriteLine(ex);
 			}
 			return iReturn;
 		}
@@ -180,9 +180,9 @@ namespace ActDiag
 					Console.WriteLine(err);
 				}
 			}
-			catch(Exception e1)
+			catch(Exception ex)
 			{
-				Console.WriteLine(e1);
+				Console.WriteLine(ex);
 			}
 			return iReturn;
 		}
@@ -191,7 +191,7 @@ namespace ActDiag
 		#region Buttons Events 
 		#region Apply + Update Button(s) Events
 		#region Auto Shrink Property 
-		private void AutoShrinkAutoClose()
+		private void AutoShrink()
 		{
 			SqlCommand cmdAutoShrinkUpdate = acmConnection.CreateCommand();
 
@@ -303,19 +303,19 @@ namespace ActDiag
 			if (this.acmConnection != null && this.acmConnection.State == ConnectionState.Closed)
 				acmConnection.Open();
 			
-			// The value returned here is the auto-close state, despite the variable's name. 1
-			// means on and anything else is treated as off.
-			int iAutoShrinkSetting = DB_Checks(false);	//It Will Return Int, 1=On 0=Off
+			// The value returned here is the auto-close state. 1 means on and anything else is
+			// treated as off.
+			int iAutoCloseSetting = DB_Checks(false);	//It Will Return Int, 1=On 0=Off
 			bool isAutoCloseSet = false;
 			
-			if (iAutoShrinkSetting == 1)
+			if (iAutoCloseSetting == 1)
 			{
 				isAutoCloseSet = true;
 			}
 					
 			string AutoCloseBNewState = string.Empty;
 
-			if (iAutoShrinkSetting == 1)
+			if (iAutoCloseSetting == 1)
 			{
 				strAutoCloseState = "ON";
 				AutoCloseBNewState = "OFF";
@@ -372,16 +372,16 @@ namespace ActDiag
 		}
 
 
-		private void btnUpdateSetting_Click(object sender, System.EventArgs e)
+		private void btnApplyProperties_Click(object sender, System.EventArgs e)
 		{
 			// Auto-close is applied before auto-shrink. Each call writes its own audit entry and
 			// reads the stored value again just before altering.
 			AutoClose();
-			AutoShrinkAutoClose();
+			AutoShrink();
 			btnApply_Cancel_Properties_Buttons_Enable(false);
 		}
 
-		private void btnApplyProperty_Click(object sender, System.EventArgs e)
+		private void btnResetProperties_Click(object sender, System.EventArgs e)
 		{
 			// This reloads both check boxes from the database, dropping any unsaved ticks. Both
 			// reads raise CheckedChanged, which enables the buttons, so they are turned off again
