@@ -37,9 +37,9 @@ namespace ActDiag
             {
                 this.connection.Open();
             }
-            int cMessage = 14;
+            int eventType = 14;
             string sDataFolder = ActDiag.DatabasesControl.DataFolderPath;
-            int cTimeout = StartEventLog(name, cMessage, sDataFolder, null);
+            int eventLogId = StartEventLog(name, eventType, sDataFolder, null);
             string quotedName = QuoteDatabaseName(name);
             try
             {
@@ -63,11 +63,11 @@ namespace ActDiag
                 sqlCommand.CommandText = sText;
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;
                 sqlCommand.ExecuteNonQuery();
-                int cLogTimeout = StartEventLog(name, 23, DataFolderPath, null);
+                int purgeLogId = StartEventLog(name, 23, DataFolderPath, null);
                 string sLogMessage = ActDiagForm.Strings.GetString("StartedSyncLogPurge") + " " + name;
-                if (cLogTimeout > 0)
+                if (purgeLogId > 0)
                 {
-                    WriteEventLogDetail(name, cLogTimeout, 0, sLogMessage);
+                    WriteEventLogDetail(name, purgeLogId, 0, sLogMessage);
                 }
                 System.DateTime now = System.DateTime.Now;
                 now = now.ToUniversalTime();
@@ -79,9 +79,9 @@ namespace ActDiag
                 sqlCommand.ExecuteNonQuery();
                 sqlCommand.Parameters.Clear();
                 sLogMessage = ActDiagForm.Strings.GetString("CompletedSyncLogPurge") + " " + name;
-                if (cLogTimeout > 0)
+                if (purgeLogId > 0)
                 {
-                    WriteEventLogDetail(name, cLogTimeout, 1, sLogMessage);
+                    WriteEventLogDetail(name, purgeLogId, 1, sLogMessage);
                 }
                 sText = "USE " + quotedName + "; CREATE TABLE #SYNCFIX (TABLEID uniqueidentifier NOT NULL, VIRT_COLUMNLUID smallint NOT NULL, ORDINAL smallint NOT NULL, REAL_COLUMNLUID smallint NULL); IF EXISTS (SELECT 1 FROM dbo.VWX_SYNCROW_UPDATE SRU INNER JOIN dbo.CTL_SYNCCOLUMN SC ON SRU.COLUMNLUID = SC.COLUMNLUID INNER JOIN dbo.TBL_SYSCOLUMN C ON SC.COLUMNID = C.COLUMNID WHERE C.TYPENUM > 1)  BEGIN\tBEGIN TRAN\tSET NOCOUNT ON;\tDECLARE @nResult int;\tSET @nResult = 0;\t\tINSERT INTO #SYNCFIX\tSELECT DISTINCT C2.TABLEID, SRU.COLUMNLUID, C2.ORDINAL, NULL\tFROM \tdbo.CTL_SYNCROW_UPDATECOLUMN SRU INNER JOIN dbo.CTL_SYNCCOLUMN SC ON SRU.COLUMNLUID = SC.COLUMNLUID\t\t\tINNER JOIN dbo.TBL_SYSCOLUMN C2 ON SC.COLUMNID = C2.COLUMNID\tWHERE \tC2.TYPENUM > 1;\t  IF @@ERROR <> 0 BEGIN SET @nResult = @@ERROR; RAISERROR('ERROR OCCURRED ATTEMPTING SYNC VIRTUALS REPAIR', 16, 1); GOTO BailOut; END\t\tUPDATE #SYNCFIX SET REAL_COLUMNLUID = SC.COLUMNLUID\tFROM\t#SYNCFIX INNER JOIN dbo.TBL_SYSCOLUMN PC ON PC.TABLEID = #SYNCFIX.TABLEID AND PC.ORDINAL = #SYNCFIX.ORDINAL AND PC.TYPENUM IN (0,1)\t\t\tINNER JOIN dbo.CTL_SYNCCOLUMN SC ON SC.COLUMNID = PC.COLUMNID; \tUPDATE dbo.CTL_SYNCROW_UPDATECOLUMN SET COLUMNLUID = FIX.REAL_COLUMNLUID\tFROM dbo.CTL_SYNCROW_UPDATECOLUMN INNER JOIN #SYNCFIX FIX ON FIX.VIRT_COLUMNLUID = dbo.CTL_SYNCROW_UPDATECOLUMN.COLUMNLUID\tWHERE NOT EXISTS (SELECT 1 FROM dbo.CTL_SYNCROW_UPDATECOLUMN X WHERE X.SYNCROWID = CTL_SYNCROW_UPDATECOLUMN.SYNCROWID AND X.COLUMNLUID = FIX.REAL_COLUMNLUID);\t  IF @@ERROR <> 0 BEGIN SET @nResult = @@ERROR; RAISERROR('ERROR OCCURRED ATTEMPTING SYNC VIRTUALS REPAIR', 16, 1); GOTO BailOut; END\t\tBailOut:\tIF @nResult = 0\t  COMMIT\tELSE ROLLBACK  END DROP TABLE #SYNCFIX ;";
                 sqlCommand.CommandType = CommandType.Text;
@@ -104,9 +104,9 @@ namespace ActDiag
                 sqlCommand.CommandTimeout = ActDiag.DatabasesControl.CommandTimeout;
                 sqlCommand.ExecuteNonQuery();
                 string sAlertMessage = ActDiagForm.Strings.GetString("CompletedRebuildSyncObjects") + " " + name;
-                if (cTimeout > 0)
+                if (eventLogId > 0)
                 {
-                    WriteEventLogDetail(name, cTimeout, 1, sAlertMessage);
+                    WriteEventLogDetail(name, eventLogId, 1, sAlertMessage);
                 }
                 string sCompleted = ActDiagForm.Strings.GetString("CompletedRebuildSyncObjects") + " " + name;
                 string sCaption = ActDiagForm.Strings.GetString("RunRebuildSyncObjectsText");
@@ -126,18 +126,18 @@ namespace ActDiag
                     message = string.Format(sMissingObject, "8.0.10.0");
                 }
                 string sAlert = ActDiagForm.Strings.GetString("RunRebuildSyncObjectsText") + " " + name;
-                if (cTimeout > 0)
+                if (eventLogId > 0)
                 {
-                    WriteEventLogDetail(name, cTimeout, 2, sAlert);
+                    WriteEventLogDetail(name, eventLogId, 2, sAlert);
                 }
                 System.Windows.Forms.MessageBox.Show(message, ActDiagForm.Strings.GetString("RunRebuildSyncObjectsText"));
             }
             catch (System.Exception ex)
             {
                 string sAlert = ActDiagForm.Strings.GetString("RunRebuildSyncObjectsText") + " " + name;
-                if (cTimeout > 0)
+                if (eventLogId > 0)
                 {
-                    WriteEventLogDetail(name, cTimeout, 2, sAlert);
+                    WriteEventLogDetail(name, eventLogId, 2, sAlert);
                 }
                 System.Windows.Forms.MessageBox.Show(ex.Message, ActDiagForm.Strings.GetString("RunRebuildSyncObjectsText"));
             }
@@ -196,8 +196,8 @@ namespace ActDiag
                 this.connection.Close();
                 return;
             }
-            int cMessage = 14;
-            int cTimeout = StartEventLog(name, cMessage, DataFolderPath, null);
+            int eventType = 14;
+            int eventLogId = StartEventLog(name, eventType, DataFolderPath, null);
             try
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
@@ -214,9 +214,9 @@ namespace ActDiag
                 sqlCommand.CommandText = reindexSql;
                 sqlCommand.ExecuteNonQuery();
                 string alertMessage = ActDiagForm.Strings.GetString("CompletedRemoveAcctLinks") + " " + name;
-                if (cTimeout > 0)
+                if (eventLogId > 0)
                 {
-                    WriteEventLogDetail(name, cTimeout, 1, alertMessage);
+                    WriteEventLogDetail(name, eventLogId, 1, alertMessage);
                 }
                 string completedText = ActDiagForm.Strings.GetString("CompletedRemoveAcctLinks") + " " + name;
                 string completedCaption = ActDiagForm.Strings.GetString("RunRemoveAcctLinksText");
@@ -238,10 +238,10 @@ namespace ActDiag
                     message = string.Format(format, "7.0.0.0");
                 }
                 string failedAlert = ActDiagForm.Strings.GetString("RunRemoveAcctLinksText") + " " + name;
-                int iMessage = 2;
-                if (cTimeout > 0)
+                int failedStatus = 2;
+                if (eventLogId > 0)
                 {
-                    WriteEventLogDetail(name, cTimeout, iMessage, failedAlert);
+                    WriteEventLogDetail(name, eventLogId, failedStatus, failedAlert);
                 }
                 System.Windows.Forms.MessageBox.Show(message, ActDiagForm.Strings.GetString("RunRemoveAcctLinksText"));
             }
@@ -249,10 +249,10 @@ namespace ActDiag
             {
                 string failedCaption = ActDiagForm.Strings.GetString("RunRemoveAcctLinksText");
                 string separator = " ";
-                int iMessage = 2;
-                if (cTimeout > 0)
+                int failedStatus = 2;
+                if (eventLogId > 0)
                 {
-                    WriteEventLogDetail(name, cTimeout, iMessage, failedCaption + separator + name);
+                    WriteEventLogDetail(name, eventLogId, failedStatus, failedCaption + separator + name);
                 }
                 System.Windows.Forms.MessageBox.Show(ex.Message, ActDiagForm.Strings.GetString("RunRemoveAcctLinksText"));
             }
