@@ -45,7 +45,7 @@ namespace Infragistics.Win.UltraWinSchedule
 						{
 							// For Tab, Escape and Return the virtual-key code equals the character
 							// code, so the WParam can be compared with the later WM_CHAR.
-							this.lastProcessedDialogKeyChar = (char)(int)((IntPtr)msg.WParam);
+							this.lastProcessedDialogKeyChar = (char)(int)msg.WParam;
 							return true;
 						}
 						else
@@ -133,10 +133,9 @@ namespace Infragistics.Win.UltraWinSchedule
 				 val == new IntPtr( (int)Keys.Escape ) ||
 				 val == new IntPtr( (int)Keys.Return ) )
 			{
-				IntPtr temp = val;
 				Keys keyData;
 
-				if ( this.GetKeyDataFromIntPtr( temp, out keyData ) == false )
+				if ( this.GetKeyDataFromIntPtr( val, out keyData ) == false )
 				{
 					keyChar = '\0';
 					return false;
@@ -144,7 +143,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 				// The character codes of Tab, Escape and Return equal their key codes, so the
 				// WParam is used directly.
-				keyChar = (char)(int)((IntPtr)val);
+				keyChar = (char)(int)val;
 				return true;
 			}
 

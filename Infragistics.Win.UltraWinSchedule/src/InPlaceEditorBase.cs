@@ -322,7 +322,6 @@ namespace Infragistics.Win.UltraWinSchedule
 					break;
 				case UIElementTypeEnum.Note:
 					// Convert UIElement to type for which this method was called.
-					MonthViewSingle.NoteUIElement noteUIELmenet = ( NoteUIElement )this.uiElement;
 					note = this.uiElement.SelectableItem as Note;
 					break;
 			}
@@ -363,7 +362,6 @@ namespace Infragistics.Win.UltraWinSchedule
 					break;
 				case UIElementTypeEnum.Note:
 					// Convert UIElement to type for which this method was called.
-					MonthViewSingle.NoteUIElement noteUIELmenet = ( NoteUIElement )this.uiElement;
 					note = this.uiElement.SelectableItem as Note;
 					break;
 			}

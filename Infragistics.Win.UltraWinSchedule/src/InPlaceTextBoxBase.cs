@@ -22,11 +22,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		public InPlaceTextBoxBase( IInPlaceTextBoxOwner owningControl )
 			: base( )
 		{
-			this.owningControl = null;
 			this.context = null;
 			this.selectTextOnGotFocus = true;
 			this.overrideFont = null;
-			this.owner = null;
 			this.owningControl = owningControl;
 			this.owner = this.owningControl as ISilentTextBoxOwner;
 
@@ -195,7 +193,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 						if ( this.ShouldProcessDialogKey( keyData ) && this.ProcessDialogKey( keyData ) )
 						{
-							this.lastProcessedDialogKeyChar = (char)(int)((IntPtr)msg.WParam);
+							this.lastProcessedDialogKeyChar = (char)(int)msg.WParam;
 							return true;
 						}
 						else
@@ -276,16 +274,15 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ( val == new IntPtr( (int)Keys.Escape ) ||
 				 val == new IntPtr( (int)Keys.Return ) )
 			{
-				IntPtr temp = val;
 				Keys keyData;
 
-				if ( this.GetKeyDataFromIntPtr( temp, out keyData ) == false )
+				if ( this.GetKeyDataFromIntPtr( val, out keyData ) == false )
 				{
 					keyChar = '\0';
 					return false;
 				}
 
-				keyChar = (char)(int)((IntPtr)val);
+				keyChar = (char)(int)val;
 				return true;
 			}
 
