@@ -139,28 +139,28 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		private void BuildExactFormatsNoSymbols()
 		{
-			ArrayList arr = new ArrayList();
+			ArrayList baseFormats = new ArrayList();
 			if ( this.DateFormatIsMonthFirst )
 			{
-				arr.Add( "MMd" );
-				arr.Add( "MMdd" );
+				baseFormats.Add( "MMd" );
+				baseFormats.Add( "MMdd" );
 			}
 			else
 			{
-				arr.Add( "dMM" );
-				arr.Add( "ddMM" );
+				baseFormats.Add( "dMM" );
+				baseFormats.Add( "ddMM" );
 			}
 
-			ArrayList arr3 = new ArrayList();
-			foreach ( string format in arr )
+			ArrayList formats = new ArrayList();
+			foreach ( string format in baseFormats )
 			{
-				arr3.Add( format );
-				arr3.Add( format + "y" );
-				arr3.Add( format + "yy" );
-				arr3.Add( format + "yyyy" );
+				formats.Add( format );
+				formats.Add( format + "y" );
+				formats.Add( format + "yy" );
+				formats.Add( format + "yyyy" );
 			}
 
-			exactDateFormatsNoSymbols = ( string[] )arr3.ToArray( typeof( string ) );
+			exactDateFormatsNoSymbols = ( string[] )formats.ToArray( typeof( string ) );
 		}
 
 		#region ISupportInitialize Members
@@ -496,19 +496,19 @@ namespace Infragistics.Win.UltraWinSchedule
 							// invalidate the old day's rect
 							if ( null != this.oldActiveDay )
 							{
-								UIElement ele1 = this.CalendarDropDownUIElement.GetDescendant( typeof (DayUIElement),
+								UIElement oldDayElement = this.CalendarDropDownUIElement.GetDescendant( typeof (DayUIElement),
 									this.oldActiveDay );
-								if ( null != ele1 )
-									ele1.Invalidate( );
+								if ( null != oldDayElement )
+									oldDayElement.Invalidate( );
 							}
 
 							if ( null != this.CalendarInfo.ActiveDay )
 							{
-								UIElement ele2 = this.CalendarDropDownUIElement.GetDescendant( typeof (DayUIElement),
+								UIElement newDayElement = this.CalendarDropDownUIElement.GetDescendant( typeof (DayUIElement),
 									this.CalendarInfo.ActiveDay );
-								if ( null == ele2 )
+								if ( null == newDayElement )
 									this.InternalEnsureVisible( this.CalendarInfo.ActiveDay.Month );
-								else ele2.Invalidate( );
+								else newDayElement.Invalidate( );
 							} // if  
 						} // if dropped down
 						this.oldActiveDay = this.CalendarInfo.ActiveDay;
@@ -904,9 +904,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				if ( element is MonthScrollButtonUIElement )
 				{
-					MonthScrollButtonUIElement ele2 = element as MonthScrollButtonUIElement;
+					MonthScrollButtonUIElement scrollButton = element as MonthScrollButtonUIElement;
 
-					ele2.Enabled = this.CanScroll( (ScrollButton)ele2.GetContext( typeof( ScrollButton ) ) );
+					scrollButton.Enabled = this.CanScroll( (ScrollButton)scrollButton.GetContext( typeof( ScrollButton ) ) );
 				}
 			}
 		}
@@ -943,8 +943,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// verify that the spin buttons are enabled
 			this.VerifySpinButtonsEnabled( );
 			
-			AfterSpinEventArgs args2 = new AfterSpinEventArgs(direction);
-			this.FireEvent( CalendarComboEventIds.AfterSpin, args2 );
+			this.FireEvent( CalendarComboEventIds.AfterSpin, new AfterSpinEventArgs(direction) );
 		}
 
 		internal bool CanSpin( ScrollButton direction )
@@ -1110,8 +1109,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					// The empty case always fires ValueChanged, even when the value was already
 					// DBNull.
 					this.dateValue = System.DBNull.Value;
-					EventArgs args1 = new EventArgs();
-					this.FireEvent(CalendarComboEventIds.ValueChanged, args1);
+					this.FireEvent(CalendarComboEventIds.ValueChanged, new EventArgs());
 					this.ControlUIElement.Invalidate( );
 				}
 				else
@@ -1171,8 +1169,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				if ( changed )
 				{
 					this.dateValue = date;
-					EventArgs args2 = new EventArgs();
-					this.FireEvent(CalendarComboEventIds.ValueChanged, args2);
+					this.FireEvent(CalendarComboEventIds.ValueChanged, new EventArgs());
 				} 
 
 				// Scrolls the open drop-down so the newly accepted date is in view.
@@ -1202,10 +1199,10 @@ namespace Infragistics.Win.UltraWinSchedule
 				{
 					return DateTime.Parse( dateString, this.DateTimeFormatInfoResolved, DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.AllowTrailingWhite );
 				} 
-				catch ( System.Exception e2 )
+				catch ( System.Exception e )
 				{
 					if ( canThrowException )
-						throw new System.FormatException( SR.GetString("LE_Exception_28"), e2 );
+						throw new System.FormatException( SR.GetString("LE_Exception_28"), e );
 					return DateTime.Today;
 				}
 			}
@@ -3133,8 +3130,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
             try
             {
-                DateTime tt = ((DateTime)Value);
-                return tt != System.DateTime.Today;
+                return (DateTime)Value != System.DateTime.Today;
             }
             catch
             {
@@ -3158,7 +3154,7 @@ namespace Infragistics.Win.UltraWinSchedule
             }
             else
             {
-                this.Value = (object)dateValueDefault;
+                this.Value = dateValueDefault;
             }
         }
 
@@ -4163,19 +4159,15 @@ namespace Infragistics.Win.UltraWinSchedule
 					// control.
 					this.ValidateAndExitEditMode( );
 
-					bool retValue = this.PerformCalendarAction( UltraMonthViewMultiBase.MonthCalendarAction.PreviousControl, 
+					return this.PerformCalendarAction( UltraMonthViewMultiBase.MonthCalendarAction.PreviousControl, 
 						shift, control );
-
-					return retValue;
 
 				case CalendarComboAction.NextControl:
 
 					this.ValidateAndExitEditMode( );
 
-					bool retValue2 = this.PerformCalendarAction( UltraMonthViewMultiBase.MonthCalendarAction.NextControl, 
+					return this.PerformCalendarAction( UltraMonthViewMultiBase.MonthCalendarAction.NextControl, 
 						shift, control );
-
-					return retValue2;
 
 				default:
 

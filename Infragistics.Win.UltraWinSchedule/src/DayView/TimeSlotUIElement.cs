@@ -102,26 +102,17 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			}
 			else
 			{
-				int year1 = 1;
-				int month1 = 1;
-				int day1 = 1;
 				// Only hour and minute are compared, by placing all three times on the same dummy
 				// date.
-				DateTime timeSlotStartTime = new DateTime(year1, month1, day1, this.TimeSlot.StartTime.Hour, this.TimeSlot.StartTime.Minute, 0 );
+				DateTime timeSlotStartTime = new DateTime(1, 1, 1, this.TimeSlot.StartTime.Hour, this.TimeSlot.StartTime.Minute, 0 );
 				DateTime visibleDayDate = (DateTime)this.Parent.GetContext(typeof(DateTime));
 				DayOfWeek dow = this.DayView.CalendarInfo.DaysOfWeek[visibleDayDate.DayOfWeek];
     
-				int year2 = 1;
-				int month2 = 1;
-				int day2 = 1;
-				DateTime dowStartTime = new DateTime(year2, month2, day2, dow.WorkDayStartTime.Hour, dow.WorkDayStartTime.Minute, 0);
-				int year3 = 1;
-				int month3 = 1;
-				int day3 = 1;
+				DateTime dowStartTime = new DateTime(1, 1, 1, dow.WorkDayStartTime.Hour, dow.WorkDayStartTime.Minute, 0);
 				// The workday end is moved back one minute so the comparison is inclusive. With an
 				// end time of 17:00, a slot starting at 16:59 or earlier counts as working time
 				// and a slot at 17:00 does not.
-				DateTime dowEndTime = new DateTime(year3, month3, day3, dow.WorkDayEndTime.AddMinutes(-1).Hour, dow.WorkDayEndTime.AddMinutes(-1).Minute, 0);
+				DateTime dowEndTime = new DateTime(1, 1, 1, dow.WorkDayEndTime.AddMinutes(-1).Hour, dow.WorkDayEndTime.AddMinutes(-1).Minute, 0);
 
 				bool isWorkHour = false;
 
