@@ -406,15 +406,15 @@ namespace Infragistics.Win.UltraWinSchedule
 		{			
 			if ( this.IsDisposed ) return;
 
-			PropChangeInfo infoFirstDay;
+			PropChangeInfo enabledChange;
 			// An Enabled change on any day, week, month or year object only affects which date
 			// buttons are usable and how the calendar paints, so it returns early without a layout
 			// pass.
-			infoFirstDay = e.PropChangeInfo.FindPropId( PropertyIds.Enabled );
-			if ( null != infoFirstDay )
+			enabledChange = e.PropChangeInfo.FindPropId( PropertyIds.Enabled );
+			if ( null != enabledChange )
 			{
 				// if any of the available change, mark preferred dimensions dirty
-				Type typeSource = infoFirstDay.Source.GetType( );
+				Type typeSource = enabledChange.Source.GetType( );
 				
 				if ( typeSource == typeof(Infragistics.Win.UltraWinSchedule.Day) ||
 					typeSource == typeof(Infragistics.Win.UltraWinSchedule.Month) ||
@@ -960,7 +960,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		internal bool CanSpin( ScrollButton direction, ref DateTime newDate )
 		{
-			DateTime dma;
+			DateTime currentDate;
 
 			// Even while entering edit mode, the editor value is not yet reliable, so the
 			// control's own value is used.
@@ -972,17 +972,17 @@ namespace Infragistics.Win.UltraWinSchedule
 					return true;
 
 				// the editor is not in edit mode so use our date value
-				dma = System.DateTime.Today;
+				currentDate = System.DateTime.Today;
 				if ( this.Value is System.DateTime )
-					dma = (System.DateTime)this.Value;
+					currentDate = (System.DateTime)this.Value;
 				else if ( this.Value is string )
-					dma = this.InternalParseDate( (string)this.Value, false );
+					currentDate = this.InternalParseDate( (string)this.Value, false );
 
 				// if we're on the maxdate, and incrementing, refuse
-				if ( dma >= this.CalendarInfo.MaxDate && direction == ScrollButton.Up )
+				if ( currentDate >= this.CalendarInfo.MaxDate && direction == ScrollButton.Up )
 					return false;
 				// if we're on the mindate, and decrementing, refuse
-				if ( dma <= this.CalendarInfo.MinDate && direction == ScrollButton.Down )
+				if ( currentDate <= this.CalendarInfo.MinDate && direction == ScrollButton.Down )
 					return false;
 
 				// else, we can do it
@@ -1226,29 +1226,29 @@ namespace Infragistics.Win.UltraWinSchedule
 				// verify that we have a proper date
 				try
 				{
-					DateTime dtop = (DateTime)val;					
+					DateTime date = (DateTime)val;					
 
 					try
 					{
-						this.InternalSetText( dtop.ToString( this.format, this.DateTimeFormatInfo ) );
+						this.InternalSetText( date.ToString( this.format, this.DateTimeFormatInfo ) );
 					}
 					catch ( System.Exception ) // futureproof for exceptions in the ToString that differ in culture
 					{
 						// if we get an exception - the date may be formatted in a weird way - just try to parse nicely
 						try
 						{
-							this.InternalSetText( dtop.ToString( this.DateTimeFormatInfo ) );
+							this.InternalSetText( date.ToString( this.DateTimeFormatInfo ) );
 						}
 						catch ( System.Exception ) // futureproof for exceptions in the ToString that differ in culture
 						{
 							// if we get an exception - string format may have an error
 							try
 							{
-								this.InternalSetText( dtop.ToString( this.format ) );
+								this.InternalSetText( date.ToString( this.format ) );
 							}
 							catch ( System.Exception )
 							{
-								this.InternalSetText( dtop.ToString( "d" ) );
+								this.InternalSetText( date.ToString( "d" ) );
 							}
 						}
 					}
@@ -3299,7 +3299,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				// In edit mode the text box's live text is returned. Otherwise it is the displayed
 				// text, then a fallback built from Value.
-				if ( ((EmbeddableEditorBase)this.EditorWithText).IsInEditMode )
+				if ( this.EditorWithText.IsInEditMode )
 					return this.EditorWithText.TextBox.Text;
 
 				EditorWithTextDisplayTextUIElement textUIElement = this.UIElement.GetDescendant( 
@@ -3648,7 +3648,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (this.embeddableOwner == null)
 				return;
 
-			this.embeddableOwner = this.embeddableOwner = new CalendarComboEmbeddableOwner(this);
+			this.embeddableOwner = new CalendarComboEmbeddableOwner(this);
 		}
 		#endregion Internal Properties	
 
@@ -4864,9 +4864,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				try
 				{
-					int theInt = int.Parse( finalStr );
-					System.DateTime dtNow = System.DateTime.Now;
-					retval = new DateTime( dtNow.Year, dtNow.Month, theInt,  0, 0, 0 );				
+					int day = int.Parse( finalStr );
+					System.DateTime now = System.DateTime.Now;
+					retval = new DateTime( now.Year, now.Month, day,  0, 0, 0 );				
 					success = true;
 					return retval;
 				}

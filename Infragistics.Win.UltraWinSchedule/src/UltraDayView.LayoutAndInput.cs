@@ -947,7 +947,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				return false;
 
 			SelectedTimeSlotRange range = this.SelectedTimeSlotRange;
-			int per = this.TotalTimeSlots;
+			int slotCount = this.TotalTimeSlots;
 			switch ( action )
 			{
 				case UltraDayViewAction.NextTimeSlot:
@@ -958,7 +958,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					DateTime moving = shift ? ( range.StartDateTime < this.selectionPivotStart ? range.StartDateTime : range.EndDateTime.AddTicks( -1 ) )
 											: ( next ? range.EndDateTime.AddTicks( -1 ) : range.StartDateTime );
 					int index = this.TimeSlots.GetTimeSlotFromTime( moving ) + ( next ? 1 : -1 );
-					if ( index < 0 || index >= per ) return false;
+					if ( index < 0 || index >= slotCount ) return false;
 					TimeSlot slot = this.TimeSlots[ index ];
 					DateTime date = moving.Date;
 					if ( shift )
