@@ -10,7 +10,6 @@ using System.ComponentModel;
 
 using Infragistics.Shared;
 using Infragistics.Win;
-using CalDayColec = Infragistics.Win.UltraWinSchedule.CalendarDayCollection;
 
 namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 {
@@ -950,8 +949,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 				}
 				// Without exact formats, any text the culture can read is accepted with no
 				// clamping; empty text fails and yields DBNull.
-				DateTime myDT = Convert.ToDateTime( this.CurrentEditText, provider);
-				return myDT;
+				return Convert.ToDateTime( this.CurrentEditText, provider);
                 
 			}
 			catch
@@ -1011,8 +1009,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 
 				// The text element is nested under the composite element, so it is found with a
 				// descendant search; returns null when not editing.
-				EditorWithTextUIElement returnValue = this.ElementBeingEdited.GetDescendant( typeof(Infragistics.Win.EditorWithTextUIElement) ) as EditorWithTextUIElement;
-				return returnValue;
+				return this.ElementBeingEdited.GetDescendant( typeof(Infragistics.Win.EditorWithTextUIElement) ) as EditorWithTextUIElement;
 			}
 		}
 	}

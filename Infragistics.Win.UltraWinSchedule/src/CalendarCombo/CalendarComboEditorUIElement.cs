@@ -8,7 +8,6 @@ using System.Drawing.Drawing2D;
 using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinSchedule.MonthViewMulti;
 using Infragistics.Win.UltraWinSchedule.CalendarCombo;
-using CalDayColec = Infragistics.Win.UltraWinSchedule.CalendarDayCollection;
 
 namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 {
