@@ -155,7 +155,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 			StringBuilder sb = new StringBuilder();
 			bool prependNewline = false;
-			string keepPos;
+			string separator;
 
 			int lineCount = 0;
 			
@@ -181,8 +181,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			{
 				// A newline goes in only after earlier text, so the block never starts with an
 				// empty line.
-				keepPos = prependNewline ? "\n" : string.Empty;
-				sb.Append( keepPos );
+				separator = prependNewline ? "\n" : string.Empty;
+				sb.Append( separator );
 				sb.Append( apptSubject );
 				lineCount++;
 				prependNewline = true;
@@ -190,8 +190,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 			if ( apptLocation != string.Empty && lineCount < imagesPerRow )
 			{
-				keepPos = prependNewline ? "\n" : string.Empty;
-				sb.Append( keepPos );
+				separator = prependNewline ? "\n" : string.Empty;
+				sb.Append( separator );
 				sb.Append( apptLocation );
 			}
 
@@ -407,12 +407,12 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			this.operationIsResize = this.PointInAdjustableArea( new Point(e.X, e.Y), 
                                                                  ref this.resizingFromBottom );
 
-			bool b = base.OnMouseDown (e, adjustableArea, ref captureMouseForElement);
+			bool handled = base.OnMouseDown (e, adjustableArea, ref captureMouseForElement);
 
 			// record the button that was pressed last
 			this.lastMouseDownButton = e.Button;
 
-			return b;
+			return handled;
 		}
 
 		/// <summary>
@@ -610,7 +610,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
         /// <param name="availableRect">The rect in which the appointment will fit.</param>
         private void MeasureAppointmentText( string apptText, Rectangle availableRect )
 		{
-			SizeF apptTextRect = new SizeF();
+			SizeF apptTextSize = new SizeF();
 
 			// appointment text measuring routine
 			Graphics measureGraphics = DrawUtility.CreateReferenceGraphics( this.DayView );
@@ -629,10 +629,10 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				apptFont = this.DayView.Font;
 			}
 
-			apptTextRect = measureGraphics.MeasureString( apptText, apptFont, availableRect.Width );
+			apptTextSize = measureGraphics.MeasureString( apptText, apptFont, availableRect.Width );
 			// The text fits when its wrapped height at the available width is no more than the
 			// available height.
-			this.appointmentTextFits = ( Convert.ToInt32( apptTextRect.Height ) <= availableRect.Height );
+			this.appointmentTextFits = ( Convert.ToInt32( apptTextSize.Height ) <= availableRect.Height );
 
             // make a rect we will use for the portion of the appointment that will be used
             // when the appointment's text overflows the bounds of the object
@@ -645,7 +645,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
                 // measure the string again
                 //
-				apptTextRect = measureGraphics.MeasureString( apptText, apptFont, expandedWidth );
+				apptTextSize = measureGraphics.MeasureString( apptText, apptFont, expandedWidth );
 				
                 // create a rectangle we'll need to use to hold the appointment's text that will
                 // be drawn on top of everything around it
@@ -653,7 +653,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				this.appointmentTextRect = this.RectInsideBorders;
 				this.appointmentTextRect.X += TimeSlotUIElement.COLOR_BAR_WIDTH;
 				this.appointmentTextRect.Width = expandedWidth;
-				this.appointmentTextRect.Height = Convert.ToInt32( apptTextRect.Height );
+				this.appointmentTextRect.Height = Convert.ToInt32( apptTextSize.Height );
 			}
 
 			measureGraphics.Dispose();

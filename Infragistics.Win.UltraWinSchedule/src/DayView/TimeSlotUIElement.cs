@@ -249,7 +249,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 			drawParams.Graphics.FillRectangle( idleTimeBrush, idleTimeRectangle );
 
-			Pen point = new Pen( Color.Black, 1 );
+			Pen blackPen = new Pen( Color.Black, 1 );
 
 			Point upperLeft = new Point( idleTimeRectangle.Left - 1, idleTimeRectangle.Top );
 			Point lowerLeft = new Point( idleTimeRectangle.Left - 1, idleTimeRectangle.Bottom );
@@ -257,10 +257,10 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			Point upperRight = new Point( idleTimeRectangle.Right, idleTimeRectangle.Top ); 
 			Point lowerRight = new Point( idleTimeRectangle.Right, idleTimeRectangle.Bottom );
 
-			drawParams.Graphics.DrawLine( point, upperLeft, lowerLeft );
-			drawParams.Graphics.DrawLine( point, upperRight, lowerRight );
+			drawParams.Graphics.DrawLine( blackPen, upperLeft, lowerLeft );
+			drawParams.Graphics.DrawLine( blackPen, upperRight, lowerRight );
 
-			point.Dispose();
+			blackPen.Dispose();
 			idleTimeBrush.Dispose();
 
 			// DRAW INDICATOR RECTANGLE
@@ -274,11 +274,11 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				idleTimeRectangle.Y += startPixel;
 				idleTimeRectangle.Height = endPixel - startPixel + 1;
 				
-				Brush b = drawParams.CreateSolidBrush( Color.Blue );
+				Brush blueBrush = drawParams.CreateSolidBrush( Color.Blue );
 				
-				drawParams.Graphics.FillRectangle(b,idleTimeRectangle);
+				drawParams.Graphics.FillRectangle(blueBrush,idleTimeRectangle);
 				
-				b.Dispose();
+				blueBrush.Dispose();
 			}
 		}
 
