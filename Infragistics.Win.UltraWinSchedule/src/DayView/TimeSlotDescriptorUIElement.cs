@@ -132,7 +132,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			}	
 			else
 			{
-				string dayText = this.FirstTimeSlot.StartTime.ToString( hourPattern ).Trim();
+				string hourText = this.FirstTimeSlot.StartTime.ToString( hourPattern ).Trim();
 				
 				int hours = this.FirstTimeSlot.StartTime.Hour;
 				// Every 24-hour time, and any 12-hour time other than midnight or noon, gets ":00"
@@ -140,15 +140,15 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				// taken from the culture designators.
 				if ( is24HourFormat || hours % 12 != 0 )
 				{
-					dayText += DateTimeFormatInfo.CurrentInfo.TimeSeparator;
-					dayText += "00";
+					hourText += DateTimeFormatInfo.CurrentInfo.TimeSeparator;
+					hourText += "00";
 				}				
 				else if ( hours == 0 )
-					dayText = string.Format( "{0} {1}", dayText, dtfi.AMDesignator );
+					hourText = string.Format( "{0} {1}", hourText, dtfi.AMDesignator );
 				else 
-					dayText = string.Format( "{0} {1}", dayText, dtfi.PMDesignator );
+					hourText = string.Format( "{0} {1}", hourText, dtfi.PMDesignator );
 				
-				hourElement.Text = dayText;
+				hourElement.Text = hourText;
 
 				Rectangle rect = this.RectInsideBorders;
 

@@ -88,43 +88,43 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				// index avoids carrying the partial offset forward.
 				firstRegularTimeSlotIndexInDescriptor = firstTimeSlotIndex + this.DayView.TimeSlotsPerDescriptor;
 
-				UIElement dayElement = 
-					(UIElement)UIElement.ExtractExistingElement( childElements, typeof( TimeSlotDescriptorUIElement ), true );
+				UIElement descriptorElement = 
+					UIElement.ExtractExistingElement( childElements, typeof( TimeSlotDescriptorUIElement ), true );
 
-				if ( null == dayElement )
+				if ( null == descriptorElement )
 				{
 					// Only the first descriptor whose start is visible gets this flag. Every later
 					// one is also aligned, but is not marked.
 					if ( firstTimeSlotIndex == firstVisibleTimeSlotIndex && !isFirstVisibleTimeSlotDetected )
 					{
-						dayElement = new TimeSlotDescriptorUIElement( this,
+						descriptorElement = new TimeSlotDescriptorUIElement( this,
 							firstTimeSlotIndex, firstVisibleTimeSlotIndex,
 							0 == i, true, ( this.DayView.TotalVisibleTimeSlotDescriptors - 1 ) == i );
 						isFirstVisibleTimeSlotDetected = true;
 					}
 					else
 					{
-						dayElement = new TimeSlotDescriptorUIElement( 
+						descriptorElement = new TimeSlotDescriptorUIElement( 
 							this, firstTimeSlotIndex, firstVisibleTimeSlotIndex,   
 							0 == i, false, ( this.DayView.TotalVisibleTimeSlotDescriptors - 1 ) == i );
 					}
 				}
 				else
 				{
-					((TimeSlotDescriptorUIElement)dayElement).FirstTimeSlotIndex = firstTimeSlotIndex;
-					((TimeSlotDescriptorUIElement)dayElement).FirstVisibleTimeSlotIndex = firstVisibleTimeSlotIndex;
-					((TimeSlotDescriptorUIElement)dayElement).IsFirstDescriptor = 0 == i;
+					((TimeSlotDescriptorUIElement)descriptorElement).FirstTimeSlotIndex = firstTimeSlotIndex;
+					((TimeSlotDescriptorUIElement)descriptorElement).FirstVisibleTimeSlotIndex = firstVisibleTimeSlotIndex;
+					((TimeSlotDescriptorUIElement)descriptorElement).IsFirstDescriptor = 0 == i;
 
-					((TimeSlotDescriptorUIElement)dayElement).IsLastDescriptor = 
+					((TimeSlotDescriptorUIElement)descriptorElement).IsLastDescriptor = 
 						( this.DayView.TotalVisibleTimeSlotDescriptors - 1 ) == i;
 
 					if ( firstTimeSlotIndex == firstVisibleTimeSlotIndex && !isFirstVisibleTimeSlotDetected )
 					{
-						((TimeSlotDescriptorUIElement)dayElement).IsFirstCompletelyVisibleDescriptor = true;
+						((TimeSlotDescriptorUIElement)descriptorElement).IsFirstCompletelyVisibleDescriptor = true;
 						isFirstVisibleTimeSlotDetected = true;
 					}
 					else
-						((TimeSlotDescriptorUIElement)dayElement).IsFirstCompletelyVisibleDescriptor = false;
+						((TimeSlotDescriptorUIElement)descriptorElement).IsFirstCompletelyVisibleDescriptor = false;
 				}
 
 				childElementRect = this.RectInsideBorders;
@@ -142,9 +142,9 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				// gaps even when the first one is shifted up.
 				lastElementBottom = childElementRect.Y + this.DayView.TimeSlotDescriptorHeight;
 
-				dayElement.Rect = childElementRect;
+				descriptorElement.Rect = childElementRect;
 
-				this.ChildElements.Add( dayElement );
+				this.ChildElements.Add( descriptorElement );
 			}
 
 			#region Up/Down Indicators
