@@ -60,7 +60,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				// single info entry found.
 				if ( apptInfo.Appt.Equals( appt ) )
 					// If we found a match for the passed in appointment then return it.
-					return ( apptInfo as AppointmentInfo );
+					return apptInfo;
 			}
 			// If we get here then no match was found.
 			return null;
