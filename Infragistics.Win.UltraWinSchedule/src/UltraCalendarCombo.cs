@@ -2039,9 +2039,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeAllowNull()
         {
-            bool defaultValue = allowNullDefault;
-
-            return !(this.allowNull == defaultValue);
+            return !(this.allowNull == allowNullDefault);
         }
 
         /// <summary>
@@ -2082,9 +2080,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeAutoCloseUp()
         {
-            bool defaultValue = autoCloseUpDefault;
-
-            return !(this.autoCloseUp == defaultValue);
+            return !(this.autoCloseUp == autoCloseUpDefault);
         }
 
         /// <summary>
@@ -2124,9 +2120,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeAutoSelect()
         {
-            bool defaultValue = autoSelectDefault;
-
-            return !(this.autoSelect == defaultValue);
+            return !(this.autoSelect == autoSelectDefault);
         }
 
         /// <summary>
@@ -2220,9 +2214,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeAutoSize()
         {
-            bool defaultValue = autoSizeDefault;
-
-            return !(this.autoSize == defaultValue);
+            return !(this.autoSize == autoSizeDefault);
         }
 
         /// <summary>
@@ -2698,9 +2690,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeDateButtonAreaVisible()
         {
-            bool defaultValue = dateButtonAreaVisibleDefault;
-
-            return !(this.dateButtonAreaVisible == defaultValue);
+            return !(this.dateButtonAreaVisible == dateButtonAreaVisibleDefault);
         }
 
         /// <summary>
@@ -2752,9 +2742,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeDateSelectionType()
         {
-            DateSelectionType defaultValue = dateSelectionTypeDefault;
-
-            return !(this.dateSelectionType == defaultValue);
+            return !(this.dateSelectionType == dateSelectionTypeDefault);
         }
 
 		#endregion DateSelectionType
@@ -2865,9 +2853,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeDropDownAlignRight()
         {
-            bool defaultValue = alignRightDefault;
-
-            return !(this.alignRight == defaultValue);
+            return !(this.alignRight == alignRightDefault);
         }
 
         /// <summary>
@@ -2935,9 +2921,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeFormat()
         {
-            string defaultValue = formatDefault;
-
-            return !(this.format == defaultValue);
+            return !(this.format == formatDefault);
         }
 
         /// <summary>
@@ -3017,9 +3001,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeNullDateLabel()
         {
-            string defaultValue = nullDateLabelDefault;
-
-            return !(this.nullDateLabel == defaultValue);
+            return !(this.nullDateLabel == nullDateLabelDefault);
         }
 
         /// <summary>
@@ -3272,9 +3254,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeSpinButtonIncrementValue()
         {
-            int defaultValue = spinButtonIncrementValueDefault;
-
-            return !(this.spinButtonIncrementValue == defaultValue);
+            return !(this.spinButtonIncrementValue == spinButtonIncrementValueDefault);
         }
 
         /// <summary>
@@ -3365,9 +3345,7 @@ namespace Infragistics.Win.UltraWinSchedule
         /// </summary>
         protected bool ShouldSerializeTextPadding()
         {
-            Size defaultValue = textPaddingDefault;
-
-            return !(this.textPadding == defaultValue);
+            return !(this.textPadding == textPaddingDefault);
         }
 
         /// <summary>
